@@ -138,7 +138,7 @@ public class HUD : MonoBehaviour
         }
     }
 
-    public void showHeader(GameSection newSection, bool show, bool animation = false)
+    public void showHeader(GameSection newSection, bool show = false, bool animation = false)
     {
         this.gameSection = newSection;
 

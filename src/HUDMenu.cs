@@ -146,7 +146,7 @@ public class HUDMenu : MonoBehaviour {
         {
             case "EN": languageSelectedTitle.text = LocalizationText.GetText("english"); break;
             case "ES": languageSelectedTitle.text = LocalizationText.GetText("spanish"); break;
-            case "PR": languageSelectedTitle.text = LocalizationText.GetText("portugues"); break;
+            case "PR": languageSelectedTitle.text = LocalizationText.GetText("portuguese"); break;
         }
         // GetInt returns 0 when the key is absent, so no difficulty label is set. Valid stored
         // values are 1, 2 and 3.

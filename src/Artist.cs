@@ -1,0 +1,10 @@
+/// <summary>
+/// An artist; photo is the local path of the saved picture.
+/// </summary>
+public class Artist
+{
+    public int id;
+    public string name;
+    public string photo;
+    public int version;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// What a game button is doing; only none is used.
+/// </summary>
+public enum ButtonEvent
+{
+    none
+}

@@ -1,0 +1,21 @@
+/// <summary>
+/// A song; time is its duration as "m.ss", unlock is 0 while the song is locked, and the midi
+/// fields hold the local paths of its charts (easy, normal, hard), timed at tempo beats a minute.
+/// </summary>
+public class Song
+{
+    public int id;
+    public string name;
+    public int artist_id;
+    public string time;
+    public int unlock;
+    public int exclusive;
+    public string photo;
+    public string spotify_url;
+    public string youtube_url;
+    public string midi_easy;
+    public string midi_normal;
+    public string midi_hard;
+    public float tempo;
+    public int version;
+}
