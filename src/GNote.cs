@@ -1,7 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using Moment;
-using PathologicalGames;
 
 public enum NoteType{
      basicNote,

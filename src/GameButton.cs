@@ -222,7 +222,7 @@ public class GameButton : MonoBehaviour
 				
 								particleEffect.Pause ();
 								particleEffect.Clear ();
-						} else if (lastNote.noteType == NoteType.normalNote || lastNote.noteType == NoteType.superNote) {
+						} else if (lastNote.noteType == NoteType.basicNote || lastNote.noteType == NoteType.superNote) {
 								currentNotes.Remove (lastNote);
 				
 								soundEffect.Play ();

@@ -18,4 +18,15 @@ public class Song
     public string midi_hard;
     public float tempo;
     public int version;
+
+    /// <summary>
+    /// The number of notes in the chart of the difficulty (1 easy, 2 normal, 3 hard), by the rule
+    /// of Midi.MidiFile.GetNotes; 0 when the chart file is missing.
+    /// </summary>
+    public int getTotalNotes(int difficulty)
+    {
+        string path = difficulty == 1 ? midi_easy : difficulty == 2 ? midi_normal : midi_hard;
+        if (string.IsNullOrEmpty(path) || !System.IO.File.Exists(path)) return 0;
+        return Midi.MidiFile.Read(path).GetNotes().Count;
+    }
 }

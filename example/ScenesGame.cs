@@ -1,0 +1,77 @@
+// The start's scenes (not game code): "Game", three buttons in their lanes, a pool of falling notes and the
+// area below the buttons where missed notes go; and the HUD's play panels (hudUpdate, hudGame).
+using UnityEngine;
+using static Build;
+
+public static partial class Scenes
+{
+    const int NotePool = 30;
+
+    static HUDUpdate BuildUpdate(GameObject hud, Camera camera)
+    {
+        return Add<HUDUpdate>(hud, "hudUpdate");
+    }
+
+    static HUDGame BuildHUDGame(GameObject hud, Camera camera)
+    {
+        // Left active: its Awake hides it until a song starts.
+        return Add<HUDGame>(hud, "hudGame");
+    }
+
+    static void BuildGame()
+    {
+        GameObject root = Root("Game");
+        Camera camera = Add<Camera>(root, "gameCamera");
+        camera.tag = "MainCamera";
+        camera.orthographic = true;
+        camera.orthographicSize = 5;
+        camera.transform.position = new Vector3(0, 0, -10);
+
+        // The buttons sit at the centres of the screen thirds, near the bottom.
+        float buttonY = 0;
+        for (int lane = 0; lane < 3; lane++)
+        {
+            Vector3 position = camera.ScreenToWorldPoint(new Vector3(Screen.width * (lane + 0.5f) / 3f, Screen.height * 0.15f, 10));
+            buttonY = position.y;
+            GameObject go = Child(root, "button" + lane);
+            go.transform.position = new Vector3(position.x, position.y, 0);
+            BoxCollider2D box = go.AddComponent<BoxCollider2D>();
+            box.size = new Vector2(1.2f, 1.0f);
+            GameButton button = go.AddComponent<GameButton>();
+            button.buttonID = lane;
+            // The part that meets a long note's end.
+            GameObject hit = Child(go, "Button");
+            hit.tag = "Button";
+            hit.AddComponent<BoxCollider2D>().size = new Vector2(1.2f, 1.0f);
+        }
+
+        // Missed notes pass through here on their way below the buttons.
+        GameObject lose = Child(root, "loseArea");
+        lose.transform.position = new Vector3(0, buttonY - 1.3f, 0);
+        lose.AddComponent<BoxCollider2D>().size = new Vector2(20f, 0.4f);
+        lose.AddComponent<loseArea>();
+
+        // The pool of notes, parked apart from each other far off screen.
+        GameObject pool = Child(root, "notes");
+        for (int i = 0; i < NotePool; i++)
+        {
+            GameObject go = Child(pool, "note" + i);
+            go.transform.position = new Vector3(100 + i * 3, 100, 0);
+            BoxCollider2D box = go.AddComponent<BoxCollider2D>();
+            box.size = new Vector2(0.5f, 0.5f);
+            GNote note = go.AddComponent<GNote>();
+            note.id = i;
+            Share(ref note.noteCollider, box);
+            note.defBoxPos = Vector2.zero;
+            note.defBoxSize = box.size;
+            note.defTailPos = new Vector3(0, 0, 0.1f);
+            note.defTailScale = Vector3.one;
+            Nest(note.sprite, note.glows);
+            GNoteEnd end = Add<GNoteEnd>(go, "noteEnd");
+            end.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.26f, 0.1f);
+            note.noteEnd = end;
+        }
+
+        root.SetActive(true);
+    }
+}

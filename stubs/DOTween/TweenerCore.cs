@@ -1,0 +1,49 @@
+// Stand-in for the DOTween plug-in: the typed tweener and its plug-in options.
+using System;
+using UnityEngine;
+
+namespace DG.Tweening.Core
+{
+    /// <summary>
+    /// A tweener of a T1 value (read through getter, written through setter) towards endValue;
+    /// evaluate gives the value at an eased position from the start value taken at startup.
+    /// </summary>
+    public class TweenerCore<T1, T2, TPlugOptions> : Tweener where TPlugOptions : struct
+    {
+        public T1 startValue;
+        public T2 endValue;
+        public TPlugOptions plugOptions;
+        public Func<T1> getter;
+        public Action<T1> setter;
+
+        internal Func<T1, T2, float, T1> evaluate;
+        internal Action prepare;
+
+        internal override void Startup()
+        {
+            startValue = getter();
+            prepare?.Invoke();
+        }
+
+        internal override void Apply(float p) { setter(evaluate(startValue, endValue, p)); }
+    }
+}
+
+namespace DG.Tweening.Plugins.Options
+{
+    /// <summary>Options of vector tweens: snapping rounds every component to a whole number.</summary>
+    public struct VectorOptions
+    {
+        public bool snapping;
+    }
+
+    /// <summary>Options of path tweens: the waypoints flattened into a polyline at startup.</summary>
+    public struct PathOptions
+    {
+        public PathType pathType;
+        public PathMode pathMode;
+        public int resolution;
+        internal Vector3[] points;
+        internal float[] lengths; // lengths[i]: path length from points[0] to points[i]
+    }
+}
