@@ -100,4 +100,13 @@ public static class Build
         if (o is GameObject go) return go.transform;
         return ((Component)o).transform;
     }
+
+    /// <summary>Makes a UI rect fill its parent's rect.</summary>
+    public static void Stretch(RectTransform rect)
+    {
+        rect.anchorMin = Vector2.zero;
+        rect.anchorMax = Vector2.one;
+        rect.sizeDelta = Vector2.zero;
+        rect.anchoredPosition = Vector2.zero;
+    }
 }

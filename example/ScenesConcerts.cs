@@ -1,6 +1,7 @@
 // The start's scenes (not game code): "Concerts", the gallery of city discs, a city's concert discs and a
 // concert's five songs.
 using UnityEngine;
+using UnityEngine.UI;
 using static Build;
 
 public static partial class Scenes
@@ -24,8 +25,7 @@ public static partial class Scenes
     {
         HUDCity c = Add<HUDCity>(g, "hudCity");
         Share(ref c.gameCamera, g.gameCamera);
-        Nest(c.scrollRect, c.scrollBar);
-        Nest(c.scrollBar, c.container);
+        DiscCanvas(c, c.scrollRect, c.scrollBar, c.container, g.gameCamera);
 
         // The city disc template, copied into the container; a tap opens the city's concerts.
         DiscCity d = Add<DiscCity>(c.container, "discCity");
@@ -41,8 +41,7 @@ public static partial class Scenes
     {
         HUDConcert c = Add<HUDConcert>(g, "hudConcert");
         Share(ref c.gameCamera, g.gameCamera);
-        Nest(c.scrollRect, c.scrollBar);
-        Nest(c.scrollBar, c.container);
+        DiscCanvas(c, c.scrollRect, c.scrollBar, c.container, g.gameCamera);
 
         // The concert disc template; a tap opens the concert's songs (locked discs disable their button).
         DiscConcert d = Add<DiscConcert>(c.container, "discConcert");
@@ -61,10 +60,34 @@ public static partial class Scenes
     {
         HUDConcertContent c = Add<HUDConcertContent>(g, "hudConcertContent");
         Share(ref c.gameCamera, g.gameCamera);
+        WorldCanvas(c, new Vector2(Screen.width, Screen.height), g.gameCamera);
         Nest(c.scrollRectSongs, c.scrollBarSongs);
         Nest(c.scrollBarSongs, c.containerSong);
         // The song row template; Awake copies it five times into containerSong.
         c.songCell = Add<SongCell>(c.containerSong, "songCell");
         return c;
+    }
+
+    /// <summary>A disc carousel is a world-space canvas one disc wide (a disc is Screen.height / 2.7 px, as
+    /// the views size it) and a screen high, so the disc in view is centred; its list scrolls from the left
+    /// edge of the view (pivots at the top left).</summary>
+    static void DiscCanvas(Component panel, ScrollRect scrollRect, RectTransform scrollBar, RectTransform container, Camera camera)
+    {
+        WorldCanvas(panel, new Vector2(Screen.height / 2.7f, Screen.height), camera);
+        Stretch(scrollRect.GetComponent<RectTransform>());
+        Nest(scrollRect, scrollBar);
+        Nest(scrollBar, container);
+        scrollBar.pivot = new Vector2(0, 1);
+        container.pivot = new Vector2(0, 1);
+    }
+
+    /// <summary>A world-space canvas of that size in pixels, scaled so a pixel is a screen pixel in the
+    /// camera's view.</summary>
+    static void WorldCanvas(Component panel, Vector2 size, Camera camera)
+    {
+        RectTransform rect = panel.GetComponent<RectTransform>();
+        rect.sizeDelta = size;
+        float scale = camera.orthographicSize * 2f / Screen.height;
+        rect.localScale = new Vector3(scale, scale, 1);
     }
 }

@@ -1,22 +1,11 @@
 // The start's scenes (not game code): "Game", three buttons in their lanes, a pool of falling notes and the
-// area below the buttons where missed notes go; and the HUD's play panels (hudUpdate, hudGame).
+// area below the buttons where missed notes go.
 using UnityEngine;
 using static Build;
 
 public static partial class Scenes
 {
     const int NotePool = 30;
-
-    static HUDUpdate BuildUpdate(GameObject hud, Camera camera)
-    {
-        return Add<HUDUpdate>(hud, "hudUpdate");
-    }
-
-    static HUDGame BuildHUDGame(GameObject hud, Camera camera)
-    {
-        // Left active: its Awake hides it until a song starts.
-        return Add<HUDGame>(hud, "hudGame");
-    }
 
     static void BuildGame()
     {

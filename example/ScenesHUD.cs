@@ -24,8 +24,9 @@ public static partial class Scenes
         hud.hudPause = BuildPause(root, camera);
         hud.hudMenu = BuildMenu(root, camera);
         hud.hudWin = BuildWin(root, camera);
-        hud.hudUpdate = BuildUpdate(root, camera);
-        hud.hudGame = BuildHUDGame(root, camera);
+        hud.hudUpdate = Add<HUDUpdate>(root, "hudUpdate");
+        // Left active: its Awake hides it until a song starts.
+        hud.hudGame = Add<HUDGame>(root, "hudGame");
         hud.tutorial = BuildTutorial(root, camera);
 
         // The house-ad banner: a sprite whose tap opens the ad.
@@ -52,6 +53,7 @@ public static partial class Scenes
         Click(p.fbButton, p, "loginFB");
         Click(p.googleButton, p, "loginGoogle");
         Click(p.closeButton, p, "closeProfile");
+        p.closeTextButton.text = "X";
 
         // Profile view: tabs (detail, friends, invite), the detail view and the friends list.
         Nest(p.profileView, p.profileTitle, p.tabBar, p.detailView, p.scrollRectFriends);
@@ -106,6 +108,10 @@ public static partial class Scenes
         Click(p.youtube, p, "showYoutube");
         Click(p.leaderboardButton, p, "showLeaderboard");
         Click(p.buttonLike, p, "addLike");
+        // Labels the scene holds (no code sets them).
+        p.rankingTitle.text = "Ranking";
+        p.rankingTitle2.text = "Ranking";
+        p.leaderboardTitle.text = "\uF091";
 
         p.hudVideo = Add<HUDVideo>(p, "hudVideo");
         p.hudLeaderboard = BuildLeaderboard(p);
@@ -255,6 +261,14 @@ public static partial class Scenes
         Click(w.youtube, w, "showYoutube");
         // loadCell adds the like call itself.
         Button(w.buttonLike);
+        // Labels the scene holds (no code sets them).
+        w.hitsTitle.text = "Hits";
+        w.notesTitle.text = "Combo";
+        w.pointsTitle.text = "Points";
+        w.starsTitle.text = "Stars";
+        w.shareTitle.text = "Share your score";
+        w.shareFTitle.text = "f";
+        w.subTitle.text = "Listen to the full song";
 
         w.hudUnlock = BuildUnlock(w, camera);
         return w;
@@ -269,6 +283,9 @@ public static partial class Scenes
         Nest(u.maskImageUI, u.songImage);
         Nest(u.continueButton, u.continueTextButton);
         Click(u.continueButton, u, "hide");
+        // Labels the scene holds (no code sets them).
+        u.message1.text = "Congratulations!";
+        u.message2.text = "You unlocked a new song";
         return u;
     }
 

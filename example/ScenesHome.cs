@@ -31,6 +31,11 @@ public static partial class Scenes
         root.AddComponent<AudioSource>();
         QuickMatch q = root.AddComponent<QuickMatch>();
         q.gameCamera.tag = "MainCamera";
+        // Labels the scene holds (no code sets them).
+        q.title.text = "Quick match";
+        q.ELicon1.text = "\uF08A";
+        q.ELicon2.text = "\uF067";
+        q.ELicon3.text = "\uF004";
 
         // Tabs: all, favorites, exclusives.
         Nest(q.menuPanel, q.button1, q.button2, q.button3);

@@ -110,10 +110,17 @@ public class GameManager : MonoBehaviour
         Debug.Log("GameManager: pause");
     }
 
+    /// <summary>
+    /// The end of the pause panel's countdown: the game goes on and the HUD shows its pause button again.
+    /// </summary>
     public void resume()
     {
         paused = false;
         Time.timeScale = 1;
+        if (playing)
+        {
+            HUD.Instance.resume();
+        }
         Debug.Log("GameManager: resume");
     }
 

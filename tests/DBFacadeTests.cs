@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 // DBFacade's rules, and the jobs of the content update (2), quick-match lists (4), song card (5), saved
@@ -80,6 +81,25 @@ public class DBFacadeTests
 
         string concerts = s.Run("click buttonConciert", "wait 3", "show Gallery");
         Before(concerts, "Port Azure", "Mount Ember");
+
+        // A first launch with the tutorial already seen: the update runs behind the loading screen,
+        // then Home starts (its ad banner shows).
+        Session first = Harness.Launch();
+        PlayerPrefs.SetInt("tutorial", 1);
+        Assert.Contains("loadingText: Updating content...", first.Run("wait 8.1", "show loadingScreen"));
+        first.Run("wait 3");
+        Assert.Null(GameObject.Find("loadingScreen"));
+        Assert.NotNull(GameObject.Find("buttonAds"));
+        Assert.Equal(6, DBFacade.Instance.getTotalUnlockedSongs());
+
+        // Server down: the update still ends and Home starts, with no content.
+        Session offline = Harness.Launch();
+        PlayerPrefs.SetInt("tutorial", 1);
+        DBFacade.Instance.serverURL = "http://127.0.0.1:1/";
+        offline.Run("wait 9");
+        Assert.Null(GameObject.Find("loadingScreen"));
+        Assert.NotNull(GameObject.Find("buttonAds"));
+        Assert.Empty(DBFacade.Instance.getCities());
     }
 
     [Fact]
@@ -137,8 +157,7 @@ public class DBFacadeTests
         {
             s.Run("wait 0.966", "touch " + x + " 300 Began", "touch " + x + " 300 Ended");
         }
-        string finish = WaitFor(s, "GameManager: finish song 1", 15);
-        Console.Error.WriteLine("OUT>>" + s.Output);
+        string finish = s.Run("wait 9");
         Assert.Contains("notes 3/8", finish);
         int score = DBFacade.Instance.getMaxScoreSong(1).score;
         Assert.True(score > 0);

@@ -50,6 +50,7 @@ public static class Harness
         Session first = Launch();
         string output = first.Run("wait 8.5", "wait 4", "click tutorialFinishButton", "wait 2");
         Assert.DoesNotContain("error:", output);
+        Assert.DoesNotContain("Error: ", first.Output);
         Session home = first.Relaunch();
         home.Run("wait 3");
         return home;

@@ -45,6 +45,7 @@ public class LaunchTests
         Assert.Contains("menuButton/menuIcon: \uEA0D", o);
         Assert.DoesNotContain("tutorialTitle", o);
         Assert.DoesNotContain("error:", s.Output);
+        Assert.DoesNotContain("Error: ", s.Output);
     }
 
     [Fact]
@@ -69,5 +70,6 @@ public class LaunchTests
         Assert.Contains("buttonConciert/buttonTitleConciert0: Conciertos", o);
         Assert.False(HUD.Instance.isTutorial());
         Assert.DoesNotContain("error:", s.Output);
+        Assert.DoesNotContain("Error: ", s.Output);
     }
 }

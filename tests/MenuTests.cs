@@ -71,5 +71,6 @@ public class MenuTests
         Assert.True(home.buttonPlay.GetComponent<tk2dButton>().enabled);
         Assert.Contains("menuButton/menuIcon: \uEA0D", s.Run("show HUD"));
         Assert.DoesNotContain("error:", s.Output);
+        Assert.DoesNotContain("Error: ", s.Output);
     }
 }

@@ -103,14 +103,16 @@ namespace UnityEngine
                 if (Input.current.Length > 0) Input.mousePosition = Input.current[0].position;
 
                 RunStarts();
+                // Fixed steps follow scaled time: one a frame at timeScale 1, none while paused.
+                double fixedStep = Math.Abs(fixedDeltaTime - FrameSeconds) < 1e-6 ? FrameSeconds : fixedDeltaTime;
                 fixedAccumulator += FrameSeconds * timeScale;
-                for (int i = 0; i < 5 && fixedAccumulator >= fixedDeltaTime - Eps; i++)
+                for (int i = 0; i < 5 && fixedAccumulator >= fixedStep - Eps; i++)
                 {
-                    fixedAccumulator -= fixedDeltaTime;
+                    fixedAccumulator -= fixedStep;
                     RunPhase(c => c.FixedUpdate);
                     Physics2D.Step();
                 }
-                if (fixedAccumulator > fixedDeltaTime) fixedAccumulator = 0;
+                if (fixedAccumulator > fixedStep) fixedAccumulator = 0;
                 RunPhase(c => c.Update);
                 RunInvokes();
                 ResumeCoroutines(false);

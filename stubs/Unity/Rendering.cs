@@ -189,10 +189,17 @@ namespace UnityEngine
 
         internal static Bounds WorldBox(Transform t, Bounds local)
         {
+            Transform.Affine m = t.LocalToWorld();
             Vector3 mn = local.min, mx = local.max;
-            Bounds b = new Bounds(t.TransformPoint(mn), Vector3.zero);
+            Vector3 lo = m.Point(mn), hi = lo;
             for (int i = 1; i < 8; i++)
-                b.Encapsulate(t.TransformPoint(new Vector3((i & 1) != 0 ? mx.x : mn.x, (i & 2) != 0 ? mx.y : mn.y, (i & 4) != 0 ? mx.z : mn.z)));
+            {
+                Vector3 p = m.Point(new Vector3((i & 1) != 0 ? mx.x : mn.x, (i & 2) != 0 ? mx.y : mn.y, (i & 4) != 0 ? mx.z : mn.z));
+                lo = Vector3.Min(lo, p);
+                hi = Vector3.Max(hi, p);
+            }
+            Bounds b = new Bounds();
+            b.SetMinMax(lo, hi);
             return b;
         }
     }

@@ -30,7 +30,7 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get { return parentT != null ? parentT.TransformPoint(localPosition) : localPosition; }
+            get { return parentT != null ? parentT.LocalToWorld().Point(localPosition) : localPosition; }
             set { localPosition = parentT != null ? parentT.InverseTransformPoint(value) : value; }
         }
         public Quaternion rotation
@@ -44,11 +44,22 @@ namespace UnityEngine
         public Vector3 up => rotation * Vector3.up;
         public Vector3 right => rotation * Vector3.right;
 
-        public Vector3 TransformPoint(Vector3 p)
+        /// <summary>Local-to-world map as origin and scaled, rotated axes (one walk up the hierarchy).</summary>
+        internal struct Affine
         {
-            Vector3 v = localPosition + localRot * Vector3.Scale(localScl, p);
-            return parentT != null ? parentT.TransformPoint(v) : v;
+            public Vector3 o, x, y, z;
+            public Vector3 Point(Vector3 p) => o + x * p.x + y * p.y + z * p.z;
+            public Vector3 Direction(Vector3 d) => x * d.x + y * d.y + z * d.z;
         }
+        internal Affine LocalToWorld()
+        {
+            var a = new Affine { o = localPosition, x = localRot * new Vector3(localScl.x, 0, 0), y = localRot * new Vector3(0, localScl.y, 0), z = localRot * new Vector3(0, 0, localScl.z) };
+            if (parentT == null) return a;
+            Affine p = parentT.LocalToWorld();
+            return new Affine { o = p.Point(a.o), x = p.Direction(a.x), y = p.Direction(a.y), z = p.Direction(a.z) };
+        }
+
+        public Vector3 TransformPoint(Vector3 p) => LocalToWorld().Point(p);
         public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
         public Vector3 InverseTransformPoint(Vector3 p)
         {
@@ -174,8 +185,13 @@ namespace UnityEngine
         {
             get
             {
-                Vector2 ps = ParentRect.size;
-                Vector2 s = new Vector2(ps.x * (aMax.x - aMin.x) + size.x, ps.y * (aMax.y - aMin.y) + size.y);
+                // The parent's size matters only along a stretched axis (anchorMin != anchorMax).
+                Vector2 s = size;
+                if (aMax.x != aMin.x || aMax.y != aMin.y)
+                {
+                    Vector2 ps = ParentRect.size;
+                    s = new Vector2(ps.x * (aMax.x - aMin.x) + size.x, ps.y * (aMax.y - aMin.y) + size.y);
+                }
                 return new Rect(-piv.x * s.x, -piv.y * s.y, s.x, s.y);
             }
         }
