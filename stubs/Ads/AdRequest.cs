@@ -17,13 +17,13 @@ namespace GoogleMobileAds.Api
     {
         public static readonly AdSize Banner = new AdSize(320, 50);
 
-        public int Width { get; }
-        public int Height { get; }
+        public readonly int width;
+        public readonly int height;
 
         public AdSize(int width, int height)
         {
-            Width = width;
-            Height = height;
+            this.width = width;
+            this.height = height;
         }
     }
 

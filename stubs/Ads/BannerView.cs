@@ -10,9 +10,6 @@ namespace GoogleMobileAds.Api
         private readonly AdPosition position;
         private bool loaded;
 
-        /// <summary>True while the banner is on screen.</summary>
-        public bool IsShown { get; private set; }
-
         public BannerView(string adUnitId, AdSize size, AdPosition position)
         {
             this.adUnitId = adUnitId;
@@ -33,19 +30,16 @@ namespace GoogleMobileAds.Api
             {
                 return;
             }
-            IsShown = true;
             Debug.Log("Ads: banner shown at " + position);
         }
 
         public void Hide()
         {
-            IsShown = false;
             Debug.Log("Ads: banner hidden");
         }
 
         public void Destroy()
         {
-            IsShown = false;
             loaded = false;
         }
     }

@@ -67,6 +67,7 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { var l = new List<T>(); foreach (Component c in InChildren(includeInactive)) if (c is T t) l.Add(t); return l.ToArray(); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { var l = new List<Component>(); foreach (Component c in InChildren(includeInactive)) if (type.IsInstanceOfType(c)) l.Add(c); return l.ToArray(); }
         public T GetComponentInParent<T>() { for (Transform t = rect; t != null; t = t.parentT) if (t.go.activeInHierarchy) { T c = t.go.GetComponent<T>(); if (c != null) return c; } return default(T); }
+        public Component GetComponentInParent(Type type) { for (Transform t = rect; t != null; t = t.parentT) if (t.go.activeInHierarchy) { Component c = t.go.GetComponent(type); if (c != null) return c; } return null; }
         public T[] GetComponentsInParent<T>(bool includeInactive = false) { var l = new List<T>(); for (Transform t = rect; t != null; t = t.parentT) if (includeInactive || t.go.activeInHierarchy) l.AddRange(t.go.GetComponents<T>()); return l.ToArray(); }
 
         IEnumerable<Component> InChildren(bool includeInactive)
