@@ -6,5 +6,4 @@ public class Artist
     public int id;
     public string name;
     public string photo;
-    public int version;
 }

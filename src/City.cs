@@ -7,5 +7,4 @@ public class City
     public string name;
     public string photo;
     public int unlock;
-    public int version;
 }

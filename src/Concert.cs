@@ -11,6 +11,4 @@ public class Concert
     public int unlock;
     public int unlock_song;
     public int required_concert_id;
-    public int[] song_ids = new int[5];
-    public int version;
 }

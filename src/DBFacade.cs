@@ -115,7 +115,7 @@ public class DBFacade : MonoBehaviour
 
     private static Artist readArtist(SqliteDataReader r)
     {
-        return new Artist { id = getInt(r, "id"), name = getString(r, "name"), photo = getString(r, "photo"), version = getInt(r, "version") };
+        return new Artist { id = getInt(r, "id"), name = getString(r, "name"), photo = getString(r, "photo") };
     }
 
     private static Song readSong(SqliteDataReader r)
@@ -134,13 +134,12 @@ public class DBFacade : MonoBehaviour
         song.midi_normal = getString(r, "midi_normal");
         song.midi_hard = getString(r, "midi_hard");
         song.tempo = Convert.ToSingle(r["tempo"]);
-        song.version = getInt(r, "version");
         return song;
     }
 
     private static City readCity(SqliteDataReader r)
     {
-        return new City { id = getInt(r, "id"), name = getString(r, "name"), photo = getString(r, "photo"), version = getInt(r, "version") };
+        return new City { id = getInt(r, "id"), name = getString(r, "name"), photo = getString(r, "photo") };
     }
 
     private static Concert readConcert(SqliteDataReader r)
@@ -153,7 +152,6 @@ public class DBFacade : MonoBehaviour
         concert.unlock = getInt(r, "unlock");
         concert.unlock_song = getInt(r, "unlock_song");
         concert.required_concert_id = getInt(r, "required_concert_id");
-        concert.version = getInt(r, "version");
         return concert;
     }
 
@@ -165,12 +163,6 @@ public class DBFacade : MonoBehaviour
     private static Match readMatch(SqliteDataReader r)
     {
         return new Match { song_id = getInt(r, "song_id"), score = getInt(r, "score"), combo = getInt(r, "combo"), notes = getInt(r, "notes"), difficulty = getInt(r, "difficulty") };
-    }
-
-    private Concert withSongs(Concert concert)
-    {
-        concert.song_ids = query(r => getInt(r, "song_id"), "SELECT song_id FROM concert_song WHERE concert_id = $p0 ORDER BY position", concert.id).ToArray();
-        return concert;
     }
 
     // A concert (alias c) is complete when every one of its songs has a saved match.
@@ -262,12 +254,12 @@ public class DBFacade : MonoBehaviour
     public Concert getConcert(int concert_id)
     {
         List<Concert> list = query(readConcert, "SELECT * FROM concert WHERE id = $p0", concert_id);
-        return list.Count > 0 ? withSongs(list[0]) : null;
+        return list.Count > 0 ? list[0] : null;
     }
 
     public Concert[] getConcerts(int city_id)
     {
-        return query(readConcert, "SELECT * FROM concert WHERE city_id = $p0 ORDER BY id", city_id).ConvertAll(withSongs).ToArray();
+        return query(readConcert, "SELECT * FROM concert WHERE city_id = $p0 ORDER BY id", city_id).ToArray();
     }
 
     /// <summary>

@@ -228,7 +228,8 @@ public class HUDWin : MonoBehaviour {
 		restartTextButton.text = LocalizationText.GetText("restart");
 		shareTitleButton.text = LocalizationText.GetText("share");
 		// The delegate reads the song field when clicked, so it uses the most recently loaded
-		// song.
+		// song. The one of an earlier game is removed first, so a tap toggles the like once.
+		buttonLike.GetComponent<Button>().onClick.RemoveAllListeners();
 		buttonLike.GetComponent<Button>().onClick.AddListener(delegate{addLike(song.id);});
 
 		artistName.text = artist.name;

@@ -17,7 +17,6 @@ public class Song
     public string midi_normal;
     public string midi_hard;
     public float tempo;
-    public int version;
 
     /// <summary>
     /// The number of notes in the chart of the difficulty (1 easy, 2 normal, 3 hard), by the rule

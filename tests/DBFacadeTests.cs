@@ -4,8 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// DBFacade's rules, and the jobs of the content update (2), quick-match lists (4), song card (5), saved
-// match (9) and profile (12), run from the start through the example (Harness, HARNESS.md).
+// DBFacade's rules, and the jobs of the content update (2) and the profile (12), run from the start
+// through the example (Harness).
 public class DBFacadeTests
 {
     // Runs frames until the output holds the text (at most the given seconds); returns the output.
@@ -77,7 +77,6 @@ public class DBFacadeTests
         Assert.True(File.Exists(song.midi_easy) && File.Exists(song.midi_normal) && File.Exists(song.midi_hard));
         Assert.True(File.Exists(db.getArtist(1).photo) && File.Exists(db.getCities()[0].photo));
         Assert.Equal(12, song.getTotalNotes(2));
-        Assert.Equal(new[] { 1, 2, 3, 4, 5 }, db.getConcert(1).song_ids);
 
         string concerts = s.Run("click buttonConciert", "wait 3", "show Gallery");
         Before(concerts, "Port Azure", "Mount Ember");
@@ -100,73 +99,6 @@ public class DBFacadeTests
         Assert.Null(GameObject.Find("loadingScreen"));
         Assert.NotNull(GameObject.Find("buttonAds"));
         Assert.Empty(DBFacade.Instance.getCities());
-    }
-
-    [Fact]
-    public void Job4_QuickMatchLists()
-    {
-        Session s = Harness.LaunchHome();
-        string all = s.Run("click buttonPlay", "wait 3", "show QuickMatch");
-        Assert.Contains(": Got it!", all);
-        Before(all, "Andes Brass", "A Very Long", "Aurora Vale", "Echoes", "Morning Light", "Neon Coast", "City Pulse",
-            "Harbor Lights", "Silver Tides", "Quiet River");
-        Assert.DoesNotContain("Hidden Track", all);
-        Assert.DoesNotContain("Encore", all);
-        Assert.DoesNotContain(": Got it!", s.Run("click buttonBeginMessage", "wait 0.2", "show QuickMatch"));
-
-        Assert.Contains(": No favorites yet", s.Run("click QuickMatch/button2", "wait 0.2", "show QuickMatch"));
-        Assert.Contains(": No exclusive songs yet", s.Run("click QuickMatch/button3", "wait 0.2", "show QuickMatch"));
-        DBFacade.Instance.setLike(3);
-        string favorites = s.Run("click QuickMatch/button2", "wait 0.2", "show containerSong");
-        Assert.Contains("Neon Coast", favorites);
-        Assert.Contains("Harbor Lights", favorites);
-        Assert.DoesNotContain("Morning Light", favorites);
-    }
-
-    [Fact]
-    public void Job5_SongCardLikeAndBestScore()
-    {
-        Session s = Harness.LaunchHome();
-        DBFacade.Instance.saveMatch(new Match { song_id = 1, score = 240, combo = 8, notes = 8, difficulty = 1 });
-        s.Run("click buttonPlay", "wait 3");
-        // All tab rows: A Very Long..., Echoes, Morning Light...
-        string card = s.Run("click songCell(Clone)#3", "wait 2", "show hudPlay");
-        Assert.Contains("Morning Light", card);
-        Assert.Contains("Aurora Vale", card);
-        Assert.Contains("(0:12)", card);
-        Assert.Contains(": 240", card);
-        Assert.Contains("\uF005\uF005\uF005\uF005\uF005", card);
-        Assert.Contains("\uF08A", card);
-
-        Assert.Contains("\uF004", s.Run("click buttonLike", "show hudPlay"));
-        Assert.True(DBFacade.Instance.checkLike(1));
-        Assert.Contains("\uF08A", s.Run("click buttonLike", "show hudPlay"));
-        Assert.False(DBFacade.Instance.checkLike(1));
-    }
-
-    [Fact]
-    public void Job9_SavedMatchShowsOnTheCardAndTheProfile()
-    {
-        Session s = Harness.LaunchHome();
-        s.Run("click profileButton", "wait 1", "click fbButton", "wait 2", "click closeButton", "wait 1");
-        s.Run("click buttonPlay", "wait 3", "click songCell(Clone)#3", "wait 2", "click hudPlay/buttonPlay");
-        WaitFor(s, "GameManager: start song 1", 10);
-        // Easy chart: lanes 0, 1, 2 on their buttons 3, 4 and 5 s after the start line (the third a super note).
-        s.Run("wait 1.95");
-        foreach (int x in new[] { 180, 540, 900 })
-        {
-            s.Run("wait 0.966", "touch " + x + " 300 Began", "touch " + x + " 300 Ended");
-        }
-        string finish = s.Run("wait 9");
-        Assert.Contains("notes 3/8", finish);
-        int score = DBFacade.Instance.getMaxScoreSong(1).score;
-        Assert.True(score > 0);
-
-        string card = s.Run("click hudWin/continueButton", "wait 3", "click songCell(Clone)#3", "wait 2", "show hudPlay");
-        Assert.Contains(": " + score, card);
-        string profile = s.Run("click profileButton", "wait 2", "show hudProfile");
-        Assert.Contains("totalPlayedSongs: 1", profile);
-        Assert.Contains("points: " + score + " Points", profile);
     }
 
     [Fact]

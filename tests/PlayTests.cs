@@ -190,12 +190,22 @@ public class PlayTests
         Assert.Contains("GameManager: finish song 2 score 0 combo 0 notes 0/8", song.At(11.5));
         Assert.Equal(50, DBFacade.Instance.getMaxScoreSong(2).score);
 
-        // Continue: back to the list; the card shows the best score.
+        // Like (once a tap, also after a restart), share and the links.
+        Assert.Contains("like: \uF004", s.Run("click hudWin/buttonLike", "show hudWin"));
+        Assert.True(DBFacade.Instance.checkLike(2));
+        Assert.Contains("FB.ShareLink", s.Run("click hudWin/shareButton"));
+        Assert.Contains("OpenURL https://example.com/spotify/song2", s.Run("click hudWin/spotify"));
+        Assert.Contains("OpenURL https://example.com/youtube/song2", s.Run("click hudWin/youtube"));
+
+        // Continue: back to the list; the card shows the best score, the profile the played song and points.
         s.Run("click hudWin/continueButton", "wait 2");
         Assert.NotNull(GameObject.Find("QuickMatch"));
         Assert.Null(GameObject.Find("hudWin"));
         o = s.Run("click containerSong/songCell(Clone)#1", "wait 1.5", "show hudPlay/songCell");
         Assert.Contains("points: 50", o);
+        o = s.Run("click menuButton", "wait 1", "click profileButton", "wait 1", "click fbButton", "wait 2", "show hudProfile");
+        Assert.Contains("totalPlayedSongs: 1", o);
+        Assert.Contains("points: 50 Points", o);
         Assert.DoesNotContain("error:", s.Output);
     }
 

@@ -1,5 +1,6 @@
 // Jobs 4 and 5: the quick-match list (All, Favorites, Exclusives tabs: letter separators, artist rows, song
-// rows, the empty notices, the first-time hint) and the song card opened from a song row.
+// rows, the empty notices, the first-time hint) and the song card opened from a song row (title, artist,
+// duration, best score and stars, like, difficulty tabs, links).
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -65,6 +66,7 @@ public class QuickMatchTests
     public void SongRowOpensTheSongCard()
     {
         Session s = Harness.LaunchHome();
+        DBFacade.Instance.saveMatch(new Match { song_id = 1, score = 240, combo = 8, notes = 8, difficulty = 1 });
         s.Run("click buttonPlay", "wait 2", "click containerSong/songCell(Clone)#1", "wait 1.5");
         Assert.Equal(GameSection.QuickMatchPlay, HUD.Instance.getSection());
         string[] card = s.Show("hudPlay/songCell");
@@ -81,6 +83,19 @@ public class QuickMatchTests
         card = s.Show("hudPlay/songCell");
         Assert.Contains("songTitle: Morning Light", card);
         Assert.Contains("artistName: Aurora Vale", card);
+        // The best match: its score and stars (8 of the easy chart's 8 notes).
+        Assert.Contains("points: 240", card);
+        Assert.Contains("stars: \uF005\uF005\uF005\uF005\uF005", card);
+
+        // The like toggles and is stored; the difficulty tab is stored; the links open their URLs.
+        Assert.Contains("buttonLike/like: \uF004", s.Run("click hudPlay/buttonLike", "show hudPlay/songCell"));
+        Assert.True(DBFacade.Instance.checkLike(1));
+        Assert.Contains("buttonLike/like: \uF08A", s.Run("click hudPlay/buttonLike", "show hudPlay/songCell"));
+        Assert.False(DBFacade.Instance.checkLike(1));
+        s.Run("click hudPlay/button3");
+        Assert.Equal(3, PlayerPrefs.GetInt("difficult"));
+        Assert.Contains("OpenURL https://example.com/spotify/song1", s.Run("click hudPlay/spotify"));
+        Assert.Contains("OpenURL https://example.com/youtube/song1", s.Run("click hudPlay/youtube"));
         Assert.DoesNotContain("error:", s.Output);
     }
 }
