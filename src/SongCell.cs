@@ -70,7 +70,7 @@ public class SongCell : MonoBehaviour
             {
                 yield break;
             }
-            Texture2D texture = Resize(localFile.texture, maskImage.width, maskImage.height);
+            Texture2D texture = HUD.Instance.Resize(localFile.texture, maskImage.width, maskImage.height);
             artistImage.sprite = Sprite.Create(texture, new Rect(0, 0, maskImage.width, maskImage.height), Vector2.zero);
             maskImageUI.rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, size.x * 0.05f, size.y * 0.75f);
             maskImageUI.rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, size.y * 0.125f, size.y * 0.75f);
@@ -132,21 +132,5 @@ public class SongCell : MonoBehaviour
             text += i < full ? sfull : sempty;
         }
         return text;
-    }
-
-    public Texture2D Resize(Texture2D source, int newWidth, int newHeight)
-    {
-        source.filterMode = FilterMode.Point;
-        RenderTexture rt = RenderTexture.GetTemporary(newWidth, newHeight);
-        rt.filterMode = FilterMode.Point;
-        // ReadPixels copies from the active render texture, so rt stays active until the read.
-        RenderTexture.active = rt;
-        Graphics.Blit(source, rt);
-        Texture2D nTex = new Texture2D(newWidth, newHeight);
-        nTex.ReadPixels(new Rect(0, 0, newWidth, newHeight), 0, 0);
-        nTex.Apply();
-        RenderTexture.active = null;
-        RenderTexture.ReleaseTemporary(rt);
-        return nTex;
     }
 }
