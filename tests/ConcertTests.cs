@@ -1,5 +1,5 @@
-// Job 10: concerts. City discs, a city's concert discs, a concert's five songs, a song -> its card; back at
-// every level.
+// Job 10: concerts. City discs (swipe, locked city, complete count), a city's concert discs, a concert's five
+// songs, a song -> its card; back at every level.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -17,6 +17,14 @@ public class ConcertTests
         Assert.Contains("galleryTitle: Concerts", shown);
         Assert.Contains("hudCity/scrollRect/scrollBar/container/discCity(Clone)/titleDisc: Port Azure", shown);
         Assert.Contains("hudCity/scrollRect/scrollBar/container/discCity(Clone)/titleDisc: Mount Ember", shown);
+        Assert.Contains("hudCity/scrollRect/scrollBar/container/discCity(Clone)/completeText: 0/2", shown);
+
+        // A swipe brings Mount Ember into view (its complete count shows); it is locked, so a tap does
+        // nothing. A swipe back returns to Port Azure.
+        Assert.Contains("discCity(Clone)/completeText: 0/1", s.Run("touch 900 960 Began", "touch 200 960 Ended", "wait 1", "show hudCity"));
+        s.Run("click discCity(Clone)#2", "wait 2");
+        Assert.Equal(GameSection.ConcertCity, HUD.Instance.getSection());
+        Assert.Contains("discCity(Clone)/completeText: 0/2", s.Run("touch 200 960 Began", "touch 900 960 Ended", "wait 1", "show hudCity"));
 
         // Port Azure -> its concerts: Opening Night open, Second Stage locked, and the "soon" disc.
         s.Run("click discCity(Clone)#1", "wait 2");
