@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine.Events;
-using UnityEngine.SceneManagement;
+using UnityEngine.Networking;
 
 namespace UnityEngine
 {
@@ -20,39 +20,29 @@ namespace UnityEngine
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<InvokeCall> invokes = new List<InvokeCall>();
-        static readonly List<(Object obj, double due)> destroyQueue = new List<(Object, double)>();
-        static readonly List<(string name, AsyncOperation op)> sceneQueue = new List<(string, AsyncOperation)>();
+        static readonly List<Object> destroyQueue = new List<Object>();
+        static readonly List<string> sceneQueue = new List<string>();
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
-        static readonly List<string> builderOrder = new List<string>();
         static long invokeSeq;
         static double fixedAccumulator;
 
-        internal static string sceneName = "";
-        internal static bool inFrame, quitRequested;
-        internal static double time, unscaledTime, sceneLoadTime;
-        internal static float timeScale = 1f, deltaTime, unscaledDeltaTime, fixedDeltaTime = 1f / 60f;
-        internal static int frameCount, errorCount;
-        internal static int screenW = 1080, screenH = 1920;
+        internal static bool inFrame;
+        internal static double time;
+        internal static float timeScale = 1f, deltaTime, unscaledDeltaTime;
+        internal static int frameCount;
         internal static string dataPath;
         internal static Assembly gameAssembly;
         internal static TextWriter output = Console.Out;
         internal static Touch[] pendingTouches = new Touch[0];
-        internal static event Action resetting;
 
-        sealed class InvokeCall { public MonoBehaviour owner; public string method; public double due; public float repeat; public long seq; }
+        sealed class InvokeCall { public MonoBehaviour owner; public string method; public double due; public long seq; }
 
         internal static void Write(string line) => output?.WriteLine(line);
         internal static bool IsGameType(Type t) => gameAssembly != null && t.Assembly == gameAssembly;
 
         // ---------------------------------------------------------------- host
 
-        internal static void RegisterScene(string name, Action build)
-        {
-            if (!builders.ContainsKey(name)) builderOrder.Add(name);
-            builders[name] = build;
-        }
-        internal static int SceneIndex(string name) => builderOrder.IndexOf(name);
-        internal static string SceneName(int index) => index >= 0 && index < builderOrder.Count ? builderOrder[index] : "#" + index;
+        internal static void RegisterScene(string name, Action build) => builders[name] = build;
 
         internal static void Reset()
         {
@@ -66,56 +56,42 @@ namespace UnityEngine
             sceneQueue.Clear();
             Physics2D.Reset();
             Web.Clear();
-            time = unscaledTime = sceneLoadTime = fixedAccumulator = 0;
+            time = fixedAccumulator = 0;
             timeScale = 1f;
             deltaTime = unscaledDeltaTime = 0f;
-            fixedDeltaTime = 1f / 60f;
-            frameCount = errorCount = 0;
+            frameCount = 0;
             pendingTouches = new Touch[0];
             Input.current = new Touch[0];
             Input.multiTouchEnabled = true;
-            Input.mousePosition = Vector3.zero;
             PlayerPrefs.Unload();
-            sceneName = "";
-            screenW = 1080;
-            screenH = 1920;
-            Random.InitState(1);
-            RenderTexture.active = null;
-            quitRequested = false;
-            SceneManager.ClearEvents();
-            resetting?.Invoke();
         }
 
         internal static void Step()
         {
             if (inFrame) throw new InvalidOperationException("EngineHost.Step was called inside a frame.");
-            Web.CompleteAll(TimeSpan.FromSeconds(EngineHost.WebTimeout));
+            Web.CompleteAll(TimeSpan.FromSeconds(15));
             inFrame = true;
             try
             {
                 frameCount++;
                 unscaledDeltaTime = (float)FrameSeconds;
                 deltaTime = (float)(FrameSeconds * timeScale);
-                unscaledTime += FrameSeconds;
                 time += FrameSeconds * timeScale;
                 Input.current = pendingTouches;
                 pendingTouches = new Touch[0];
-                if (Input.current.Length > 0) Input.mousePosition = Input.current[0].position;
 
                 RunStarts();
-                // Fixed steps follow scaled time: one a frame at timeScale 1, none while paused.
-                double fixedStep = Math.Abs(fixedDeltaTime - FrameSeconds) < 1e-6 ? FrameSeconds : fixedDeltaTime;
+                // Fixed steps (the 2D trigger test) follow scaled time: one a frame at timeScale 1, none while paused.
                 fixedAccumulator += FrameSeconds * timeScale;
-                for (int i = 0; i < 5 && fixedAccumulator >= fixedStep - Eps; i++)
+                for (int i = 0; i < 5 && fixedAccumulator >= FrameSeconds - Eps; i++)
                 {
-                    fixedAccumulator -= fixedStep;
-                    RunPhase(c => c.FixedUpdate);
+                    fixedAccumulator -= FrameSeconds;
                     Physics2D.Step();
                 }
-                if (fixedAccumulator > fixedStep) fixedAccumulator = 0;
+                if (fixedAccumulator > FrameSeconds) fixedAccumulator = 0;
                 RunPhase(c => c.Update);
                 RunInvokes();
-                ResumeCoroutines(false);
+                ResumeCoroutines();
                 RunPhase(c => c.LateUpdate);
                 EndOfFrame();
             }
@@ -150,7 +126,7 @@ namespace UnityEngine
 
         sealed class Callbacks
         {
-            public MethodInfo Awake, Start, Update, LateUpdate, FixedUpdate, OnEnable, OnDisable, OnDestroy, OnTriggerEnter2D, OnTriggerExit2D;
+            public MethodInfo Awake, Start, Update, LateUpdate, OnEnable, OnDisable, OnDestroy, OnTriggerEnter2D, OnTriggerExit2D;
         }
         static readonly Dictionary<Type, Callbacks> callbacks = new Dictionary<Type, Callbacks>();
 
@@ -160,7 +136,7 @@ namespace UnityEngine
             c = new Callbacks
             {
                 Awake = FindMethod(t, "Awake"), Start = FindMethod(t, "Start"), Update = FindMethod(t, "Update"),
-                LateUpdate = FindMethod(t, "LateUpdate"), FixedUpdate = FindMethod(t, "FixedUpdate"),
+                LateUpdate = FindMethod(t, "LateUpdate"),
                 OnEnable = FindMethod(t, "OnEnable"), OnDisable = FindMethod(t, "OnDisable"), OnDestroy = FindMethod(t, "OnDestroy"),
                 OnTriggerEnter2D = FindMethod(t, "OnTriggerEnter2D", typeof(Collider2D)),
                 OnTriggerExit2D = FindMethod(t, "OnTriggerExit2D", typeof(Collider2D)),
@@ -191,7 +167,7 @@ namespace UnityEngine
             object r;
             try { r = m.Invoke(b, BindingFlags.DoNotWrapExceptions, null, args, null); }
             catch (Exception e) { Debug.LogException(e); return; }
-            if (r is IEnumerator routine && !b.destroyed && b.go.activeInHierarchy) StartCoroutine(b, routine, m.Name);
+            if (r is IEnumerator routine && !b.destroyed && b.go.activeInHierarchy) StartCoroutine(b, routine);
         }
 
         internal static void Activate(GameObject go)
@@ -226,7 +202,7 @@ namespace UnityEngine
             foreach (Component c in go.components.ToArray())
                 if (c is MonoBehaviour b && !b.destroyed)
                 {
-                    StopCoroutines(b, x => true);
+                    StopCoroutines(b);
                     if (b.onEnableCalled)
                     {
                         b.onEnableCalled = false;
@@ -311,18 +287,14 @@ namespace UnityEngine
             if (c is Collider2D col) Physics2D.colliders.Add(col);
         }
 
-        /// <summary>
-        /// What a scene would hold: each null public field of an engine or plug-in type gets a new child object
-        /// named after the field (carrying a component of that type; a GameObject field gets the child itself,
-        /// a Transform field its transform); Texture2D, Sprite and AudioClip fields get blank assets. Arrays,
-        /// abstract types and the game's own types are left alone.
-        /// </summary>
+        /// <summary>What a scene would hold: each null public field of an engine or plug-in component type gets a
+        /// new child object named after the field; Texture2D, Sprite and AudioClip fields get blank assets.</summary>
         static void FillSceneFields(Component c)
         {
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
                 Type t = f.FieldType;
-                if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsDefined(typeof(HideInInspector), true)) continue;
+                if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                 if (!typeof(Object).IsAssignableFrom(t) || t.IsAbstract || IsGameType(t)) continue;
                 if (t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour)) continue;
                 if (!ReferenceEquals(f.GetValue(c), null)) continue;
@@ -346,31 +318,22 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- SendMessage
 
-        internal static bool SendMessage(GameObject go, string methodName, object value, SendMessageOptions options)
+        internal static void SendMessage(GameObject go, string methodName)
         {
             bool any = false;
             foreach (Component c in go.components.ToArray())
             {
                 if (!(c is MonoBehaviour b) || b.destroyed) continue;
-                MethodInfo m = MessageMethod(b.GetType(), methodName, value);
+                MethodInfo m = MessageMethod(b.GetType(), methodName);
                 if (m == null) continue;
                 any = true;
-                Call(b, m, Arguments(m, value));
+                Call(b, m, m.GetParameters().Length == 0 ? null : new object[] { null });
             }
-            if (!any && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-            return any;
+            if (!any) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
-        /// <summary>Calls methodName (any visibility, 0 or 1 parameter) and returns its result.</summary>
-        internal static object CallMethod(MonoBehaviour b, string methodName, object value, out bool found)
-        {
-            MethodInfo m = MessageMethod(b.GetType(), methodName, value);
-            found = m != null;
-            return m == null ? null : m.Invoke(b, BindingFlags.DoNotWrapExceptions, null, Arguments(m, value), null);
-        }
-
-        static MethodInfo MessageMethod(Type t, string name, object value)
+        // The 0-parameter method of that name, else a 1-parameter one that takes null (any visibility).
+        static MethodInfo MessageMethod(Type t, string name)
         {
             MethodInfo none = null, one = null;
             for (Type k = t; k != null && k != typeof(MonoBehaviour); k = k.BaseType)
@@ -379,35 +342,18 @@ namespace UnityEngine
                     if (m.Name != name || m.IsGenericMethodDefinition) continue;
                     ParameterInfo[] ps = m.GetParameters();
                     if (ps.Length == 0) { if (none == null) none = m; }
-                    else if (ps.Length == 1 && one == null && Accepts(ps[0].ParameterType, value)) one = m;
+                    else if (ps.Length == 1 && one == null && (!ps[0].ParameterType.IsValueType || Nullable.GetUnderlyingType(ps[0].ParameterType) != null)) one = m;
                 }
-            return value != null ? one ?? none : none ?? one;
-        }
-
-        static bool Accepts(Type p, object value)
-        {
-            if (value == null) return !p.IsValueType || Nullable.GetUnderlyingType(p) != null;
-            if (p.IsInstanceOfType(value)) return true;
-            return value is IConvertible && (p.IsPrimitive || p == typeof(string)) && !(value is string) && p != typeof(bool);
-        }
-
-        static object[] Arguments(MethodInfo m, object value)
-        {
-            ParameterInfo[] ps = m.GetParameters();
-            if (ps.Length == 0) return null;
-            Type p = ps[0].ParameterType;
-            if (value == null || p.IsInstanceOfType(value)) return new[] { value };
-            return new[] { Convert.ChangeType(value, p, System.Globalization.CultureInfo.InvariantCulture) };
+            return none ?? one;
         }
 
         // ---------------------------------------------------------------- Invoke
 
-        internal static void AddInvoke(MonoBehaviour b, string method, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour b, string method, float delay)
         {
-            invokes.Add(new InvokeCall { owner = b, method = method, due = time + Math.Max(0f, delay), repeat = repeat, seq = ++invokeSeq });
+            invokes.Add(new InvokeCall { owner = b, method = method, due = time + Math.Max(0f, delay), seq = ++invokeSeq });
         }
         internal static void CancelInvoke(MonoBehaviour b, string method) => invokes.RemoveAll(i => ReferenceEquals(i.owner, b) && (method == null || i.method == method));
-        internal static bool IsInvoking(MonoBehaviour b, string method) => invokes.Exists(i => ReferenceEquals(i.owner, b) && (method == null || i.method == method));
 
         /// <summary>Due calls by due time then call order; they run whether the script is enabled or its
         /// object active (only Destroy or CancelInvoke stop them), as in the engine.</summary>
@@ -418,8 +364,8 @@ namespace UnityEngine
             foreach (InvokeCall call in due)
             {
                 if (!invokes.Contains(call)) continue;
-                if (call.owner.destroyed) { invokes.Remove(call); continue; }
-                if (call.repeat > 0) call.due += call.repeat; else invokes.Remove(call);
+                invokes.Remove(call);
+                if (call.owner.destroyed) continue;
                 MethodInfo m = FindMethod(call.owner.GetType(), call.method);
                 if (m == null) Debug.LogError("Trying to Invoke method: " + call.owner.GetType().Name + "." + call.method + " couldn't be called.");
                 else Call(call.owner, m);
@@ -428,7 +374,7 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- coroutines
 
-        internal static Coroutine StartCoroutine(MonoBehaviour b, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour b, IEnumerator routine)
         {
             if (routine == null) throw new NullReferenceException("routine is null");
             if (b.destroyed || !b.go.activeInHierarchy)
@@ -436,16 +382,16 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + b.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = b, root = routine, methodName = methodName };
+            var c = new Coroutine { owner = b };
             c.stack.Push(routine);
             coroutines.Add(c);
             Advance(c);
             return c;
         }
 
-        internal static void StopCoroutines(MonoBehaviour b, Predicate<Coroutine> which)
+        internal static void StopCoroutines(MonoBehaviour b)
         {
-            foreach (Coroutine c in coroutines) if (!c.done && ReferenceEquals(c.owner, b) && which(c)) c.done = true;
+            foreach (Coroutine c in coroutines) if (!c.done && ReferenceEquals(c.owner, b)) c.done = true;
         }
 
         /// <summary>Runs the coroutine to its next yield; a yielded IEnumerator runs nested at once.</summary>
@@ -471,45 +417,36 @@ namespace UnityEngine
                 object y = top.Current;
                 c.waitFor = y;
                 c.yieldFrame = frameCount;
-                if (y is WaitForSeconds w) { c.resumeAt = time + w.seconds; return; }
-                if (y is CustomYieldInstruction) return;
                 if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
                 return;
             }
         }
 
-        /// <summary>Whether the coroutine's yield lets it go on now; never in the frame it yielded, except
-        /// WaitForEndOfFrame at the end of that frame.</summary>
-        static bool Ready(Coroutine c, bool endOfFrame)
+        /// <summary>Whether the coroutine's yield lets it go on now (never in the frame it yielded).</summary>
+        static bool Ready(Coroutine c)
         {
             object w = c.waitFor;
-            if (w is WaitForEndOfFrame) return endOfFrame;
-            if (endOfFrame || frameCount <= c.yieldFrame) return false;
-            if (w == null) return true;
-            if (w is WaitForSeconds) return time >= c.resumeAt - Eps;
-            if (w is CustomYieldInstruction y) return !y.keepWaiting;
-            if (w is AsyncOperation op) return op.isDone;
+            if (frameCount <= c.yieldFrame) return false;
+            if (w is WWW www) return www.isDone;
+            if (w is UnityWebRequestAsyncOperation op) return op.done;
             if (w is Coroutine other) return other.done;
             return true;
         }
 
-        static void ResumeCoroutines(bool endOfFrame)
+        static void ResumeCoroutines()
         {
             foreach (Coroutine c in coroutines.ToArray())
             {
                 if (c.done) continue;
                 if (c.owner.destroyed || !c.owner.go.activeInHierarchy) { c.done = true; continue; }
-                bool ready;
-                try { ready = Ready(c, endOfFrame); }
-                catch (Exception e) { Debug.LogException(e); c.done = true; continue; }
-                if (ready) Advance(c);
+                if (Ready(c)) Advance(c);
             }
             coroutines.RemoveAll(c => c.done);
         }
 
         // ---------------------------------------------------------------- Destroy and scenes
 
-        internal static void Destroy(Object obj, float t)
+        internal static void Destroy(Object obj)
         {
             if (ReferenceEquals(obj, null) || obj.destroyed) return;
             if (obj is Transform)
@@ -517,8 +454,7 @@ namespace UnityEngine
                 Debug.LogError("Can't destroy Transform component of '" + obj.name + "'. If you want to destroy the game object, please call 'Destroy' on the game object instead.");
                 return;
             }
-            if (t > 0) destroyQueue.Add((obj, time + t));
-            else if (inFrame) destroyQueue.Add((obj, time));
+            if (inFrame) destroyQueue.Add(obj);
             else DestroyNow(obj);
         }
 
@@ -547,7 +483,7 @@ namespace UnityEngine
                 foreach (Component c in g.components.ToArray())
                     if (c is MonoBehaviour b && !b.destroyed)
                     {
-                        StopCoroutines(b, x => true);
+                        StopCoroutines(b);
                         CancelInvoke(b, null);
                         if (b.awoken) Call(b, CallbacksOf(b.GetType()).OnDestroy);
                     }
@@ -565,7 +501,7 @@ namespace UnityEngine
         {
             if (c is MonoBehaviour b)
             {
-                StopCoroutines(b, x => true);
+                StopCoroutines(b);
                 CancelInvoke(b, null);
                 if (b.onEnableCalled) { b.onEnableCalled = false; Call(b, CallbacksOf(b.GetType()).OnDisable); }
                 if (b.awoken) Call(b, CallbacksOf(b.GetType()).OnDestroy);
@@ -574,46 +510,40 @@ namespace UnityEngine
             c.destroyed = true;
         }
 
-        internal static void LoadScene(string name, AsyncOperation op)
+        internal static void LoadScene(string name)
         {
-            if (inFrame) sceneQueue.Add((name, op));
-            else DoLoadScene(name, op);
+            if (inFrame) sceneQueue.Add(name);
+            else DoLoadScene(name);
         }
 
-        static void DoLoadScene(string name, AsyncOperation op)
+        static void DoLoadScene(string name)
         {
             if (!builders.TryGetValue(name, out Action build))
             {
                 Debug.LogError("Scene '" + name + "' couldn't be loaded: no builder is registered under that name (EngineHost.RegisterScene).");
-                op?.Complete();
                 return;
             }
             foreach (GameObject r in roots.ToArray()) if (!r.dontDestroy) DestroyNow(r);
-            sceneName = name;
-            sceneLoadTime = time;
             if (inFrame)
             {
                 try { build(); } catch (Exception e) { Debug.LogException(e); }
             }
             else build();
-            SceneManager.RaiseLoaded();
-            op?.Complete();
         }
 
         static void EndOfFrame()
         {
-            ResumeCoroutines(true);
             for (int pass = 0; pass < 20; pass++)
             {
-                var due = destroyQueue.FindAll(d => d.due <= time + Eps);
-                destroyQueue.RemoveAll(d => d.due <= time + Eps);
-                foreach (var d in due) DestroyNow(d.obj);
+                var due = new List<Object>(destroyQueue);
+                destroyQueue.Clear();
+                foreach (Object d in due) DestroyNow(d);
                 bool loaded = false;
                 if (sceneQueue.Count > 0)
                 {
-                    var s = sceneQueue[0];
+                    string s = sceneQueue[0];
                     sceneQueue.RemoveAt(0);
-                    DoLoadScene(s.name, s.op);
+                    DoLoadScene(s);
                     loaded = true;
                 }
                 if (due.Count == 0 && !loaded) break;
@@ -622,14 +552,9 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- Instantiate
 
-        /// <summary>
-        /// A deep copy of the original's whole object tree, the root named "&lt;name&gt;(Clone)". Components of
-        /// the game's types are made fresh (private fields keep their initial values) and get their public and
-        /// [SerializeField] fields of serializable types; engine and plug-in components get all their fields.
-        /// Object references into the copied tree (also inside arrays and lists) point at the copies; UnityEvents
-        /// start empty. The copy wakes (Awake, OnEnable) if it ends up active.
-        /// </summary>
-        internal static Object Instantiate(Object original, Transform parent, bool worldSpace, (Vector3, Quaternion)? pose)
+        /// <summary>A deep copy of the original's object tree, the root named "&lt;name&gt;(Clone)"; references into
+        /// the tree point at the copies, UnityEvents start empty, and the copy wakes if it is active.</summary>
+        internal static Object Instantiate(Object original, Transform parent)
         {
             if (ReferenceEquals(original, null) || original.destroyed) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original as Component)?.go;
@@ -645,15 +570,14 @@ namespace UnityEngine
             Transform ct = clone.transform;
             if (parent != null && !parent.destroyed) { ct.parentT = parent; parent.children.Add(ct); }
             else roots.Add(clone);
-            if (pose != null) { ct.position = pose.Value.Item1; ct.rotation = pose.Value.Item2; }
-            else if (ct.parentT == null || worldSpace) { ct.position = src.transform.position; ct.rotation = src.transform.rotation; }
+            if (ct.parentT == null) { ct.position = src.transform.position; ct.rotation = src.transform.rotation; }
             if (clone.activeInHierarchy) Activate(clone);
             return original is GameObject ? clone : (Object)map[original];
         }
 
         static GameObject CloneTree(GameObject src, Dictionary<object, object> map, List<(Component, Component)> pairs)
         {
-            var g = new GameObject(src.name, false) { tag = src.tag, layer = src.layer };
+            var g = new GameObject(src.name, false) { tag = src.tag };
             g.activeFlag = src.activeFlag;
             var st = (RectTransform)src.transform;
             var dt = (RectTransform)g.transform;
@@ -693,13 +617,13 @@ namespace UnityEngine
             }
         }
 
-        // A field the engine's serializer keeps for a game script: public or [SerializeField], of a serializable type.
+        // A field the engine's serializer keeps for a game script: public, of a serializable type.
         static bool Serialized(FieldInfo f) =>
-            !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && SerializableType(f.FieldType);
+            !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && f.IsPublic && SerializableType(f.FieldType);
 
         static bool SerializableType(Type t)
         {
-            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t.IsValueType || typeof(Object).IsAssignableFrom(t) || typeof(UnityEventBase).IsAssignableFrom(t)) return true;
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t.IsValueType || typeof(Object).IsAssignableFrom(t) || typeof(UnityEvent).IsAssignableFrom(t)) return true;
             if (t.IsArray) return t.GetArrayRank() == 1 && SerializableType(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return SerializableType(t.GetGenericArguments()[0]);
             // A [Serializable] class of the game or a plug-in (the framework's collections are not).
@@ -711,7 +635,7 @@ namespace UnityEngine
         {
             if (v == null) return null;
             if (v is Object o) return map.TryGetValue(o, out object m) ? m : o;
-            if (v is UnityEventBase) return Activator.CreateInstance(v.GetType(), true);
+            if (v is UnityEvent) return Activator.CreateInstance(v.GetType(), true);
             Type t = v.GetType();
             if (t.IsValueType || v is string) return v;
             if (v is Array a)

@@ -1,6 +1,5 @@
-// Part of the stand-in for the Unity engine: JsonUtility on System.Text.Json. As the engine's serializer it
-// maps public fields only (no properties), and it is tolerant: objects are made even without a parameterless
-// constructor, numbers may be read into string fields and numeric strings into number fields.
+// Part of the stand-in for the Unity engine: JsonUtility on System.Text.Json, public fields only and tolerant
+// (no parameterless constructor needed, numbers read into string fields and numeric strings into numbers).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,32 +14,20 @@ namespace UnityEngine
 {
     public static class JsonUtility
     {
-        public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
-
-        public static object FromJson(string json, Type type)
+        public static T FromJson<T>(string json)
         {
-            if (string.IsNullOrWhiteSpace(json)) return null;
+            if (string.IsNullOrWhiteSpace(json)) return (T)(object)null;
             JsonElement root = Parse(json);
             if (root.ValueKind != JsonValueKind.Object) throw new ArgumentException("JSON must represent an object type.");
-            return Read(root, type, 0);
+            return (T)Read(root, typeof(T), 0);
         }
 
-        /// <summary>Sets the fields named in json on an existing object; the others keep their values.</summary>
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            if (string.IsNullOrWhiteSpace(json) || objectToOverwrite == null) return;
-            JsonElement root = Parse(json);
-            if (root.ValueKind != JsonValueKind.Object) throw new ArgumentException("JSON must represent an object type.");
-            Fill(root, objectToOverwrite, 0);
-        }
-
-        public static string ToJson(object obj) => ToJson(obj, false);
-        public static string ToJson(object obj, bool prettyPrint)
+        public static string ToJson(object obj)
         {
             if (obj == null) return "";
             using (var stream = new MemoryStream())
             {
-                using (var w = new Utf8JsonWriter(stream, new JsonWriterOptions { Indented = prettyPrint }))
+                using (var w = new Utf8JsonWriter(stream, new JsonWriterOptions()))
                     Write(w, obj, obj.GetType(), 0);
                 return Encoding.UTF8.GetString(stream.ToArray());
             }

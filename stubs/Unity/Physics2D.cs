@@ -4,28 +4,19 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public abstract class Collider : Component
-    {
-        public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
-        public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
-    }
+    public abstract class Collider : Component { }
 
     public abstract class Collider2D : Behaviour
     {
         public Vector2 offset { get; set; }
-        public bool isTrigger { get; set; }
-        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
         /// <summary>World-space box (z from the object's position, no depth).</summary>
         public abstract Bounds bounds { get; }
-        public bool OverlapPoint(Vector2 point) { Bounds b = bounds; return point.x >= b.min.x && point.x <= b.max.x && point.y >= b.min.y && point.y <= b.max.y; }
     }
 
     /// <summary>A box (size 1 x 1, or the sprite's size when added beside a SpriteRenderer) around offset.</summary>
     public sealed class BoxCollider2D : Collider2D
     {
         public Vector2 size { get; set; } = Vector2.one;
-        public float edgeRadius { get; set; }
         internal override void OnAdded()
         {
             SpriteRenderer r = GetComponent<SpriteRenderer>();
@@ -42,41 +33,12 @@ namespace UnityEngine
         }
     }
 
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-
-    /// <summary>Kept for scenes that add one; it does not move anything (triggers work without it).</summary>
-    public sealed class Rigidbody2D : Component
-    {
-        public RigidbodyType2D bodyType { get; set; }
-        public bool isKinematic { get { return bodyType == RigidbodyType2D.Kinematic; } set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; } }
-        public float gravityScale { get; set; } = 1f;
-        public bool simulated { get; set; } = true;
-        public Vector2 velocity { get; set; }
-    }
-
-    /// <summary>
-    /// The overlap test run at the start of every frame: among the active, enabled BoxCollider2Ds, a pair of
-    /// boxes on different objects that begins to overlap sends OnTriggerEnter2D(other) to every MonoBehaviour
-    /// of both objects; a pair that stops overlapping, or loses a collider (disabled, deactivated,
-    /// destroyed), sends OnTriggerExit2D. isTrigger is not consulted: every overlap counts.
-    /// </summary>
-    public static class Physics2D
+    /// <summary>The trigger test of each fixed step: boxes on different objects that begin (or stop) to overlap
+    /// send OnTriggerEnter2D (OnTriggerExit2D) to every MonoBehaviour of both objects.</summary>
+    internal static class Physics2D
     {
         internal static readonly List<Collider2D> colliders = new List<Collider2D>();
         static Dictionary<long, (Collider2D a, Collider2D b)> touching = new Dictionary<long, (Collider2D, Collider2D)>();
-
-        /// <summary>The first active collider containing the point.</summary>
-        public static Collider2D OverlapPoint(Vector2 point)
-        {
-            foreach (Collider2D c in Live()) if (c.OverlapPoint(point)) return c;
-            return null;
-        }
-        public static Collider2D[] OverlapPointAll(Vector2 point)
-        {
-            var l = new List<Collider2D>();
-            foreach (Collider2D c in Live()) if (c.OverlapPoint(point)) l.Add(c);
-            return l.ToArray();
-        }
 
         static List<Collider2D> Live()
         {

@@ -11,7 +11,6 @@ namespace UnityEngine
         sealed class Store
         {
             public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
         }
 
@@ -39,16 +38,11 @@ namespace UnityEngine
             File.WriteAllText(FilePath, JsonSerializer.Serialize(store, new JsonSerializerOptions { WriteIndented = true }));
         }
 
-        static void Remove(string key) { store.ints.Remove(key); store.floats.Remove(key); store.strings.Remove(key); }
+        static void Remove(string key) { store.ints.Remove(key); store.strings.Remove(key); }
 
         public static void SetInt(string key, int value) { Remove(key); store.ints[key] = value; Save(); }
-        public static void SetFloat(string key, float value) { Remove(key); store.floats[key] = value; Save(); }
         public static void SetString(string key, string value) { Remove(key); store.strings[key] = value ?? ""; Save(); }
-        public static int GetInt(string key, int defaultValue = 0) => store.ints.TryGetValue(key, out int v) ? v : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => store.floats.TryGetValue(key, out float v) ? v : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => store.strings.TryGetValue(key, out string v) ? v : defaultValue;
-        public static bool HasKey(string key) => store.ints.ContainsKey(key) || store.floats.ContainsKey(key) || store.strings.ContainsKey(key);
-        public static void DeleteKey(string key) { Remove(key); Save(); }
-        public static void DeleteAll() { store = new Store(); Save(); }
+        public static int GetInt(string key) => store.ints.TryGetValue(key, out int v) ? v : 0;
+        public static string GetString(string key) => store.strings.TryGetValue(key, out string v) ? v : "";
     }
 }

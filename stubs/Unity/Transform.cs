@@ -1,11 +1,10 @@
 // Part of the stand-in for the Unity engine: Transform (hierarchy, local and world pose) and RectTransform
 // (anchors, pivot, size; every object's transform is one).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
@@ -24,9 +23,8 @@ namespace UnityEngine
             get { Vector2 r = AnchorReference(); return new Vector3(anchored.x + r.x, anchored.y + r.y, z); }
             set { Vector2 r = AnchorReference(); anchored = new Vector2(value.x - r.x, value.y - r.y); z = value.z; }
         }
-        public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
         public Vector3 localScale { get { return localScl; } set { localScl = value; } }
-        public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
+        public Vector3 localEulerAngles { set { localRot = Quaternion.Euler(value); } }
 
         public Vector3 position
         {
@@ -40,9 +38,6 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 lossyScale => parentT != null ? Vector3.Scale(parentT.lossyScale, localScl) : localScl;
-        public Vector3 forward => rotation * Vector3.forward;
-        public Vector3 up => rotation * Vector3.up;
-        public Vector3 right => rotation * Vector3.right;
 
         /// <summary>Local-to-world map as origin and scaled, rotated axes (one walk up the hierarchy).</summary>
         internal struct Affine
@@ -59,37 +54,21 @@ namespace UnityEngine
             return new Affine { o = p.Point(a.o), x = p.Direction(a.x), y = p.Direction(a.y), z = p.Direction(a.z) };
         }
 
-        public Vector3 TransformPoint(Vector3 p) => LocalToWorld().Point(p);
-        public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 v = parentT != null ? parentT.InverseTransformPoint(p) : p;
             return DivideSafe(Quaternion.Inverse(localRot) * (v - localPosition), localScl);
         }
-        public Vector3 InverseTransformPoint(float x, float y, float z) => InverseTransformPoint(new Vector3(x, y, z));
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-        public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
-        public Vector3 InverseTransformVector(Vector3 v) => InverseTransformPoint(v) - InverseTransformPoint(Vector3.zero);
         static Vector3 DivideSafe(Vector3 v, Vector3 s) => new Vector3(s.x != 0 ? v.x / s.x : 0, s.y != 0 ? v.y / s.y : 0, s.z != 0 ? v.z / s.z : 0);
 
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self) { position += relativeTo == Space.World ? translation : TransformDirection(translation); }
-        public void Translate(float x, float y, float z, Space relativeTo = Space.Self) => Translate(new Vector3(x, y, z), relativeTo);
-        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) localRot = localRot * q; else rotation = q * rotation;
-        }
-        public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
-
-        public Transform parent { get { return parentT; } set { SetParent(value, true); } }
+        public Transform parent => parentT;
         public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
         /// <summary>Moves this object under parent (null: a root). worldPositionStays keeps its world pose;
         /// a change of activeInHierarchy runs OnEnable/OnDisable.</summary>
-        public void SetParent(Transform p, bool worldPositionStays = true)
+        public void SetParent(Transform p, bool worldPositionStays)
         {
             for (Transform t = p; t != null; t = t.parentT)
                 if (t == this) { Debug.LogError("Cannot set the parent of " + name + " to itself or a child of it."); return; }
@@ -124,29 +103,10 @@ namespace UnityEngine
             }
             return t;
         }
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
-        public void DetachChildren() { foreach (Transform c in children.ToArray()) c.SetParent(null, true); }
-
-        List<Transform> Siblings => parentT != null ? parentT.children : null;
-        public int GetSiblingIndex() => parentT != null ? parentT.children.IndexOf(this) : Engine.roots.IndexOf(go);
-        public void SetSiblingIndex(int index)
-        {
-            if (parentT == null) { Engine.roots.Remove(go); Engine.roots.Insert(System.Math.Max(0, System.Math.Min(index, Engine.roots.Count)), go); return; }
-            List<Transform> s = Siblings;
-            s.Remove(this);
-            s.Insert(System.Math.Max(0, System.Math.Min(index, s.Count)), this);
-        }
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
-        /// <summary>The children (a copy, so destroying or moving them while iterating is safe).</summary>
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
     }
 
-    /// <summary>
-    /// Rect of a UI object: anchors (0..1 of the parent's rect), pivot, sizeDelta (100 x 100 by default) and
-    /// anchoredPosition, computed as the engine does. A root's parent rect is empty at the origin.
-    /// </summary>
+    /// <summary>Rect of a UI object: anchors, pivot, sizeDelta (100 x 100 by default) and anchoredPosition as the
+    /// engine computes them; a root's parent rect is empty at the origin.</summary>
     public sealed class RectTransform : Transform
     {
         public enum Edge { Left = 0, Right = 1, Top = 2, Bottom = 3 }
@@ -161,22 +121,11 @@ namespace UnityEngine
             aMin = o.aMin; aMax = o.aMax; piv = o.piv; size = o.size;
         }
 
-        public Vector2 anchorMin { get { return aMin; } set { aMin = value; } }
-        public Vector2 anchorMax { get { return aMax; } set { aMax = value; } }
-        public Vector2 pivot { get { return piv; } set { piv = value; } }
+        public Vector2 anchorMin { set { aMin = value; } }
+        public Vector2 anchorMax { set { aMax = value; } }
+        public Vector2 pivot { set { piv = value; } }
         public Vector2 sizeDelta { get { return size; } set { size = value; } }
-        public Vector2 anchoredPosition { get { return anchored; } set { anchored = value; } }
-        public Vector3 anchoredPosition3D { get { return new Vector3(anchored.x, anchored.y, z); } set { anchored = value; z = value.z; } }
-        public Vector2 offsetMin
-        {
-            get { return anchored - Vector2.Scale(size, piv); }
-            set { Vector2 d = value - offsetMin; size -= d; anchored += Vector2.Scale(d, Vector2.one - piv); }
-        }
-        public Vector2 offsetMax
-        {
-            get { return anchored + Vector2.Scale(size, Vector2.one - piv); }
-            set { Vector2 d = value - offsetMax; size += d; anchored += Vector2.Scale(d, piv); }
-        }
+        public Vector2 anchoredPosition { set { anchored = value; } }
 
         Rect ParentRect => parentT is RectTransform p ? p.rect : new Rect(0, 0, 0, 0);
 
@@ -220,20 +169,5 @@ namespace UnityEngine
             int i = (int)axis;
             size[i] = newSize - ParentRect.size[i] * (aMax[i] - aMin[i]);
         }
-
-        public void GetLocalCorners(Vector3[] corners)
-        {
-            Rect r = rect;
-            corners[0] = new Vector3(r.xMin, r.yMin);
-            corners[1] = new Vector3(r.xMin, r.yMax);
-            corners[2] = new Vector3(r.xMax, r.yMax);
-            corners[3] = new Vector3(r.xMax, r.yMin);
-        }
-        public void GetWorldCorners(Vector3[] corners)
-        {
-            GetLocalCorners(corners);
-            for (int i = 0; i < 4; i++) corners[i] = TransformPoint(corners[i]);
-        }
-        public void ForceUpdateRectTransforms() { }
     }
 }

@@ -1,13 +1,11 @@
-// Part of the stand-in for the Unity engine: WWW, WWWForm and UnityWebRequest. http(s) goes through one shared
-// HttpClient, file:// through the file system. A request started in frame N is complete when frame N+1 begins
-// (EngineHost.Step waits for it, at most 15 s), so results never depend on the wall clock.
+// Part of the stand-in for the Unity engine: WWW and UnityWebRequest over HttpClient (file:// from the disk). A
+// request started in frame N is complete when frame N+1 begins (Step waits at most 15 s), never by wall clock.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
-using UnityEngine.Networking;
 
 namespace UnityEngine
 {
@@ -18,7 +16,6 @@ namespace UnityEngine
         public string reason;
         public string error;           // null on success
         public bool networkError;
-        public Dictionary<string, string> headers = new Dictionary<string, string>();
     }
 
     internal static class Web
@@ -88,8 +85,6 @@ namespace UnityEngine
                         code = (long)response.StatusCode,
                         reason = response.ReasonPhrase,
                     };
-                    foreach (var h in response.Headers) r.headers[h.Key] = string.Join(", ", h.Value);
-                    foreach (var h in response.Content.Headers) r.headers[h.Key] = string.Join(", ", h.Value);
                     if (r.code >= 400) r.error = r.code + " " + r.reason;
                     return r;
                 }
@@ -101,33 +96,16 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// A download (GET, or POST with post data). Yield it in a coroutine; it is done in the next frame.
-    /// error is null on success ("404 Not Found" for an HTTP error, a message when the file or host is
-    /// missing); texture has the PNG's size (8 x 8 for other data).
-    /// </summary>
-    public class WWW : CustomYieldInstruction, IDisposable
+    /// <summary>A GET download; yield it in a coroutine. error is null on success; texture has the PNG's size
+    /// (8 x 8 for other data).</summary>
+    public class WWW
     {
         WebResult result;
 
-        public WWW(string url) : this(url, null, null) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
-        public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
-        {
-            this.url = url;
-            var h = new Dictionary<string, string>();
-            if (postData != null) h["Content-Type"] = "application/x-www-form-urlencoded";
-            if (headers != null) foreach (var kv in headers) h[kv.Key] = kv.Value;
-            Web.Start(url, postData != null ? "POST" : "GET", postData, h, r => result = r);
-        }
+        public WWW(string url) { Web.Start(url, "GET", null, new Dictionary<string, string>(), r => result = r); }
 
-        public string url { get; }
         public bool isDone => result != null;
-        public float progress => isDone ? 1f : 0f;
-        public override bool keepWaiting => !isDone;
         public string error => result?.error;
-        public byte[] bytes => result != null ? result.data : new byte[0];
         public string text
         {
             get
@@ -138,151 +116,68 @@ namespace UnityEngine
             }
         }
         /// <summary>A new texture sized from the downloaded PNG (8 x 8 when the data is no PNG).</summary>
-        public Texture2D texture
-        {
-            get
-            {
-                var t = new Texture2D(8, 8);
-                t.LoadImage(bytes);
-                return t;
-            }
-        }
-        public Dictionary<string, string> responseHeaders => result != null ? result.headers : new Dictionary<string, string>();
-        public void Dispose() { }
-        public static string EscapeURL(string s) => Uri.EscapeDataString(s ?? "");
-        public static string UnEscapeURL(string s) => Uri.UnescapeDataString(s ?? "");
-    }
-
-    /// <summary>Form fields sent url-encoded.</summary>
-    public sealed class WWWForm
-    {
-        readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
-        public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
-        public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString(System.Globalization.CultureInfo.InvariantCulture));
-        public byte[] data
-        {
-            get
-            {
-                var parts = new List<string>();
-                foreach (var f in fields) parts.Add(Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value));
-                return Encoding.UTF8.GetBytes(string.Join("&", parts));
-            }
-        }
-        public Dictionary<string, string> headers => new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } };
+        public Texture2D texture => Texture2D.TryPngSize(result?.data, out int w, out int h) ? new Texture2D(w, h) : new Texture2D(8, 8);
     }
 }
 
 namespace UnityEngine.Networking
 {
-    public abstract class UploadHandler : IDisposable
+    public abstract class UploadHandler
     {
         public byte[] data { get; protected set; }
-        public string contentType { get; set; }
-        public void Dispose() { }
     }
     public sealed class UploadHandlerRaw : UploadHandler
     {
         public UploadHandlerRaw(byte[] data) { this.data = data; }
     }
 
-    public abstract class DownloadHandler : IDisposable
+    public abstract class DownloadHandler
     {
         public byte[] data { get; internal set; }
         public string text => data == null ? "" : Encoding.UTF8.GetString(data);
-        public bool isDone { get; internal set; }
-        public void Dispose() { }
     }
     public sealed class DownloadHandlerBuffer : DownloadHandler { }
 
-    public sealed class UnityWebRequestAsyncOperation : AsyncOperation
+    /// <summary>What Send returns: done in the frame after the request started.</summary>
+    public sealed class UnityWebRequestAsyncOperation
     {
-        public UnityWebRequest webRequest { get; internal set; }
+        internal bool done;
     }
 
-    /// <summary>
-    /// An HTTP request. Send()/SendWebRequest() start it and return an operation that is done in the next
-    /// frame. isHttpError: status 400 and above (error "HTTP/1.1 404 Not Found"); isNetworkError: no answer
-    /// (responseCode 0). file:// URLs read the file (status 200).
-    /// </summary>
-    public class UnityWebRequest : IDisposable
+    /// <summary>An HTTP request. isHttpError: status 400 and above (error "HTTP/1.1 404 Not Found"); no answer
+    /// gives responseCode 0. file:// URLs read the file (status 200).</summary>
+    public class UnityWebRequest
     {
-        public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
-        public const string kHttpVerbGET = "GET", kHttpVerbPOST = "POST", kHttpVerbPUT = "PUT", kHttpVerbDELETE = "DELETE";
-
         readonly Dictionary<string, string> requestHeaders = new Dictionary<string, string>();
         WebResult res;
         UnityWebRequestAsyncOperation operation;
 
-        public UnityWebRequest() : this(null, kHttpVerbGET) { }
-        public UnityWebRequest(string url) : this(url, kHttpVerbGET) { }
         public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
-        public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler) : this(url, method)
-        {
-            this.downloadHandler = downloadHandler;
-            this.uploadHandler = uploadHandler;
-        }
 
-        public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerBuffer(), null);
-        public static UnityWebRequest Delete(string uri) => new UnityWebRequest(uri, kHttpVerbDELETE);
-        /// <summary>POST of the string's UTF-8 bytes as application/x-www-form-urlencoded.</summary>
-        public static UnityWebRequest Post(string uri, string postData) => Post(uri, postData, "application/x-www-form-urlencoded");
-        public static UnityWebRequest Post(string uri, string postData, string contentType)
-        {
-            var r = new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), new UploadHandlerRaw(Encoding.UTF8.GetBytes(postData ?? "")));
-            r.uploadHandler.contentType = contentType;
-            return r;
-        }
-        public static UnityWebRequest Post(string uri, WWWForm form)
-        {
-            var r = new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), new UploadHandlerRaw(form.data));
-            r.uploadHandler.contentType = "application/x-www-form-urlencoded";
-            return r;
-        }
-        public static UnityWebRequest Put(string uri, string bodyData) => new UnityWebRequest(uri, kHttpVerbPUT, new DownloadHandlerBuffer(), new UploadHandlerRaw(Encoding.UTF8.GetBytes(bodyData ?? "")));
+        public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, "GET") { downloadHandler = new DownloadHandlerBuffer() };
 
         public string url { get; set; }
         public string method { get; set; }
         public UploadHandler uploadHandler { get; set; }
         public DownloadHandler downloadHandler { get; set; }
-        public int timeout { get; set; }
-        public bool chunkedTransfer { get; set; }
 
         public void SetRequestHeader(string name, string value) => requestHeaders[name] = value;
-        public string GetRequestHeader(string name) => requestHeaders.TryGetValue(name, out string v) ? v : null;
-        public string GetResponseHeader(string name)
-        {
-            if (res == null) return null;
-            foreach (var kv in res.headers) if (kv.Key.Equals(name, StringComparison.OrdinalIgnoreCase)) return kv.Value;
-            return null;
-        }
-        public Dictionary<string, string> GetResponseHeaders() => res?.headers;
 
-        public UnityWebRequestAsyncOperation SendWebRequest()
+        public UnityWebRequestAsyncOperation Send()
         {
             if (operation != null) return operation;
-            operation = new UnityWebRequestAsyncOperation { webRequest = this };
-            var headers = new Dictionary<string, string>(requestHeaders);
-            if (uploadHandler != null && uploadHandler.contentType != null && !headers.ContainsKey("Content-Type")) headers["Content-Type"] = uploadHandler.contentType;
-            Web.Start(url, method ?? kHttpVerbGET, uploadHandler?.data, headers, r =>
+            operation = new UnityWebRequestAsyncOperation();
+            Web.Start(url, method ?? "GET", uploadHandler?.data, new Dictionary<string, string>(requestHeaders), r =>
             {
                 res = r;
-                if (downloadHandler != null) { downloadHandler.data = r.data; downloadHandler.isDone = true; }
-                operation.Complete();
+                if (downloadHandler != null) downloadHandler.data = r.data;
+                operation.done = true;
             });
             return operation;
         }
-        public UnityWebRequestAsyncOperation Send() => SendWebRequest();
 
-        public bool isDone => res != null;
-        public bool isNetworkError => res != null && res.networkError;
         public bool isHttpError => res != null && !res.networkError && res.code >= 400;
-        public Result result => res == null ? Result.InProgress : res.networkError ? Result.ConnectionError : res.code >= 400 ? Result.ProtocolError : Result.Success;
         public string error => res == null ? null : res.networkError ? res.error : res.code >= 400 ? "HTTP/1.1 " + res.code + " " + res.reason : null;
         public long responseCode => res != null && !res.networkError ? res.code : 0;
-        public float downloadProgress => isDone ? 1f : 0f;
-        public float uploadProgress => isDone ? 1f : 0f;
-        public ulong downloadedBytes => res != null ? (ulong)res.data.Length : 0;
-        public void Abort() { }
-        public void Dispose() { }
     }
 }
