@@ -4,12 +4,7 @@ namespace DG.Tweening
     /// <summary>Easing curves; each has its usual formula in EaseManager.</summary>
     public enum Ease
     {
-        Unset, Linear,
-        InSine, OutSine, InOutSine,
-        InQuad, OutQuad, InOutQuad,
-        InCubic, OutCubic, InOutCubic,
-        InExpo, OutExpo, InOutExpo,
-        InBack, OutBack, InOutBack
+        Unset, Linear, OutQuad, InExpo, OutExpo, InOutExpo, OutBack
     }
 
     /// <summary>Restart jumps back to the start value each loop; Yoyo plays every other loop backwards.</summary>

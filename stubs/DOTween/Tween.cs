@@ -35,8 +35,6 @@ namespace DG.Tweening
         /// <summary>Sets the target at eased position p (0 start, 1 end).</summary>
         internal abstract void Apply(float p);
 
-        public bool IsActive() { return active; }
-
         /// <summary>Stops the tween; with complete it first jumps to its end value and calls OnComplete.</summary>
         public void Kill(bool complete = false)
         {
