@@ -49,12 +49,8 @@ public static class Build
     /// <summary>A UI Button on the object whose onClick calls target.method(arg).</summary>
     public static void Click(Object on, Component target, string method, string arg = null)
     {
-        GameObject go = Tr(on).gameObject;
-        if (go.GetComponent<Button>() == null)
-        {
-            go.AddComponent<Button>();
-        }
-        ClickCall call = go.AddComponent<ClickCall>();
+        Button(on);
+        ClickCall call = Tr(on).gameObject.AddComponent<ClickCall>();
         call.target = target;
         call.method = method;
         call.arg = arg;
@@ -71,7 +67,7 @@ public static class Build
     }
 
     /// <summary>A tk2dButton on the object sending message to target.</summary>
-    public static tk2dButton Tk(Object on, Object target, string message)
+    public static void Tk(Object on, Object target, string message)
     {
         GameObject go = Tr(on).gameObject;
         tk2dButton button = go.GetComponent<tk2dButton>();
@@ -81,7 +77,6 @@ public static class Build
         }
         button.targetObject = Tr(target).gameObject;
         button.messageName = message;
-        return button;
     }
 
     /// <summary>count children of parent named name0, name1... each with a T.</summary>
@@ -95,7 +90,7 @@ public static class Build
         return items;
     }
 
-    public static Transform Tr(Object o)
+    static Transform Tr(Object o)
     {
         if (o is GameObject go) return go.transform;
         return ((Component)o).transform;

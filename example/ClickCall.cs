@@ -19,7 +19,7 @@ public class ClickCall : MonoBehaviour
     {
         if (target != null)
         {
-            Commands.Call(target, method, arg == null ? new object[0] : new object[] { arg });
+            Commands.Call(target, method, arg);
         }
     }
 }

@@ -11,8 +11,6 @@ using UnityEngine.UI;
 
 public static class Commands
 {
-    static Vector2 lastTouch;
-
     static void Print(string line)
     {
         EngineHost.Output.WriteLine(line);
@@ -22,7 +20,7 @@ public static class Commands
     public static void Execute(string line)
     {
         string[] words = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-        if (words.Length == 0 || words[0].StartsWith("#")) return;
+        if (words.Length == 0) return;
         try
         {
             switch (words[0])
@@ -119,8 +117,7 @@ public static class Commands
         bool any = false;
         foreach (MonoBehaviour c in go.GetComponents<MonoBehaviour>())
         {
-            object[] args = arg == null ? new object[0] : new object[] { arg };
-            if (Bind(c.GetType(), method, args, out MethodInfo m, out object[] values))
+            if (Bind(c.GetType(), method, arg, out MethodInfo m, out object[] values))
             {
                 any = true;
                 Invoke(c, m, values);
@@ -129,13 +126,12 @@ public static class Commands
         if (!any) throw new CommandException("no method " + method + (arg == null ? "()" : "(arg)") + " on " + go.name);
     }
 
-    /// <summary>Calls method on target with raw arguments (strings, converted to the parameter's type).</summary>
-    public static void Call(Component target, string method, object[] raw)
+    /// <summary>Calls method on target as a scene-wired button does (arg: see Bind).</summary>
+    public static void Call(Component target, string method, string arg)
     {
-        if (!Bind(target.GetType(), method, raw, out MethodInfo m, out object[] values))
+        if (!Bind(target.GetType(), method, arg, out MethodInfo m, out object[] values))
         {
-            Print("error: no method " + method + " on " + target.GetType().Name);
-            return;
+            throw new CommandException("no method " + method + " on " + target.GetType().Name);
         }
         Invoke(target, m, values);
     }
@@ -150,29 +146,28 @@ public static class Commands
         }
     }
 
-    /// <summary>Finds an instance method (any visibility, base classes too) by name taking the raw
-    /// arguments: a string argument becomes the parameter's type (an int where it parses, unless the
-    /// parameter is a string); "@OBJ" becomes OBJ's component of the parameter's type.</summary>
-    static bool Bind(Type type, string name, object[] raw, out MethodInfo method, out object[] values)
+    /// <summary>Finds an instance method (any visibility, base classes too) by name taking no argument
+    /// (arg null) or one: an int where arg parses as one, else a string; "@OBJ" passes OBJ (or its
+    /// component of the parameter's type).</summary>
+    static bool Bind(Type type, string name, string arg, out MethodInfo method, out object[] values)
     {
-        const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
         {
-            foreach (MethodInfo m in t.GetMethods(flags | BindingFlags.DeclaredOnly))
+            foreach (MethodInfo m in t.GetMethods(flags))
             {
                 if (m.Name != name) continue;
                 ParameterInfo[] ps = m.GetParameters();
-                if (ps.Length != raw.Length) continue;
-                object[] converted = new object[raw.Length];
-                bool ok = true;
-                for (int i = 0; i < raw.Length && ok; i++)
-                {
-                    ok = Convert(raw[i], ps[i].ParameterType, out converted[i]);
-                }
-                if (ok)
+                if (arg == null && ps.Length == 0)
                 {
                     method = m;
-                    values = converted;
+                    values = new object[0];
+                    return true;
+                }
+                if (arg != null && ps.Length == 1 && Convert(arg, ps[0].ParameterType, out object value))
+                {
+                    method = m;
+                    values = new[] { value };
                     return true;
                 }
             }
@@ -182,28 +177,19 @@ public static class Commands
         return false;
     }
 
-    static bool Convert(object raw, Type p, out object value)
+    static bool Convert(string arg, Type p, out object value)
     {
-        value = raw;
-        if (!(raw is string s)) return raw == null || p.IsInstanceOfType(raw);
-        if (s.StartsWith("@") && s.Length > 1)
+        value = arg;
+        if (arg.StartsWith("@") && arg.Length > 1)
         {
-            GameObject other = Resolve(s.Substring(1));
+            GameObject other = Resolve(arg.Substring(1));
             if (p == typeof(GameObject)) { value = other; return true; }
             if (!typeof(Component).IsAssignableFrom(p)) return false;
             value = other.GetComponent(p);
             return value != null;
         }
         if (p == typeof(string)) return true;
-        if (p == typeof(int) && int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i)) { value = i; return true; }
-        if (p == typeof(float) && float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) { value = f; return true; }
-        if (p == typeof(bool) && bool.TryParse(s, out bool b)) { value = b; return true; }
-        if (p.IsEnum && Enum.IsDefined(p, s)) { value = Enum.Parse(p, s); return true; }
-        if (p == typeof(object))
-        {
-            value = int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out int j) ? (object)j : s;
-            return true;
-        }
+        if (p == typeof(int) && int.TryParse(arg, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i)) { value = i; return true; }
         return false;
     }
 
@@ -227,15 +213,7 @@ public static class Commands
 
     static void Touch(float x, float y, TouchPhase phase)
     {
-        Vector2 position = new Vector2(x, y);
-        Touch touch = new Touch();
-        touch.fingerId = 0;
-        touch.position = position;
-        touch.phase = phase;
-        touch.tapCount = 1;
-        touch.deltaPosition = phase == TouchPhase.Began ? Vector2.zero : position - lastTouch;
-        lastTouch = position;
-        EngineHost.SetTouches(touch);
+        EngineHost.SetTouches(new Touch { position = new Vector2(x, y), phase = phase });
         EngineHost.Step();
     }
 

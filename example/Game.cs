@@ -1,22 +1,20 @@
 // The start (not game code): what the engine does for the game. Start builds the persistent objects of the
-// first scene and loads "Home"; Run and Execute do the commands of Commands.cs.
+// first scene and loads "Home"; Run does commands (Commands.cs) and returns what they printed.
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
 public static class Game
 {
-    public const string DefaultServer = "http://127.0.0.1:8080/";
-
     /// <summary>Starts the game on a persistent data folder, as a launch of the app does: the scene
     /// builders are registered, the first scene's objects are built, and "Home" is loaded. No frame
     /// runs yet.</summary>
-    public static void Start(string dataDir, string serverUrl = DefaultServer)
+    public static void Start(string dataDir, string serverUrl)
     {
         EngineHost.GameAssembly = typeof(HUD).Assembly;
         EngineHost.SetDataPath(dataDir);
         Scenes.Register();
-        Scenes.BuildPersistent(serverUrl ?? DefaultServer);
+        Scenes.BuildPersistent(serverUrl);
         SceneManager.LoadScene("Home");
     }
 
@@ -24,12 +22,6 @@ public static class Game
     public static void Quit()
     {
         PlayerPrefs.Save();
-    }
-
-    /// <summary>Runs one command line, printing to EngineHost.Output.</summary>
-    public static void Execute(string line)
-    {
-        Commands.Execute(line);
     }
 
     /// <summary>Runs commands, one a line, and returns what they printed.</summary>

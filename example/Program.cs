@@ -7,23 +7,23 @@ public static class Program
     public static int Main(string[] args)
     {
         string data = "game-data";
-        string server = Game.DefaultServer;
-        for (int i = 0; i + 1 < args.Length; i += 2)
+        string server = "http://127.0.0.1:8080/";
+        for (int i = 0; i < args.Length; i += 2)
         {
-            switch (args[i])
+            string value = i + 1 < args.Length ? args[i + 1] : null;
+            if (args[i] == "--data" && value != null) data = value;
+            else if (args[i] == "--server" && value != null) server = value;
+            else
             {
-                case "--data": data = args[i + 1]; break;
-                case "--server": server = args[i + 1]; break;
-                default:
-                    Console.Error.WriteLine("usage: example --data DIR [--server URL]");
-                    return 2;
+                Console.Error.WriteLine("usage: example --data DIR [--server URL]");
+                return 2;
             }
         }
         Game.Start(data, server);
         string line;
         while ((line = Console.In.ReadLine()) != null)
         {
-            Game.Execute(line);
+            Commands.Execute(line);
             Console.Out.Flush();
         }
         Game.Quit();

@@ -10,6 +10,7 @@ public static partial class Scenes
     {
         GameObject root = Root("Gallery");
         Gallery g = root.AddComponent<Gallery>();
+        // DiscConcert sizes its disc by Camera.main.
         g.gameCamera.tag = "MainCamera";
         Nest(g.discObject, g.disc, g.discImage, g.discTitle);
         Nest(g.waves, g.backgroundWaves);

@@ -11,19 +11,14 @@ public static partial class Scenes
     {
         GameObject root = Root("Game");
         Camera camera = Add<Camera>(root, "gameCamera");
-        camera.tag = "MainCamera";
-        camera.orthographic = true;
-        camera.orthographicSize = 5;
-        camera.transform.position = new Vector3(0, 0, -10);
 
         // The buttons sit at the centres of the screen thirds, near the bottom.
         float buttonY = 0;
         for (int lane = 0; lane < 3; lane++)
         {
-            Vector3 position = camera.ScreenToWorldPoint(new Vector3(Screen.width * (lane + 0.5f) / 3f, Screen.height * 0.15f, 10));
-            buttonY = position.y;
             GameObject go = Child(root, "button" + lane);
-            go.transform.position = new Vector3(position.x, position.y, 0);
+            go.transform.position = camera.ScreenToWorldPoint(new Vector3(Screen.width * (lane + 0.5f) / 3f, Screen.height * 0.15f, 0));
+            buttonY = go.transform.position.y;
             BoxCollider2D box = go.AddComponent<BoxCollider2D>();
             box.size = new Vector2(1.2f, 1.0f);
             GameButton button = go.AddComponent<GameButton>();
@@ -51,10 +46,8 @@ public static partial class Scenes
             GNote note = go.AddComponent<GNote>();
             note.id = i;
             Share(ref note.noteCollider, box);
-            note.defBoxPos = Vector2.zero;
             note.defBoxSize = box.size;
             note.defTailPos = new Vector3(0, 0, 0.1f);
-            note.defTailScale = Vector3.one;
             Nest(note.sprite, note.glows);
             GNoteEnd end = Add<GNoteEnd>(go, "noteEnd");
             end.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.26f, 0.1f);

@@ -113,7 +113,6 @@ public static partial class Scenes
         p.rankingTitle2.text = "Ranking";
         p.leaderboardTitle.text = "\uF091";
 
-        p.hudVideo = Add<HUDVideo>(p, "hudVideo");
         p.hudLeaderboard = BuildLeaderboard(p);
         return p;
     }
@@ -187,7 +186,6 @@ public static partial class Scenes
         for (int i = 0; i < 3; i++)
         {
             p.counter[i] = Child(counter, "count" + (3 - i));
-            p.counter[i].AddComponent<SpriteRenderer>();
         }
         return p;
     }
@@ -196,7 +194,6 @@ public static partial class Scenes
     {
         HUDMenu m = Add<HUDMenu>(hud, "hudMenu");
         Share(ref m.HUDCamera, camera);
-        m.menuOptions = new GameObject[0];
 
         // Main list: language, difficulty, tutorial, share, contact, policies, conditions.
         Nest(m.main, m.languageButton, m.difficultyButton, m.tutorialButton, m.shareButton, m.contactButton,

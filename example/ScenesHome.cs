@@ -9,7 +9,6 @@ public static partial class Scenes
     {
         GameObject root = Root("Home");
         Home h = root.AddComponent<Home>();
-        h.homeCamera.tag = "MainCamera";
 
         // The splash: first the logos, then the launch info page.
         Nest(h.loadingCanvas, h.loadingLogo, h.loadingInfo);
@@ -30,7 +29,6 @@ public static partial class Scenes
         GameObject root = Root("QuickMatch");
         root.AddComponent<AudioSource>();
         QuickMatch q = root.AddComponent<QuickMatch>();
-        q.gameCamera.tag = "MainCamera";
         // Labels the scene holds (no code sets them).
         q.title.text = "Quick match";
         q.ELicon1.text = "\uF08A";

@@ -55,17 +55,11 @@ public class ADMobFacade : MonoBehaviour
         bannerView.LoadAd(new AdRequest.Builder().Build());
     }
 
+    /// <summary>
+    /// Shows or hides the banner that Gallery requested on entering the concerts.
+    /// </summary>
     public void showAdBanner(bool state)
     {
-        if (bannerView == null)
-        {
-            // Nothing to hide; a banner to show is requested first.
-            if (state)
-            {
-                RequestBanner();
-            }
-            return;
-        }
         if (state)
         {
             bannerView.Show();
@@ -102,11 +96,6 @@ public class ADMobFacade : MonoBehaviour
 
     private void videoClosed(object sender, EventArgs args)
     {
-        // A facade left over from an earlier run (destroyed, so equal to null) must not answer.
-        if (this == null || _instance != this)
-        {
-            return;
-        }
         HUD.Instance.rewardVideoClose();
     }
 }

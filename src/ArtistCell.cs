@@ -14,7 +14,7 @@ public class ArtistCell : MonoBehaviour
 
 
     /// <summary>
-    /// Lays out the template once; loadCell lays each copy out again for its own size.
+    /// Lays out the template once; its copies keep that layout.
     /// </summary>
     public void setupCell(Vector2 size)
     {
@@ -33,7 +33,6 @@ public class ArtistCell : MonoBehaviour
     /// </summary>
     public IEnumerator loadCell(Artist artist, Vector2 size)
     {
-        setupCell(size);
         artistName.text = artist.name;
 
         if (artist.photo != null)

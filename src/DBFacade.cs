@@ -267,11 +267,12 @@ public class DBFacade : MonoBehaviour
     /// </summary>
     public bool checkConcert(Concert concert)
     {
-        if (concert.required_concert_id == 0)
-        {
-            return true;
-        }
-        return scalar("SELECT COUNT(*) FROM concert c WHERE c.id = $p0 AND " + COMPLETE, concert.required_concert_id) > 0;
+        return concert.required_concert_id == 0 || checkConcertComplete(concert.required_concert_id);
+    }
+
+    public bool checkConcertComplete(int concert_id)
+    {
+        return scalar("SELECT COUNT(*) FROM concert c WHERE c.id = $p0 AND " + COMPLETE, concert_id) > 0;
     }
 
     public int getCompleteConcerts(int city_id)
@@ -489,7 +490,7 @@ public class DBFacade : MonoBehaviour
                 {
                     friend.rank = score.rank;
                     friend.score = score.score;
-                    friend.level = GameManager.Instance != null ? GameManager.Instance.getLevel(score.score) : 0;
+                    friend.level = GameManager.Instance.getLevel(score.score);
                 }
                 friends.Add(friend);
             }
@@ -652,10 +653,7 @@ public class DBFacade : MonoBehaviour
             }
             guard(() => store(item));
         }
-        if (HUD.Instance != null)
-        {
-            HUD.Instance.finishUpdate();
-        }
+        HUD.Instance.finishUpdate();
     }
 
     // Routes ("song/7") of the items whose server version is newer than the stored one.
@@ -768,7 +766,7 @@ public class DBFacade : MonoBehaviour
 
     private static bool succeeded(UnityWebRequest request)
     {
-        return !request.isHttpError && request.responseCode == 200;
+        return request.responseCode == 200;
     }
 
     // A failed step is logged and skipped, so the update always reaches its end.

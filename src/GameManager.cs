@@ -59,7 +59,6 @@ public class GameManager : MonoBehaviour
     int combo;
     int bestCombo;
     int hitNotes;
-    int missNotes;
 
     void Awake()
     {
@@ -129,10 +128,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void restart()
     {
-        if (song != null)
-        {
-            loadLevel("Game", song.id);
-        }
+        loadLevel("Game", song.id);
     }
 
     /// <summary>
@@ -146,11 +142,6 @@ public class GameManager : MonoBehaviour
 
         buttons = FindObjectsOfType<GameButton>().OrderBy(b => b.buttonID).ToArray();
         pool = FindObjectsOfType<GNote>().OrderBy(n => n.id).ToArray();
-        if (buttons.Length < 3 || pool.Length == 0)
-        {
-            Debug.LogError("GameManager: the Game scene has no buttons or notes");
-            yield break;
-        }
 
         song = DBFacade.Instance.getSong(songId);
         difficulty = Mathf.Clamp(PlayerPrefs.GetInt("difficult"), 1, 3);
@@ -165,22 +156,18 @@ public class GameManager : MonoBehaviour
         score = 0;
         bestCombo = 0;
         hitNotes = 0;
-        missNotes = 0;
         nextNote = 0;
         songTime = -startDelay;
         playing = true;
 
-        if (HUD.Instance.hudGame != null)
-        {
-            HUD.Instance.hudGame.show();
-        }
+        HUD.Instance.hudGame.show();
         HUD.Instance.loadSongComplete();
         Debug.Log("GameManager: start song " + song.id + " difficulty " + difficulty + " notes " + notes.Count);
     }
 
     void readChart()
     {
-        string path = difficulty == 1 ? song.midi_easy : difficulty == 2 ? song.midi_normal : song.midi_hard;
+        string path = song.getChart(difficulty);
         notes = new List<MidiFile.Note>();
         secondsPerTick = 0;
         if (string.IsNullOrEmpty(path) || !System.IO.File.Exists(path))
@@ -224,7 +211,7 @@ public class GameManager : MonoBehaviour
         }
 
         // A note is hit (restore) or missed (fail) once, and both set its state back to false.
-        if (nextNote == notes.Count && !pool.Any(n => n != null && n.state))
+        if (nextNote == notes.Count && !pool.Any(n => n.state))
         {
             finishSong();
         }
@@ -235,14 +222,14 @@ public class GameManager : MonoBehaviour
     /// </summary>
     bool spawn(int index)
     {
-        GNote note = pool.FirstOrDefault(n => n != null && !n.state);
+        GNote note = pool.FirstOrDefault(n => !n.state);
         if (note == null)
         {
             return false;
         }
 
         MidiFile.Note chartNote = notes[index];
-        int lane = Mathf.Clamp(chartNote.lane, 0, 2);
+        int lane = chartNote.lane;
         float beats = (float)chartNote.length / ticksPerBeat;
         int units = beats > 1 ? Mathf.Max(2, Mathf.RoundToInt(beats)) : 0;
 
@@ -283,10 +270,7 @@ public class GameManager : MonoBehaviour
             unlockedSong = unlockConcertSong(concert);
         }
 
-        if (HUD.Instance.hudGame != null)
-        {
-            HUD.Instance.hudGame.release();
-        }
+        HUD.Instance.hudGame.release();
         Debug.Log("GameManager: finish song " + song.id + " score " + score + " combo " + bestCombo + " notes " + hitNotes + "/" + notes.Count);
         HUD.Instance.finishGame(song, concert, unlockedSong, notes.Count, score, bestCombo, hitNotes);
     }
@@ -296,26 +280,11 @@ public class GameManager : MonoBehaviour
     /// </summary>
     Song unlockConcertSong(Concert concert)
     {
-        if (concert == null || concert.unlock_song == 0)
+        if (!DBFacade.Instance.checkConcertComplete(concert.id) || !DBFacade.Instance.unlockSong(concert.unlock_song))
         {
             return null;
         }
-        Song reward = DBFacade.Instance.getSong(concert.unlock_song);
-        if (reward == null || reward.unlock != 0)
-        {
-            return null;
-        }
-        foreach (Song concertSong in DBFacade.Instance.getSongs(concert.id))
-        {
-            // A song without a match gives an empty one (difficulty 0).
-            Match best = DBFacade.Instance.getMaxScoreSong(concertSong.id);
-            if (best == null || best.difficulty == 0)
-            {
-                return null;
-            }
-        }
-        DBFacade.Instance.unlockSong(reward.id);
-        return reward;
+        return DBFacade.Instance.getSong(concert.unlock_song);
     }
 
     /// <summary>
@@ -347,7 +316,6 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void failNote()
     {
-        missNotes++;
         resetPoints();
     }
 
@@ -362,7 +330,7 @@ public class GameManager : MonoBehaviour
 
     void showPoints()
     {
-        if (playing && HUD.Instance != null && HUD.Instance.hudGame != null)
+        if (playing)
         {
             HUD.Instance.hudGame.setPoints(score, combo);
         }
@@ -422,71 +390,53 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void updateText()
     {
-        GameObject home = GameObject.Find("Home");
-        if (home != null && home.GetComponent<Home>() != null)
-        {
-            home.GetComponent<Home>().updateTexts();
-        }
+        // The menu opens only over Home.
+        HUD.Instance.getHome().updateTexts();
 
-        HUD hud = HUD.Instance;
-        if (hud == null)
-        {
-            return;
-        }
+        HUDPause p = HUD.Instance.hudPause;
+        p.mainTitle.text = LocalizationText.GetText("pause");
+        p.continueTitle.text = LocalizationText.GetText("continue");
+        p.restartTitle.text = LocalizationText.GetText("restart");
+        p.difficultTitle.text = LocalizationText.GetText("difficulty");
+        p.exitTitle.text = LocalizationText.GetText("exit");
+        p.difficultyTitle.text = LocalizationText.GetText("difficulty");
+        p.easyTitle.text = LocalizationText.GetText("easy");
+        p.normalTitle.text = LocalizationText.GetText("normal");
+        p.hardTitle.text = LocalizationText.GetText("hard");
+        p.exitvTitle.text = LocalizationText.GetText("exit");
+        p.exitvDesc.text = LocalizationText.GetText("exitDesc");
+        p.okExitTitle.text = LocalizationText.GetText("ok");
+        p.cancelExitTitle.text = LocalizationText.GetText("cancel");
+        p.difficultycTitle.text = LocalizationText.GetText("sure");
+        p.difficultycDesc.text = LocalizationText.GetText("difficultyC");
+        p.okDifficultyCTitle.text = LocalizationText.GetText("ok");
+        p.cancelDifficultyCTitle.text = LocalizationText.GetText("cancel");
+        p.exitcTitle.text = LocalizationText.GetText("sure");
+        p.exitcDesc.text = LocalizationText.GetText("exitC");
+        p.okExitCTitle.text = LocalizationText.GetText("ok");
+        p.cancelExitCTitle.text = LocalizationText.GetText("cancel");
 
-        HUDPause p = hud.hudPause;
-        if (p != null)
-        {
-            p.mainTitle.text = LocalizationText.GetText("pause");
-            p.continueTitle.text = LocalizationText.GetText("continue");
-            p.restartTitle.text = LocalizationText.GetText("restart");
-            p.difficultTitle.text = LocalizationText.GetText("difficulty");
-            p.exitTitle.text = LocalizationText.GetText("exit");
-            p.difficultyTitle.text = LocalizationText.GetText("difficulty");
-            p.easyTitle.text = LocalizationText.GetText("easy");
-            p.normalTitle.text = LocalizationText.GetText("normal");
-            p.hardTitle.text = LocalizationText.GetText("hard");
-            p.exitvTitle.text = LocalizationText.GetText("exit");
-            p.exitvDesc.text = LocalizationText.GetText("exitDesc");
-            p.okExitTitle.text = LocalizationText.GetText("ok");
-            p.cancelExitTitle.text = LocalizationText.GetText("cancel");
-            p.difficultycTitle.text = LocalizationText.GetText("sure");
-            p.difficultycDesc.text = LocalizationText.GetText("difficultyC");
-            p.okDifficultyCTitle.text = LocalizationText.GetText("ok");
-            p.cancelDifficultyCTitle.text = LocalizationText.GetText("cancel");
-            p.exitcTitle.text = LocalizationText.GetText("sure");
-            p.exitcDesc.text = LocalizationText.GetText("exitC");
-            p.okExitCTitle.text = LocalizationText.GetText("ok");
-            p.cancelExitCTitle.text = LocalizationText.GetText("cancel");
-        }
+        HUDProfile profile = HUD.Instance.hudProfile;
+        profile.mainTitle.text = LocalizationText.GetText("myProfile");
+        profile.messageLogin.text = LocalizationText.GetText("profileDef1");
+        profile.messageLogin2.text = LocalizationText.GetText("profileDef2");
+        profile.textButtonFacebook.text = LocalizationText.GetText("loginFacebook");
+        profile.textButtoGoogle.text = LocalizationText.GetText("loginGoogle");
+        profile.buttonText1.text = LocalizationText.GetText("detail");
+        profile.buttonText2.text = LocalizationText.GetText("friends");
+        profile.buttonText3.text = LocalizationText.GetText("invite");
+        profile.profileTitle.text = LocalizationText.GetText("myProfile2");
+        profile.stadisticTitle.text = LocalizationText.GetText("stadistics");
+        profile.rankTitle.text = LocalizationText.GetText("rank");
+        profile.unlockedSongsTitle.text = LocalizationText.GetText("unlockedSongs");
+        profile.songsPlayedTitle.text = LocalizationText.GetText("playedSongs");
+        profile.friendsTitle.text = LocalizationText.GetText("totalFriends");
+        profile.logoutText.text = LocalizationText.GetText("logout");
 
-        HUDProfile profile = hud.hudProfile;
-        if (profile != null)
-        {
-            profile.mainTitle.text = LocalizationText.GetText("myProfile");
-            profile.messageLogin.text = LocalizationText.GetText("profileDef1");
-            profile.messageLogin2.text = LocalizationText.GetText("profileDef2");
-            profile.textButtonFacebook.text = LocalizationText.GetText("loginFacebook");
-            profile.textButtoGoogle.text = LocalizationText.GetText("loginGoogle");
-            profile.buttonText1.text = LocalizationText.GetText("detail");
-            profile.buttonText2.text = LocalizationText.GetText("friends");
-            profile.buttonText3.text = LocalizationText.GetText("invite");
-            profile.profileTitle.text = LocalizationText.GetText("myProfile2");
-            profile.stadisticTitle.text = LocalizationText.GetText("stadistics");
-            profile.rankTitle.text = LocalizationText.GetText("rank");
-            profile.unlockedSongsTitle.text = LocalizationText.GetText("unlockedSongs");
-            profile.songsPlayedTitle.text = LocalizationText.GetText("playedSongs");
-            profile.friendsTitle.text = LocalizationText.GetText("totalFriends");
-            profile.logoutText.text = LocalizationText.GetText("logout");
-        }
-
-        HUDLeaderboard leaderboard = hud.hudPlay != null ? hud.hudPlay.hudLeaderboard : null;
-        if (leaderboard != null)
-        {
-            leaderboard.buttonText2.text = LocalizationText.GetText("friends");
-            leaderboard.rankTitle.text = LocalizationText.GetText("rank2");
-            leaderboard.playerTitle.text = LocalizationText.GetText("player");
-            leaderboard.scoreTitle.text = LocalizationText.GetText("points");
-        }
+        HUDLeaderboard leaderboard = HUD.Instance.hudPlay.hudLeaderboard;
+        leaderboard.buttonText2.text = LocalizationText.GetText("friends");
+        leaderboard.rankTitle.text = LocalizationText.GetText("rank2");
+        leaderboard.playerTitle.text = LocalizationText.GetText("player");
+        leaderboard.scoreTitle.text = LocalizationText.GetText("points");
     }
 }

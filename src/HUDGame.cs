@@ -66,8 +66,6 @@ public class HUDGame : MonoBehaviour
     public void release()
     {
         playing = false;
-        CancelInvoke();
-        StopAllCoroutines();
         points.transform.DOKill();
         points.transform.localScale = Vector3.one;
         gameObject.SetActive(false);

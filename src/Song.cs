@@ -19,12 +19,20 @@ public class Song
     public float tempo;
 
     /// <summary>
-    /// The number of notes in the chart of the difficulty (1 easy, 2 normal, 3 hard), by the rule
-    /// of Midi.MidiFile.GetNotes; 0 when the chart file is missing.
+    /// The chart's path for the difficulty (1 easy, 2 normal, 3 hard).
+    /// </summary>
+    public string getChart(int difficulty)
+    {
+        return difficulty == 1 ? midi_easy : difficulty == 2 ? midi_normal : midi_hard;
+    }
+
+    /// <summary>
+    /// The number of notes in the chart of the difficulty, by the rule of
+    /// Midi.MidiFile.GetNotes; 0 when the chart file is missing.
     /// </summary>
     public int getTotalNotes(int difficulty)
     {
-        string path = difficulty == 1 ? midi_easy : difficulty == 2 ? midi_normal : midi_hard;
+        string path = getChart(difficulty);
         if (string.IsNullOrEmpty(path) || !System.IO.File.Exists(path)) return 0;
         return Midi.MidiFile.Read(path).GetNotes().Count;
     }

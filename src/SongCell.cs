@@ -32,7 +32,6 @@ public class SongCell : MonoBehaviour
         {
             button = gameObject.AddComponent<Button>();
         }
-        button.onClick.RemoveAllListeners();
         button.onClick.AddListener(open);
     }
 
@@ -92,16 +91,11 @@ public class SongCell : MonoBehaviour
 
     public void open()
     {
-        // HUDConcertContent disables the cells while the concert discs take the taps.
-        if (!enabled || currentSong == null)
+        if (currentSong == null)
         {
             return;
         }
-        GameObject gallery = GameObject.Find("Gallery");
-        if (gallery != null)
-        {
-            gallery.GetComponent<Gallery>().loadSong(this);
-        }
+        HUD.Instance.getGallery().loadSong(this);
     }
 
     /// <summary>

@@ -22,7 +22,6 @@ public class SongCellQ : MonoBehaviour
         {
             button = gameObject.AddComponent<Button>();
         }
-        button.onClick.RemoveAllListeners();
         button.onClick.AddListener(open);
     }
 
@@ -64,10 +63,6 @@ public class SongCellQ : MonoBehaviour
         {
             return;
         }
-        GameObject quickMatch = GameObject.Find("QuickMatch");
-        if (quickMatch != null)
-        {
-            quickMatch.GetComponent<QuickMatch>().loadSong(this);
-        }
+        GameObject.Find("QuickMatch").GetComponent<QuickMatch>().loadSong(this);
     }
 }

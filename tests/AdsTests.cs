@@ -6,7 +6,7 @@ using Xunit;
 public class AdsTests
 {
     [Fact]
-    public void HouseAdBannerOnHomeOpensItsUrl()
+    public void HouseAdOnHomeOpensItsUrlAndTheBannerAdShowsOnConcertScreens()
     {
         Session s = Harness.LaunchHome();
         string[] banner = s.Show("buttonAds");
@@ -16,24 +16,16 @@ public class AdsTests
         Assert.NotNull(view.photo.sprite);
         Assert.Contains("OpenURL https://example.com/festival", s.Run("click buttonAds"));
 
-        // Leaving Home slides the banner out below the screen.
+        // Leaving Home slides the house ad out below the screen; a city's concerts show the banner ad.
         float shownY = view.transform.position.y;
-        s.Run("click buttonPlay", "wait 2");
-        Assert.True(view.transform.position.y < shownY - 1);
-        Assert.DoesNotContain("error:", s.Output);
-    }
-
-    [Fact]
-    public void BannerAdShowsAndHidesOnConcertScreens()
-    {
-        Session s = Harness.LaunchHome();
         Assert.Contains("Ads: banner shown", s.Run("click buttonConciert", "wait 3", "click discCity(Clone)#1", "wait 2"));
+        Assert.True(view.transform.position.y < shownY - 1);
         // A concert's songs hide it; back at the concerts it shows again; Home hides it.
         Assert.Contains("Ads: banner hidden", s.Run("click discConcert(Clone)#1", "wait 3"));
         Assert.Contains("Ads: banner shown", s.Run("click menuButton", "wait 2"));
         Assert.Contains("Ads: banner hidden", s.Run("click menuButton", "wait 2", "click menuButton", "wait 2"));
         Assert.NotNull(GameObject.Find("Home"));
-        Assert.DoesNotContain("error:", s.Output);
+        s.AssertNoErrors();
     }
 
     [Fact]
@@ -59,6 +51,6 @@ public class AdsTests
         Assert.Contains("Ads: rewarded video closed", third);
         Assert.Contains("GameManager: start song 1", third);
         Assert.True(third.IndexOf("Ads: rewarded video closed") < third.IndexOf("GameManager: start song"));
-        Assert.DoesNotContain("error:", s.Output);
+        s.AssertNoErrors();
     }
 }

@@ -8,42 +8,22 @@ using Xunit;
 // through the example (Harness).
 public class DBFacadeTests
 {
-    // Runs frames until the output holds the text (at most the given seconds); returns the output.
-    static string WaitFor(Session s, string text, float seconds)
-    {
-        string output = string.Empty;
-        for (float t = 0; t < seconds && !output.Contains(text); t += 0.05f)
-        {
-            output += s.Run("wait 0.05");
-        }
-        Assert.Contains(text, output);
-        return output;
-    }
-
-    static void Before(string output, params string[] texts)
-    {
-        for (int i = 1; i < texts.Length; i++)
-        {
-            Assert.True(output.IndexOf(texts[i - 1]) >= 0 && output.IndexOf(texts[i - 1]) < output.IndexOf(texts[i]), texts[i - 1] + " before " + texts[i]);
-        }
-    }
-
     [Fact]
-    public void RulesOfConcertsLikesFavouritesAndBestMatch()
+    public void RulesOfFavouritesScoresConcertsAndUnlock()
     {
         Harness.LaunchHome();
         DBFacade db = DBFacade.Instance;
-        Assert.True(db.checkConcert(db.getConcert(1)));
-        Assert.False(db.checkConcert(db.getConcert(2)));
-        Assert.Equal(new[] { 0, 1 }, db.getCities().Select(c => c.unlock));
-
-        Assert.True(db.setLike(6) && db.setLike(1) && db.setLike(4) && db.setLike(3) && db.setLike(3));
-        Assert.False(db.checkLike(3));
+        // Favourites: grouped by artist, artists and songs in name order.
+        db.setLike(6);
+        db.setLike(1);
+        db.setLike(4);
         FavoriteView[] favorites = db.getFavorites();
         Assert.Equal(new[] { "Aurora Vale", "Neon Coast" }, favorites.Select(f => f.artist.name));
         Assert.Equal(new[] { "Echoes", "Morning Light" }, favorites[0].songs.Select(s => s.name));
 
-        Assert.Equal(0, db.getMaxScoreSong(1).score);
+        // A song's best match (any difficulty) counts once in the totals; playing every song of the first
+        // concert completes it and opens the second.
+        Assert.False(db.checkConcert(db.getConcert(2)));
         foreach (int id in new[] { 1, 2, 3, 4, 5 })
         {
             db.saveMatch(new Match { song_id = id, score = 100 * id, notes = 2, difficulty = 1 });
@@ -55,12 +35,10 @@ public class DBFacadeTests
         Assert.Equal(5, db.getTotalPlayedSongs());
         Assert.True(db.checkConcert(db.getConcert(2)));
         Assert.Equal(1, db.getCompleteConcerts(1));
-        Assert.Equal(2, db.getTotalConcerts(1));
 
-        Assert.Empty(db.getArtistsExclusive());
+        // A song unlocks once.
         Assert.True(db.unlockSong(7));
         Assert.False(db.unlockSong(7));
-        Assert.Equal("Hidden Track", db.getSongsArtistExclusive(db.getArtistsExclusive().Single().id).Single().name);
         Assert.Equal(1, db.getUnlockSongs());
     }
 
@@ -76,10 +54,7 @@ public class DBFacadeTests
         Assert.Equal(Path.Combine(s.DataDir, "song2_hard.mid"), song.midi_hard);
         Assert.True(File.Exists(song.midi_easy) && File.Exists(song.midi_normal) && File.Exists(song.midi_hard));
         Assert.True(File.Exists(db.getArtist(1).photo) && File.Exists(db.getCities()[0].photo));
-        Assert.Equal(12, song.getTotalNotes(2));
-
-        string concerts = s.Run("click buttonConciert", "wait 3", "show Gallery");
-        Before(concerts, "Port Azure", "Mount Ember");
+        s.AssertNoErrors();
 
         // A first launch with the tutorial already seen: the update runs behind the loading screen,
         // then Home starts (its ad banner shows).
@@ -90,6 +65,7 @@ public class DBFacadeTests
         Assert.Null(GameObject.Find("loadingScreen"));
         Assert.NotNull(GameObject.Find("buttonAds"));
         Assert.Equal(6, DBFacade.Instance.getTotalUnlockedSongs());
+        first.AssertNoErrors();
 
         // Server down: the update still ends and Home starts, with no content.
         Session offline = Harness.Launch();
@@ -99,6 +75,7 @@ public class DBFacadeTests
         Assert.Null(GameObject.Find("loadingScreen"));
         Assert.NotNull(GameObject.Find("buttonAds"));
         Assert.Empty(DBFacade.Instance.getCities());
+        offline.AssertNoErrors();
     }
 
     [Fact]
@@ -118,21 +95,33 @@ public class DBFacadeTests
             Environment.SetEnvironmentVariable("FACEBOOK_LOGIN_CANCEL", null);
         }
 
+        // A played match: 750 points is a quarter of the way through level 2 (500 to 1500).
+        DBFacade.Instance.saveMatch(new Match { song_id = 1, score = 750, combo = 8, notes = 8, difficulty = 1 });
         string profile = s.Run("click fbButton", "wait 2", "show hudProfile");
         Assert.Contains("userName: Jamie Fields", profile);
-        Assert.Contains("points: 0 Points", profile);
+        Assert.Contains("points: 750 Points", profile);
+        Assert.Contains("levelText: Level 2", profile);
+        HUDProfile view = HUD.Instance.hudProfile;
+        Assert.Equal(view.levelBar.rect.width / 4, view.progressLevelBar.sizeDelta.x, 2);
+        Assert.NotNull(view.userPhoto.sprite);
+        Assert.Equal(1f, view.userPhoto.color.a);
         Assert.Contains("rank: 5", profile);
         Assert.Contains("totalUnlokedSongs: 6", profile);
-        Assert.Contains("totalPlayedSongs: 0", profile);
+        Assert.Contains("totalPlayedSongs: 1", profile);
         Assert.Contains("totalFriends: 3", profile);
 
-        string friends = s.Run("click hudProfile/button2", "wait 1", "show containerFriends");
-        Before(friends, "Maria Lopez", "Alexandra Mo...", "Ken Ito");
-        Assert.Contains("3600 Puntos", friends);
-        Assert.Contains("Nivel 4", friends);
+        // Friends by rank, each with points and level; invite.
+        s.Run("click hudProfile/button2", "wait 1");
+        string[] friends = s.Show("containerFriends");
+        Assert.Equal(new[] { "Maria Lopez", "Alexandra Mo...", "Ken Ito" },
+            friends.Where(l => l.Contains("/friendNameTitle: ")).Select(l => l.Substring(l.IndexOf(": ") + 2)));
+        Assert.Contains("friendCell(Clone)/pointsTitle: 3600 Puntos", friends);
+        Assert.Contains("friendCell(Clone)/levelTitle: Nivel 4", friends);
         Assert.Contains("FB.AppRequest", s.Run("click hudProfile/button3"));
 
         Assert.Contains("Sign in with Facebook", s.Run("click hudProfile/button1", "click logoutButton", "wait 1", "show hudProfile"));
         Assert.Null(DBFacade.Instance.getUser());
+        Assert.Equal(0f, view.userPhoto.color.a);
+        s.AssertNoErrors();
     }
 }

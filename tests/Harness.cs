@@ -24,23 +24,17 @@ public static class Harness
     }
 
     /// <summary>Base URL of the current launch's game server.</summary>
-    public static string ServerUrl => server?.Url;
+    internal static string ServerUrl => server?.Url;
 
-    /// <summary>A new empty data folder.</summary>
-    public static string NewDataDir()
-    {
-        string dir = Path.Combine(tempRoot, Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        return dir;
-    }
-
-    /// <summary>Starts the game (first launch on a new folder when dataDir is null), with a fresh game
-    /// server. No frame has run yet.</summary>
-    public static Session Launch(string dataDir = null)
+    /// <summary>Starts the game on a new data folder (a first launch), with a fresh game server. No frame
+    /// has run yet.</summary>
+    public static Session Launch()
     {
         server?.Stop();
         server = Server.Start(0);
-        return new Session(dataDir ?? NewDataDir());
+        string dir = Path.Combine(tempRoot, Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        return new Session(dir);
     }
 
     /// <summary>A launch past the first start, at Home with the server's content: the first launch waits for
@@ -48,9 +42,8 @@ public static class Harness
     public static Session LaunchHome()
     {
         Session first = Launch();
-        string output = first.Run("wait 8.5", "wait 4", "click tutorialFinishButton", "wait 2");
-        Assert.DoesNotContain("error:", output);
-        Assert.DoesNotContain("Error: ", first.Output);
+        first.Run("wait 12.5", "click tutorialFinishButton", "wait 2");
+        first.AssertNoErrors();
         Session home = first.Relaunch();
         home.Run("wait 3");
         return home;
@@ -87,6 +80,13 @@ public sealed class Session
     {
         Game.Quit();
         return new Session(DataDir);
+    }
+
+    /// <summary>Fails on a command the start could not do ("error: ...") or an engine error ("Error: ...").</summary>
+    public void AssertNoErrors()
+    {
+        Assert.DoesNotContain("error:", Output);
+        Assert.DoesNotContain("Error: ", Output);
     }
 
     /// <summary>The lines of text that `show obj` prints.</summary>

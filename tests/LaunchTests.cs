@@ -6,7 +6,7 @@ using Xunit;
 public class LaunchTests
 {
     [Fact]
-    public void FirstLaunchShowsSplashAndTutorialThenHome()
+    public void FirstLaunchShowsTheTutorialThenHomeLaterLaunchesGoStraightToHome()
     {
         Session s = Harness.Launch();
         string o = s.Run("wait 1", "show Tutorial");
@@ -44,32 +44,23 @@ public class LaunchTests
         Assert.Contains("buttonConciert/buttonTitleConciert2: Unlock new songs", o);
         Assert.Contains("menuButton/menuIcon: \uEA0D", o);
         Assert.DoesNotContain("tutorialTitle", o);
-        Assert.DoesNotContain("error:", s.Output);
-        Assert.DoesNotContain("Error: ", s.Output);
-    }
+        s.AssertNoErrors();
 
-    [Fact]
-    public void LaterLaunchGoesStraightToHomeInTheStoredLanguage()
-    {
-        Session s = Harness.LaunchHome();
+        // Spanish chosen in the menu; the next launch goes straight to Home (buttons in, header, music,
+        // house-ad banner) in Spanish.
+        s.Run("click menuButton", "wait 1", "click languageButton", "wait 0.5", "click spanishButton");
+        Assert.Equal("ES", PlayerPrefs.GetString("language"));
+        s = s.Relaunch();
+        o = s.Run("wait 3", "show Home", "show HUD");
         Assert.False(HUD.Instance.isTutorial());
         Home home = GameObject.Find("Home").GetComponent<Home>();
         Assert.False(home.loadingCanvas.activeSelf);
         Assert.True(home.buttonPlay.GetComponent<tk2dButton>().enabled);
         Assert.True(HUD.Instance.audioSource.isPlaying);
-        string o = s.Run("show Home", "show buttonAds");
-        Assert.Contains("buttonPlay/buttonTitlePlay0: Quick match", o);
-        Assert.Contains("title: Pulse Festival", o);
-
-        // Spanish chosen in the menu is the language of the next launch.
-        s.Run("click menuButton", "wait 1", "click languageButton", "wait 0.5", "click spanishButton");
-        Assert.Equal("ES", PlayerPrefs.GetString("language"));
-        s = s.Relaunch();
-        o = s.Run("wait 3", "show Home");
         Assert.Contains("buttonPlay/buttonTitlePlay0: Partida rápida", o);
         Assert.Contains("buttonConciert/buttonTitleConciert0: Conciertos", o);
-        Assert.False(HUD.Instance.isTutorial());
-        Assert.DoesNotContain("error:", s.Output);
-        Assert.DoesNotContain("Error: ", s.Output);
+        Assert.Contains("menuButton/menuIcon: \uEA0D", o);
+        Assert.Contains("buttonAds/title: Pulse Festival", o);
+        s.AssertNoErrors();
     }
 }

@@ -41,6 +41,6 @@ public class LeaderboardTests
         // Back through the header: the song card again.
         s.Run("click menuButton", "wait 1");
         Assert.Equal(GameSection.QuickMatchPlay, HUD.Instance.getSection());
-        Assert.DoesNotContain("error:", s.Output);
+        s.AssertNoErrors();
     }
 }

@@ -70,7 +70,6 @@ public class MenuTests
         Assert.False(hud.hudMenu.gameObject.activeSelf);
         Assert.True(home.buttonPlay.GetComponent<tk2dButton>().enabled);
         Assert.Contains("menuButton/menuIcon: \uEA0D", s.Run("show HUD"));
-        Assert.DoesNotContain("error:", s.Output);
-        Assert.DoesNotContain("Error: ", s.Output);
+        s.AssertNoErrors();
     }
 }

@@ -91,14 +91,14 @@ public class PlayTests
         song.Touch(0, "Ended");
         Assert.True(Points() > held + 1);
 
-        Assert.False(GameObject.Find("hudWin") != null);
+        Assert.Null(GameObject.Find("hudWin"));
         o = song.At(11.5);                      // the four other notes fall past their buttons
         Assert.Contains("GameManager: finish song 2 score " + Points() + " combo 2 notes 4/8", o);
         o = s.Run("show hudWin");
         Assert.Contains("screenRect/rhitsTitle: 50%", o);
         Assert.Contains("screenRect/rnotesTitle: 2", o);
         Assert.DoesNotContain("hudGame", s.Run("show HUD"));
-        Assert.DoesNotContain("error:", s.Output);
+        s.AssertNoErrors();
     }
 
     // Job 8: pause stops the game, continue resumes after the countdown, restart (also at a new difficulty)
@@ -150,7 +150,7 @@ public class PlayTests
         Assert.Null(GameObject.Find("hudPause"));
         Assert.Equal(1f, Time.timeScale);
         Assert.Contains("songCell(Clone)/songName: Morning Light", s.Run("show containerSong"));
-        Assert.DoesNotContain("error:", s.Output);
+        s.AssertNoErrors();
     }
 
     // Job 9: the win screen shows the play's hits, combo and points; the match is saved (best score on the
@@ -206,7 +206,7 @@ public class PlayTests
         o = s.Run("click menuButton", "wait 1", "click profileButton", "wait 1", "click fbButton", "wait 2", "show hudProfile");
         Assert.Contains("totalPlayedSongs: 1", o);
         Assert.Contains("points: 50 Points", o);
-        Assert.DoesNotContain("error:", s.Output);
+        s.AssertNoErrors();
     }
 
     // Job 11: finishing the five songs of a concert unlocks its song, shown on the unlock screen over the win
@@ -228,7 +228,9 @@ public class PlayTests
             if (i < 5)
             {
                 Assert.Null(GameObject.Find("hudUnlock"));
+                // Continue: the gallery comes back at this concert's songs.
                 s.Run("click hudWin/continueButton", "wait 3");
+                Assert.Equal(GameSection.ConcertDetail, HUD.Instance.getSection());
             }
         }
 
@@ -245,6 +247,7 @@ public class PlayTests
         Session next = s.Relaunch();
         next.Run("wait 3", "click buttonPlay", "wait 2");
         Assert.Contains("songName: Hidden Track", next.Run("click menuPanel/button3", "wait 1", "show containerSong"));
-        Assert.DoesNotContain("error:", s.Output + next.Output);
+        s.AssertNoErrors();
+        next.AssertNoErrors();
     }
 }

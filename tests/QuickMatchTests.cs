@@ -59,7 +59,7 @@ public class QuickMatchTests
         s.Run("click QuickMatch/menuPanel/button3", "wait 0.1");
         Assert.Contains(s.Show("emptyExclusives"), l => l.StartsWith("EEmessage1: "));
         Assert.DoesNotContain(s.Show("containerSong"), l => l.Contains("Cell(Clone)"));
-        Assert.DoesNotContain("error:", s.Output);
+        s.AssertNoErrors();
     }
 
     [Fact]
@@ -79,7 +79,9 @@ public class QuickMatchTests
         Assert.Contains("stars: " + NoStars, card);
 
         // Back through the header, then another row: a short title stays whole.
-        s.Run("click menuButton", "wait 1", "click containerSong/songCell(Clone)#3", "wait 1.5");
+        s.Run("click menuButton", "wait 1");
+        Assert.Equal(GameSection.QuickMatch, HUD.Instance.getSection());
+        s.Run("click containerSong/songCell(Clone)#3", "wait 1.5");
         card = s.Show("hudPlay/songCell");
         Assert.Contains("songTitle: Morning Light", card);
         Assert.Contains("artistName: Aurora Vale", card);
@@ -96,6 +98,6 @@ public class QuickMatchTests
         Assert.Equal(3, PlayerPrefs.GetInt("difficult"));
         Assert.Contains("OpenURL https://example.com/spotify/song1", s.Run("click hudPlay/spotify"));
         Assert.Contains("OpenURL https://example.com/youtube/song1", s.Run("click hudPlay/youtube"));
-        Assert.DoesNotContain("error:", s.Output);
+        s.AssertNoErrors();
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the mobile ads SDK (Google Mobile Ads for Unity), not the real service: an ad
-// request carries nothing here; it is built the way the SDK builds it.
+// request carries nothing here; it is built the way the SDK builds it. AdSize and AdPosition are
+// what a banner is made with.
 namespace GoogleMobileAds.Api
 {
     public class AdRequest
@@ -13,23 +14,18 @@ namespace GoogleMobileAds.Api
         }
     }
 
+    /// <summary>A banner's size; nothing is drawn, so only the standard banner exists.</summary>
     public class AdSize
     {
-        public static readonly AdSize Banner = new AdSize(320, 50);
+        public static readonly AdSize Banner = new AdSize();
 
-        public readonly int width;
-        public readonly int height;
-
-        public AdSize(int width, int height)
+        private AdSize()
         {
-            this.width = width;
-            this.height = height;
         }
     }
 
     public enum AdPosition
     {
-        Top,
         Bottom
     }
 }

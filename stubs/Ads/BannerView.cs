@@ -35,6 +35,10 @@ namespace GoogleMobileAds.Api
 
         public void Hide()
         {
+            if (!loaded)
+            {
+                return;
+            }
             Debug.Log("Ads: banner hidden");
         }
 

@@ -9,7 +9,7 @@ namespace GoogleMobileAds.Api
     public class RewardBasedVideoAd
     {
         /// <summary>How long a video plays, in seconds of unscaled game time.</summary>
-        public const float PlaySeconds = 3f;
+        internal const float PlaySeconds = 3f;
 
         private static readonly RewardBasedVideoAd instance = new RewardBasedVideoAd();
         private bool loaded;
@@ -58,7 +58,7 @@ namespace GoogleMobileAds.Api
     }
 
     /// <summary>The object that counts the playing time of a shown video, then ends it.</summary>
-    public class RewardedVideoPlayer : MonoBehaviour
+    internal class RewardedVideoPlayer : MonoBehaviour
     {
         internal RewardBasedVideoAd ad;
         private float played;

@@ -10,19 +10,11 @@ namespace DG.Tweening
         static readonly List<Tween> tweens = new List<Tween>();
         static DOTweenComponent runner;
 
-        /// <summary>Kills every tween of target; with complete they first jump to their end. Returns how many.</summary>
-        public static int Kill(object target, bool complete = false)
+        /// <summary>Kills every tween of target; with complete they first jump to their end.</summary>
+        public static void Kill(object target, bool complete)
         {
-            int n = 0;
             foreach (Tween t in tweens.ToArray())
-            {
-                if (t.active && ReferenceEquals(t.target, target))
-                {
-                    t.Kill(complete);
-                    n++;
-                }
-            }
-            return n;
+                if (ReferenceEquals(t.target, target)) t.Kill(complete);
         }
 
         /// <summary>Registers a new tween; the runner is (re)created when missing or destroyed.</summary>
@@ -51,8 +43,7 @@ namespace DG.Tweening
             {
                 Tween t = tweens[i];
                 if (!t.active || t.createdFrame >= Time.frameCount) continue;
-                Object o = t.target as Object;
-                if (t.target is Object && o == null) { t.active = false; continue; }
+                if (t.target is Object o && o == null) { t.active = false; continue; }
                 try
                 {
                     t.Advance(t.isIndependentUpdate ? Time.unscaledDeltaTime : Time.deltaTime);
@@ -71,7 +62,7 @@ namespace DG.Tweening
 namespace DG.Tweening.Core
 {
     /// <summary>Hidden runner on a DontDestroyOnLoad object: steps every tween once a frame.</summary>
-    public class DOTweenComponent : MonoBehaviour
+    internal class DOTweenComponent : MonoBehaviour
     {
         void Update() { DOTween.Update(); }
     }

@@ -3,12 +3,12 @@ using System;
 
 namespace DG.Tweening.Core
 {
-    public static class EaseManager
+    internal static class EaseManager
     {
         const float C1 = 1.70158f, C3 = C1 + 1f;
 
-        /// <summary>Eased position (0 at the start, 1 at the end; Back overshoots) of linear progress p in [0,1].</summary>
-        public static float Evaluate(Ease ease, float p)
+        /// <summary>Eased position (0 at the start, 1 at the end; OutBack overshoots) of linear progress p in [0,1].</summary>
+        internal static float Evaluate(Ease ease, float p)
         {
             switch (ease)
             {
@@ -20,7 +20,7 @@ namespace DG.Tweening.Core
                     if (p >= 1f) return 1f;
                     return p < 0.5f ? MathF.Pow(2f, 20f * p - 10f) / 2f : (2f - MathF.Pow(2f, -20f * p + 10f)) / 2f;
                 case Ease.OutBack: return 1f + C3 * Cube(p - 1f) + C1 * Sq(p - 1f);
-                default: return 1f - Sq(1f - p); // Unset and OutQuad: the plug-in's default ease
+                default: return 1f - Sq(1f - p); // OutQuad
             }
         }
 

@@ -1,21 +1,21 @@
 // Stand-in for the DOTween plug-in: the enums the game passes to its tweens.
 namespace DG.Tweening
 {
-    /// <summary>Easing curves; each has its usual formula in EaseManager.</summary>
+    /// <summary>Easing curves (formulas in EaseManager); OutQuad is the default.</summary>
     public enum Ease
     {
-        Unset, Linear, OutQuad, InExpo, OutExpo, InOutExpo, OutBack
+        Linear, OutQuad, InExpo, OutExpo, InOutExpo, OutBack
     }
 
     /// <summary>Restart jumps back to the start value each loop; Yoyo plays every other loop backwards.</summary>
     public enum LoopType { Restart, Yoyo }
 
-    /// <summary>Fast takes the shortest way per axis; FastBeyond360 lerps the Euler angles as given.</summary>
-    public enum RotateMode { Fast, FastBeyond360 }
+    /// <summary>FastBeyond360: the Euler angles move straight from the start values to the end values.</summary>
+    public enum RotateMode { FastBeyond360 }
 
-    /// <summary>Linear: straight segments between waypoints; CatmullRom: a smooth curve through them.</summary>
-    public enum PathType { Linear, CatmullRom }
+    /// <summary>CatmullRom: a smooth curve through the waypoints.</summary>
+    public enum PathType { CatmullRom }
 
-    /// <summary>Orientation mode of a path (only used by look-at options, which the stand-in has not).</summary>
-    public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
+    /// <summary>How a path tween orients its target; the stand-in moves without orienting.</summary>
+    public enum PathMode { TopDown2D }
 }

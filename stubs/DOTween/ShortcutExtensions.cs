@@ -18,25 +18,25 @@ namespace DG.Tweening
             return Vector(target, duration, snapping, () => target.position, v => target.position = v, new Vector3(endValue, 0, 0), 1);
         }
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static TweenerCore<Vector3, Vector3, VectorOptions> DOMoveY(this Transform target, float endValue, float duration)
         {
-            return Vector(target, duration, snapping, () => target.position, v => target.position = v, new Vector3(0, endValue, 0), 2);
+            return Vector(target, duration, false, () => target.position, v => target.position = v, new Vector3(0, endValue, 0), 2);
         }
 
         /// <summary>Moves transform.localPosition to endValue.</summary>
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
-            return Vector(target, duration, snapping, () => target.localPosition, v => target.localPosition = v, endValue, 7);
+            return Vector(target, duration, false, () => target.localPosition, v => target.localPosition = v, endValue, 7);
         }
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
+        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMoveX(this Transform target, float endValue, float duration)
         {
-            return Vector(target, duration, snapping, () => target.localPosition, v => target.localPosition = v, new Vector3(endValue, 0, 0), 1);
+            return Vector(target, duration, false, () => target.localPosition, v => target.localPosition = v, new Vector3(endValue, 0, 0), 1);
         }
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMoveY(this Transform target, float endValue, float duration)
         {
-            return Vector(target, duration, snapping, () => target.localPosition, v => target.localPosition = v, new Vector3(0, endValue, 0), 2);
+            return Vector(target, duration, false, () => target.localPosition, v => target.localPosition = v, new Vector3(0, endValue, 0), 2);
         }
 
         /// <summary>Scales transform.localScale to endValue.</summary>
@@ -45,30 +45,27 @@ namespace DG.Tweening
             return Vector(target, duration, false, () => target.localScale, v => target.localScale = v, endValue, 7);
         }
 
-        /// <summary>Rotates transform.eulerAngles to endValue (see RotateMode).</summary>
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        /// <summary>Rotates transform.eulerAngles to endValue, moving each angle straight from its start
+        /// value (RotateMode.FastBeyond360).</summary>
+        public static TweenerCore<Vector3, Vector3, VectorOptions> DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode)
         {
             var t = new TweenerCore<Vector3, Vector3, VectorOptions>();
             t.getter = () => target.eulerAngles;
             t.setter = v => target.eulerAngles = v;
             t.endValue = endValue;
-            t.evaluate = (s, e, p) => mode == RotateMode.FastBeyond360
-                ? Lerp(s, e, p)
-                : Lerp(s, s + new Vector3(DeltaAngle(s.x, e.x), DeltaAngle(s.y, e.y), DeltaAngle(s.z, e.z)), p);
+            t.evaluate = Lerp;
             return DOTween.Add(t, target, duration);
         }
 
-        /// <summary>Moves transform.position from where it is through the waypoints at constant speed
-        /// (CatmullRom: a smooth curve with resolution points per segment). pathMode and gizmoColor
-        /// change nothing here.</summary>
-        public static TweenerCore<Vector3, Vector3[], PathOptions> DOPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear, PathMode pathMode = PathMode.Full3D, int resolution = 10, Color? gizmoColor = null)
+        /// <summary>Moves transform.position from where it is along a Catmull-Rom curve through the
+        /// waypoints (resolution points a segment) at constant speed. pathMode and gizmoColor (the
+        /// target's orientation and the editor's drawing) change nothing here.</summary>
+        public static TweenerCore<Vector3, Vector3[], PathOptions> DOPath(this Transform target, Vector3[] path, float duration, PathType pathType, PathMode pathMode, int resolution, Color? gizmoColor)
         {
             var t = new TweenerCore<Vector3, Vector3[], PathOptions>();
             t.getter = () => target.position;
             t.setter = v => target.position = v;
             t.endValue = path;
-            t.plugOptions.pathType = pathType;
-            t.plugOptions.pathMode = pathMode;
             t.plugOptions.resolution = resolution;
             t.prepare = () => BuildPath(ref t.plugOptions, t.startValue, t.endValue);
             t.evaluate = (s, e, p) => PathPoint(t.plugOptions, p);
@@ -76,10 +73,10 @@ namespace DG.Tweening
         }
 
         /// <summary>Kills the tweens whose target is this component (a Transform for the shortcuts
-        /// above); with complete they first jump to their end. Returns how many.</summary>
-        public static int DOKill(this Component target, bool complete = false)
+        /// above); with complete they first jump to their end.</summary>
+        public static void DOKill(this Component target, bool complete = false)
         {
-            return DOTween.Kill(target, complete);
+            DOTween.Kill(target, complete);
         }
 
         // axes: bit 1 x, 2 y, 4 z; only those axes are written, the others keep their current value.
@@ -90,7 +87,7 @@ namespace DG.Tweening
             t.plugOptions.snapping = snapping;
             t.getter = getter;
             t.endValue = endValue;
-            t.evaluate = (s, e, p) => Lerp(s, e, p);
+            t.evaluate = Lerp;
             t.setter = v =>
             {
                 if (t.plugOptions.snapping) v = new Vector3(Mathf.Round(v.x), Mathf.Round(v.y), Mathf.Round(v.z));
@@ -109,14 +106,6 @@ namespace DG.Tweening
             return new Vector3(a.x + (b.x - a.x) * p, a.y + (b.y - a.y) * p, a.z + (b.z - a.z) * p);
         }
 
-        static float DeltaAngle(float from, float to)
-        {
-            float d = (to - from) % 360f;
-            if (d > 180f) d -= 360f;
-            if (d < -180f) d += 360f;
-            return d;
-        }
-
         static void BuildPath(ref PathOptions o, Vector3 start, Vector3[] waypoints)
         {
             var ctrl = new System.Collections.Generic.List<Vector3> { start };
@@ -125,7 +114,6 @@ namespace DG.Tweening
             int res = System.Math.Max(1, o.resolution);
             for (int i = 0; i + 1 < ctrl.Count; i++)
             {
-                if (o.pathType == PathType.Linear) { pts.Add(ctrl[i + 1]); continue; }
                 Vector3 p0 = ctrl[i > 0 ? i - 1 : i], p1 = ctrl[i], p2 = ctrl[i + 1], p3 = ctrl[i + 2 < ctrl.Count ? i + 2 : i + 1];
                 for (int k = 1; k <= res; k++) pts.Add(CatmullRom(p0, p1, p2, p3, (float)k / res));
             }

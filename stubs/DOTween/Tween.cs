@@ -13,8 +13,8 @@ namespace DG.Tweening
     /// </summary>
     public abstract class Tween
     {
-        public object target;
-        public TweenCallback onComplete, onStepComplete;
+        internal object target;
+        internal TweenCallback onComplete, onStepComplete;
 
         internal float duration, delay;
         internal int loops = 1;
@@ -26,7 +26,8 @@ namespace DG.Tweening
         // Frame times are sums of 1/60 s floats: an end within Epsilon counts as reached.
         const float Epsilon = 1e-4f;
 
-        internal bool active = true, started;
+        internal bool active = true;
+        bool started;
         float delayElapsed, elapsed;
         int completedLoops;
 
@@ -36,7 +37,7 @@ namespace DG.Tweening
         internal abstract void Apply(float p);
 
         /// <summary>Stops the tween; with complete it first jumps to its end value and calls OnComplete.</summary>
-        public void Kill(bool complete = false)
+        internal void Kill(bool complete)
         {
             if (!active) return;
             active = false;
@@ -47,15 +48,15 @@ namespace DG.Tweening
             onComplete?.Invoke();
         }
 
-        /// <summary>Advances by dt seconds; returns false once finished or killed.</summary>
-        internal bool Advance(float dt)
+        /// <summary>Advances by dt seconds; a finished tween turns inactive.</summary>
+        internal void Advance(float dt)
         {
-            if (!active) return false;
+            if (!active) return;
             if (!started)
             {
                 delayElapsed += dt;
-                if (delayElapsed < delay - Epsilon) return true;
-                dt = System.Math.Max(0f, delayElapsed - delay);
+                if (delayElapsed < delay - Epsilon) return;
+                dt = Math.Max(0f, delayElapsed - delay);
                 started = true;
                 Startup();
             }
@@ -63,36 +64,29 @@ namespace DG.Tweening
             while (active && elapsed >= duration - Epsilon)
             {
                 // End of a loop: set the loop's end value, then report the step.
-                elapsed = System.Math.Max(0f, elapsed - duration);
+                elapsed = Math.Max(0f, elapsed - duration);
                 Apply(Backwards(completedLoops) ? 0f : 1f);
                 completedLoops++;
                 bool last = loops >= 0 && completedLoops >= Math.Max(loops, 1);
                 if (last) active = false;
                 onStepComplete?.Invoke();
-                if (last) { onComplete?.Invoke(); return false; }
-                if (duration <= 0f) return active; // an endless zero-length loop steps once a frame
+                if (last) { onComplete?.Invoke(); return; }
+                if (duration <= 0f) return; // an endless zero-length loop steps once a frame
             }
-            if (!active) return false;
-            float p = EaseManager.Evaluate(ease, elapsed / duration);
-            Apply(Backwards(completedLoops) ? EaseManager.Evaluate(ease, 1f - elapsed / duration) : p);
-            return true;
+            if (!active) return;
+            float p = elapsed / duration;
+            Apply(EaseManager.Evaluate(ease, Backwards(completedLoops) ? 1f - p : p));
         }
 
         bool Backwards(int loop) { return loopType == LoopType.Yoyo && loop % 2 == 1; }
     }
 
-    public class Tweener : Tween
-    {
-        internal override void Startup() { }
-        internal override void Apply(float p) { }
-    }
-
     /// <summary>The chained settings: each returns the tween itself.</summary>
     public static class TweenSettingsExtensions
     {
-        public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease == Ease.Unset ? Ease.OutQuad : ease; return t; }
+        public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
-        /// <summary>loops -1 repeats forever.</summary>
+        /// <summary>loops -1 repeats forever, with Restart loops.</summary>
         public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops; return t; }
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.loops = loops; t.loopType = loopType; return t; }
         /// <summary>true: the tween runs on unscaled time (keeps moving while Time.timeScale is 0).</summary>

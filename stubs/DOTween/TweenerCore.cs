@@ -8,14 +8,13 @@ namespace DG.Tweening.Core
     /// A tweener of a T1 value (read through getter, written through setter) towards endValue;
     /// evaluate gives the value at an eased position from the start value taken at startup.
     /// </summary>
-    public class TweenerCore<T1, T2, TPlugOptions> : Tweener where TPlugOptions : struct
+    public class TweenerCore<T1, T2, TPlugOptions> : Tween where TPlugOptions : struct
     {
-        public T1 startValue;
-        public T2 endValue;
-        public TPlugOptions plugOptions;
-        public Func<T1> getter;
-        public Action<T1> setter;
-
+        internal T1 startValue;
+        internal T2 endValue;
+        internal TPlugOptions plugOptions;
+        internal Func<T1> getter;
+        internal Action<T1> setter;
         internal Func<T1, T2, float, T1> evaluate;
         internal Action prepare;
 
@@ -34,15 +33,14 @@ namespace DG.Tweening.Plugins.Options
     /// <summary>Options of vector tweens: snapping rounds every component to a whole number.</summary>
     public struct VectorOptions
     {
-        public bool snapping;
+        internal bool snapping;
     }
 
-    /// <summary>Options of path tweens: the waypoints flattened into a polyline at startup.</summary>
+    /// <summary>Options of path tweens: the waypoints as a polyline of resolution points a segment,
+    /// built at startup.</summary>
     public struct PathOptions
     {
-        public PathType pathType;
-        public PathMode pathMode;
-        public int resolution;
+        internal int resolution;
         internal Vector3[] points;
         internal float[] lengths; // lengths[i]: path length from points[0] to points[i]
     }

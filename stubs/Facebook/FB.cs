@@ -12,7 +12,7 @@ namespace Facebook.Unity
 {
     public delegate void FacebookDelegate<T>(T result) where T : IResult;
 
-    public enum HttpMethod { GET, POST }
+    public enum HttpMethod { GET }
 
     public interface IResult
     {
@@ -21,37 +21,25 @@ namespace Facebook.Unity
         string RawResult { get; }
     }
 
-    public interface ILoginResult : IResult
-    {
-        AccessToken AccessToken { get; }
-    }
+    public interface ILoginResult : IResult { }
 
     public interface IGraphResult : IResult { }
-
-    public class AccessToken
-    {
-        public string UserId { get; set; }
-        public string TokenString { get; set; }
-    }
 
     class Result : ILoginResult, IGraphResult
     {
         public string Error { get; set; }
         public bool Cancelled { get; set; }
         public string RawResult { get; set; }
-        public AccessToken AccessToken { get; set; }
     }
 
     public static class FB
     {
+        // The signed-in account (null when signed out).
         static JsonObject account;
 
-        public static bool IsLoggedIn { get; private set; }
-
-        public static void Init(Action onInitComplete = null)
+        public static void Init()
         {
             LogOut();
-            if (onInitComplete != null) onInitComplete();
         }
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
@@ -60,15 +48,11 @@ namespace Facebook.Unity
             if (Environment.GetEnvironmentVariable("FACEBOOK_LOGIN_CANCEL") == "1")
             {
                 result.Cancelled = true;
-                result.RawResult = "{\"cancelled\":true}";
             }
             else
             {
                 string path = Path.Combine(AppContext.BaseDirectory, "facebook_account.json");
                 account = JsonNode.Parse(File.ReadAllText(path)).AsObject();
-                IsLoggedIn = true;
-                result.AccessToken = new AccessToken { UserId = (string)account["id"], TokenString = "token-" + account["id"] };
-                result.RawResult = "{\"user_id\":\"" + account["id"] + "\"}";
             }
             callback(result);
         }
@@ -79,7 +63,7 @@ namespace Facebook.Unity
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback)
         {
             Result result = new Result();
-            if (!IsLoggedIn)
+            if (account == null)
             {
                 result.Error = "not logged in";
             }
@@ -101,19 +85,18 @@ namespace Facebook.Unity
             callback(result);
         }
 
-        public static void ShareLink(Uri contentURL, string contentTitle = "", string contentDescription = "")
+        public static void ShareLink(Uri contentURL, string contentTitle, string contentDescription)
         {
             Debug.Log("FB.ShareLink " + contentURL + " | " + contentTitle + " | " + contentDescription);
         }
 
-        public static void AppRequest(string message, string title = "")
+        public static void AppRequest(string message, string title)
         {
             Debug.Log("FB.AppRequest " + title + " | " + message);
         }
 
         public static void LogOut()
         {
-            IsLoggedIn = false;
             account = null;
         }
     }

@@ -1,6 +1,7 @@
 // Stand-in for the game's server, not the real one: serves the sample content of its data folder and keeps
-// players, matches and best scores in memory. Routes as in the team contract (content update, artist, song,
-// city, concert, app/public files, player, match, gposition, friends, ads, rglobal, fglobal, topglobal).
+// players and matches in memory (seeded from content.json), answering scores and ranks from them. Routes:
+// update, artist/song/city/concert/{id}, app/public/{file}, ads, POST player, POST match, gposition/{player},
+// POST friends, rglobal/{song}/{player}, POST fglobal/{song}/{player}, topglobal/{song}.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,7 +18,7 @@ namespace GameServer
     public sealed class Server : IDisposable
     {
         class Player { public int id; public string name, email, photo, facebook_id; }
-        class Best { public int score, combo, notes; }
+        class Match { public int player_id, song_id, score, combo, notes; }
 
         static readonly JsonSerializerOptions Json = new JsonSerializerOptions
         {
@@ -32,25 +33,21 @@ namespace GameServer
         readonly string publicDir;
         readonly JsonObject content;
         readonly List<Player> players = new List<Player>();
-        readonly Dictionary<(int player, int song), Best> best = new Dictionary<(int, int), Best>();
+        readonly List<Match> matches = new List<Match>();
 
         /// <summary>Base URL with a trailing slash, e.g. http://127.0.0.1:8080/.</summary>
         public string Url { get; }
-        public int Port { get; }
 
-        /// <summary>Starts serving on 127.0.0.1:port (0 picks a free port); dataDir defaults to the data
-        /// folder beside the binary.</summary>
-        public static Server Start(int port = 8080, string dataDir = null) => new Server(port, dataDir);
+        /// <summary>Starts serving the data folder beside the binary on 127.0.0.1:port (0 picks a free port).</summary>
+        public static Server Start(int port) => new Server(port);
 
-        Server(int port, string dataDir)
+        Server(int port)
         {
-            dataDir ??= Path.Combine(AppContext.BaseDirectory, "data");
+            string dataDir = Path.Combine(AppContext.BaseDirectory, "data");
             publicDir = Path.Combine(dataDir, "public");
             content = JsonNode.Parse(File.ReadAllText(Path.Combine(dataDir, "content.json"))).AsObject();
-            foreach (JsonNode p in content["players"].AsArray())
-                players.Add(p.Deserialize<Player>(Json));
-            foreach (JsonNode s in content["scores"].AsArray())
-                best[((int)s["player_id"], (int)s["song_id"])] = s.Deserialize<Best>(Json);
+            players.AddRange(content["players"].Deserialize<Player[]>(Json));
+            matches.AddRange(content["matches"].Deserialize<Match[]>(Json));
 
             if (port == 0)
             {
@@ -59,7 +56,6 @@ namespace GameServer
                 port = ((IPEndPoint)probe.LocalEndpoint).Port;
                 probe.Stop();
             }
-            Port = port;
             Url = "http://127.0.0.1:" + port + "/";
             listener.Prefixes.Add(Url);
             listener.Start();
@@ -138,6 +134,7 @@ namespace GameServer
             switch (post ? "POST " + name : name)
             {
                 case "update":
+                    // Every item's id and version, under the keys JUpdateGlobal reads ("artist", not "artists").
                     var update = new JsonObject();
                     foreach (var (key, list) in new[] { ("artist", "artists"), ("songs", "songs"), ("cities", "cities"), ("concerts", "concerts") })
                         update[key] = new JsonArray(content[list].AsArray()
@@ -158,7 +155,7 @@ namespace GameServer
                     var known = string.IsNullOrEmpty(p.facebook_id) ? null : players.FirstOrDefault(x => x.facebook_id == p.facebook_id);
                     if (known == null)
                     {
-                        p.id = players.Max(x => x.id) + 1;
+                        p.id = players.Select(x => x.id).DefaultIfEmpty(0).Max() + 1;
                         players.Add(known = p);
                     }
                     else
@@ -169,10 +166,7 @@ namespace GameServer
                     }
                     return known;
                 case "POST match":
-                    var m = JsonNode.Parse(body);
-                    var key2 = ((int)Num(m["player_id"]), (int)Num(m["song_id"]));
-                    var played = new Best { score = Num(m["score"]), combo = Num(m["combo"]), notes = Num(m["notes"]) };
-                    if (!best.TryGetValue(key2, out var old) || played.score > old.score) best[key2] = played;
+                    matches.Add(JsonSerializer.Deserialize<Match>(body, Json));
                     return "{}";
                 case "gposition":
                     return Ranked().FirstOrDefault(r => r.player_id.ToString() == a);
@@ -181,9 +175,10 @@ namespace GameServer
                     return new
                     {
                         array = Ranked().Where(r => ids.Contains(PlayerOf(r.player_id).facebook_id))
-                            .Select(r => new { facebook_id = PlayerOf(r.player_id).facebook_id, r.rank, r.score, level = 0 }).ToArray()
+                            .Select(r => new { facebook_id = PlayerOf(r.player_id).facebook_id, r.rank, r.score }).ToArray()
                     };
                 case "rglobal" when a != null:
+                    // Every player's best on the song, the asking player (b) among them.
                     return SongRanks(a, x => true);
                 case "POST fglobal" when b != null:
                     var friends = FacebookIds(body);
@@ -194,8 +189,6 @@ namespace GameServer
             return null;
         }
 
-        static int Num(JsonNode n) => n == null ? 0 : n.GetValueKind() == JsonValueKind.String ? int.Parse((string)n) : (int)n;
-
         string Find(string list, string id) => content[list].AsArray().FirstOrDefault(x => x["id"].ToString() == id)?.ToJsonString();
 
         Player PlayerOf(int id) => players.First(x => x.id == id);
@@ -205,17 +198,25 @@ namespace GameServer
 
         record Rank(int player_id, string photo, string name, int score, int rank);
 
-        /// <summary>Every player by total points (sum of best scores), best first, ranks 1..n.</summary>
-        List<Rank> Ranked() => players
-            .Select(p => (p, total: best.Where(kv => kv.Key.player == p.id).Sum(kv => kv.Value.score)))
-            .OrderByDescending(t => t.total).ThenBy(t => t.p.id)
-            .Select((t, i) => new Rank(t.p.id, t.p.photo, t.p.name, t.total, i + 1)).ToList();
+        /// <summary>The player's best score on each song he played.</summary>
+        IEnumerable<(int song, int score)> Bests(Player p) => matches
+            .Where(m => m.player_id == p.id)
+            .GroupBy(m => m.song_id, (song, ms) => (song, ms.Max(m => m.score)));
 
-        /// <summary>Best scores on one song of the players that pass the filter, best first, ranks 1..n.</summary>
-        Rank[] SongRanks(string song, Func<Player, bool> filter) => players
-            .Where(p => filter(p) && best.ContainsKey((p.id, int.Parse(song))))
-            .Select(p => (p, score: best[(p.id, int.Parse(song))].score))
+        /// <summary>Every player by total points (sum of his best scores), best first, ranks 1..n.</summary>
+        List<Rank> Ranked() => Ranks(players.Select(p => (p, Bests(p).Sum(b => b.score))));
+
+        /// <summary>The best scores on one song of the players that pass the filter and played it, best
+        /// first, ranks 1..n.</summary>
+        List<Rank> SongRanks(string song, Func<Player, bool> filter)
+        {
+            int id = int.Parse(song);
+            return Ranks(players.Where(filter)
+                .SelectMany(p => Bests(p).Where(b => b.song == id).Select(b => (p, b.score))));
+        }
+
+        static List<Rank> Ranks(IEnumerable<(Player p, int score)> scores) => scores
             .OrderByDescending(t => t.score).ThenBy(t => t.p.id)
-            .Select((t, i) => new Rank(t.p.id, t.p.photo, t.p.name, t.score, i + 1)).ToArray();
+            .Select((t, i) => new Rank(t.p.id, t.p.photo, t.p.name, t.score, i + 1)).ToList();
     }
 }

@@ -1,7 +1,7 @@
-// Stand-in for 2D Toolkit: sprites (a named sprite of a collection, a tint colour and a scale).
+// Stand-in for 2D Toolkit: a sprite (a named sprite of a collection, a tint colour and a scale).
 using UnityEngine;
 
-public class tk2dBaseSprite : MonoBehaviour
+public class tk2dSprite : MonoBehaviour
 {
     public Color color = Color.white;
     /// <summary>The sprite's own scale, separate from the transform's localScale.</summary>
@@ -11,13 +11,8 @@ public class tk2dBaseSprite : MonoBehaviour
     public string CurrentSpriteName { get; private set; }
 
     /// <summary>Shows the sprite of that name from the collection (any name is accepted).</summary>
-    public bool SetSprite(string spriteName)
+    public void SetSprite(string spriteName)
     {
         CurrentSpriteName = spriteName;
-        return true;
     }
-}
-
-public class tk2dSprite : tk2dBaseSprite
-{
 }
