@@ -202,6 +202,9 @@ public static partial class Scenes
         Nest(m.languageSelectedButton, m.languageSelectedTitle);
         Nest(m.difficultyButton, m.difficultyTitle, m.difficultySelectedShadowButton, m.difficultySelectedButton);
         Nest(m.difficultySelectedButton, m.difficultySelectedTitle);
+        // Scene texts of a fresh install, before a language or difficulty is stored.
+        m.languageSelectedTitle.text = "English";
+        m.difficultySelectedTitle.text = "Easy";
         Nest(m.tutorialButton, m.tutorialTitle);
         Nest(m.shareButton, m.shareTitle);
         Nest(m.contactButton, m.contactTitle);

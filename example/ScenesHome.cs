@@ -20,6 +20,8 @@ public static partial class Scenes
         h.buttonTitlePlay = Many<tk2dTextMesh>(h.buttonPlay, "buttonTitlePlay", 3);
         Tk(h.buttonConciert, root, "concert");
         Tk(h.buttonPlay, root, "play");
+        // The quick-match button starts edge-on, as Home.Start turns the concert one, and flips in.
+        h.buttonPlay.transform.eulerAngles = new Vector3(90, 0, 0);
 
         root.SetActive(true);
     }

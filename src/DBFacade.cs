@@ -619,6 +619,7 @@ public class DBFacade : MonoBehaviour
         UnityWebRequest request = UnityWebRequest.Get(serverURL + "update");
         yield return request.Send();
         JUpdateGlobal global = succeeded(request) ? parse<JUpdateGlobal>(request.downloadHandler.text) : null;
+        bool complete = global != null;
         List<string> routes = new List<string>();
         if (global != null)
         {
@@ -636,6 +637,7 @@ public class DBFacade : MonoBehaviour
             object item = succeeded(request) ? parseItem(route, request.downloadHandler.text) : null;
             if (item == null)
             {
+                complete = false;
                 continue;
             }
             foreach (string file in filesOf(item))
@@ -653,6 +655,9 @@ public class DBFacade : MonoBehaviour
             }
             guard(() => store(item));
         }
+        // Until the server's content is all fetched, the next launch runs the launch screen and
+        // the update again.
+        PlayerPrefs.SetInt("start", complete ? 1 : 0);
         HUD.Instance.finishUpdate();
     }
 

@@ -97,8 +97,17 @@ public class GameManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The tutorial's finish on the first launch: the Home that is loaded starts itself and keeps
+    /// its pending content update.
+    /// </summary>
     public void loadHome()
     {
+        if (currentLevel == "Home")
+        {
+            HUD.Instance.getHome().startHome();
+            return;
+        }
         loadLevel("Home", 0);
     }
 
@@ -307,6 +316,11 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void addPointLongNote(int n)
     {
+        // A hold kept through the pause scores nothing while it lasts.
+        if (paused)
+        {
+            return;
+        }
         score += n;
         showPoints();
     }

@@ -7,7 +7,7 @@ using UnityEngine;
 public class HUDUpdate : MonoBehaviour
 {
     // False on the tutorial path: the tutorial stays on screen during the update, and its finish
-    // button loads Home, so the update must not start Home itself.
+    // button starts Home, so the update must not start Home itself.
     private bool startHome;
 
     public void startUpdate()

@@ -10,7 +10,7 @@ public class AdsTests
     {
         Session s = Harness.LaunchHome();
         string[] banner = s.Show("buttonAds");
-        Assert.Contains("title: Pulse Festival", banner);
+        Assert.Contains("title: Open Air Night", banner);
         Assert.Contains("subtitle: Tickets on sale now", banner);
         AdsBannerView view = HUD.Instance.buttonAds;
         Assert.NotNull(view.photo.sprite);

@@ -67,7 +67,8 @@ public class DBFacadeTests
         Assert.Equal(6, DBFacade.Instance.getTotalUnlockedSongs());
         first.AssertNoErrors();
 
-        // Server down: the update still ends and Home starts, with no content.
+        // Server down: the update still ends and Home starts, with no content; the next launch with the
+        // server up runs the update again.
         Session offline = Harness.Launch();
         PlayerPrefs.SetInt("tutorial", 1);
         DBFacade.Instance.serverURL = "http://127.0.0.1:1/";
@@ -76,6 +77,9 @@ public class DBFacadeTests
         Assert.NotNull(GameObject.Find("buttonAds"));
         Assert.Empty(DBFacade.Instance.getCities());
         offline.AssertNoErrors();
+        offline.Relaunch().Run("wait 11");
+        Assert.Equal(6, DBFacade.Instance.getTotalUnlockedSongs());
+        Assert.Equal(1, PlayerPrefs.GetInt("start"));
     }
 
     [Fact]

@@ -37,12 +37,13 @@ public static class Harness
         return new Session(dir);
     }
 
-    /// <summary>A launch past the first start, at Home with the server's content: the first launch waits for
-    /// the content update and finishes the tutorial, then the game is started again on the same folder.</summary>
+    /// <summary>A launch past the first start, at Home with the server's content: the first launch finishes
+    /// the tutorial before the content update starts and waits for it, then the game is started again on the
+    /// same folder.</summary>
     public static Session LaunchHome()
     {
         Session first = Launch();
-        first.Run("wait 12.5", "click tutorialFinishButton", "wait 2");
+        first.Run("wait 1", "click arrowRight", "click arrowRight", "wait 0.5", "click tutorialFinishButton", "wait 11");
         first.AssertNoErrors();
         Session home = first.Relaunch();
         home.Run("wait 3");

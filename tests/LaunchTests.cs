@@ -60,7 +60,7 @@ public class LaunchTests
         Assert.Contains("buttonPlay/buttonTitlePlay0: Partida rápida", o);
         Assert.Contains("buttonConciert/buttonTitleConciert0: Conciertos", o);
         Assert.Contains("menuButton/menuIcon: \uEA0D", o);
-        Assert.Contains("buttonAds/title: Pulse Festival", o);
+        Assert.Contains("buttonAds/title: Open Air Night", o);
         s.AssertNoErrors();
     }
 }

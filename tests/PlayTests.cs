@@ -12,7 +12,7 @@ public class PlayTests
 
     /// <summary>
     /// Counts frames from the song's start line; a chart note at t seconds is on its button 1 + t
-    /// seconds after it (see /work/notes/GAME.md).
+    /// seconds after it.
     /// </summary>
     sealed class Song
     {
@@ -101,8 +101,8 @@ public class PlayTests
         s.AssertNoErrors();
     }
 
-    // Job 8: pause stops the game, continue resumes after the countdown, restart (also at a new difficulty)
-    // and exit back to the list.
+    // Job 8: pause stops the game (and the points of a held long note), continue resumes after the
+    // countdown, restart (also at a new difficulty) and exit back to the list.
     [Fact]
     public void PauseContinueRestartAndExit()
     {
@@ -136,8 +136,17 @@ public class PlayTests
         Assert.Equal(0, Points());
         Assert.Equal(1f, Time.timeScale);
 
+        // A long note held when the game pauses scores nothing during the pause.
+        song.At(5.0 - 1 / 60.0);
+        song.Touch(0, "Began");
+        song.At(5.2);
+        s.Run("click pauseButton");
+        int held = Points();
+        s.Run("wait 2");
+        Assert.Equal(held, Points());
+
         // Difficulty (confirmed): the song restarts at the new level.
-        s.Run("click pauseButton", "click hudPause/difficultButton", "wait 0.6", "click hudPause/normalButton",
+        s.Run("click hudPause/difficultButton", "wait 0.6", "click hudPause/normalButton",
             "wait 0.6", "click hudPause/okDifficultyCButton");
         song = new Song(s);
         Assert.Equal("GameManager: start song 2 difficulty 2 notes 12", song.StartLine);
