@@ -98,9 +98,11 @@ namespace UnityEngine
 
     /// <summary>A GET download; yield it in a coroutine. error is null on success; texture has the PNG's size
     /// (8 x 8 for other data).</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         WebResult result;
+
+        public void Dispose() { }
 
         public WWW(string url) { Web.Start(url, "GET", null, new Dictionary<string, string>(), r => result = r); }
 
@@ -146,8 +148,10 @@ namespace UnityEngine.Networking
 
     /// <summary>An HTTP request. isHttpError: status 400 and above (error "HTTP/1.1 404 Not Found"); no answer
     /// gives responseCode 0. file:// URLs read the file (status 200).</summary>
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
+        public void Dispose() { }
+
         readonly Dictionary<string, string> requestHeaders = new Dictionary<string, string>();
         WebResult res;
         UnityWebRequestAsyncOperation operation;
