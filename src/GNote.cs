@@ -199,7 +199,7 @@ public class GNote : MonoBehaviour
         GameManager.Instance.failNote();
     }
 
-    void OnTriggerEnter(Collider other)
+    void OnTriggerEnter2D(Collider2D other)
     {
         if(other.tag == "Button")
         {
@@ -211,7 +211,6 @@ public class GNote : MonoBehaviour
     {   
         restore();
         
-        // isReady is set only by a 3D trigger, while GNoteEnd uses 2D triggers.
         if(isReady)
         {
             HUDGame.Instance.notePressed(channel.ToString());   

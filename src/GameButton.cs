@@ -17,6 +17,7 @@ public class GameButton : MonoBehaviour
 		public bool isLongNoteWait;
 		public ParticleSystem particleEffect;
 		private  bool hideEffect;
+		private float longNoteTime;
 		public SpriteRenderer pressEffect;
 
 		public ButtonEvent buttonEvent = ButtonEvent.none;
@@ -70,10 +71,12 @@ public class GameButton : MonoBehaviour
 		void  Update ()
 		{
 		
-				// Adds a long-note point every frame while held, so the score depends on the frame
-				// rate.
+				// Adds long-note points while held, 60 a second of game time whatever the frame rate.
 				if (isLongNote) {
-						GameManager.Instance.addPointLongNote (1);
+						longNoteTime += Time.deltaTime * 60f;
+						int longPoints = (int)longNoteTime;
+						longNoteTime -= longPoints;
+						GameManager.Instance.addPointLongNote (longPoints);
 				}
 				if (hideEffect) {
 						pressEffect.color = new Color (1.0f, 1.0f, 1.0f, pressEffect.color.a - 0.04f);

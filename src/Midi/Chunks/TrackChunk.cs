@@ -44,9 +44,9 @@ namespace Midi.Chunks
 		public override string ToString()
 		{
 			string event_string = events.Aggregate(string.Empty, (a, b) => a + b + ", ");
-			// Strips the trailing ", ". With no events the string is empty, and Remove(-2) throws
-			// ArgumentOutOfRangeException.
-			event_string = event_string.Remove(event_string.Length - 2);
+			// Strips the trailing ", " (none with no events).
+			if (event_string.Length > 0)
+				event_string = event_string.Remove(event_string.Length - 2);
 
 			return "TrackChunk(" + base.ToString() + ", events: [" + event_string + "])";
 		}
