@@ -110,7 +110,8 @@ public class PlayTests
         Song song = PlayFirstSong(s, 1);
         GNote first = UnityEngine.Object.FindObjectsOfType<GNote>().First(n => n.id == 0);
 
-        song.At(1.9);                           // the first note is 0.1 s above its button
+        song.At(1.9);                           // the first note is 0.1 s above its button, and ready
+        Assert.True(first.isReady);
         Assert.Contains("GameManager: pause", s.Run("click pauseButton"));
         float y = first.transform.position.y;
         s.Run("wait 2");
