@@ -219,7 +219,7 @@ public class HUD : MonoBehaviour
 
     public void hide()
     {
-        profileButton.DOKill();
+        profileButton.transform.DOKill();
         // This stops running or delayed moves of the menu button, such as the 0.5 s delayed show
         // from showHeader, before sending it off screen.
         menuButton.transform.DOKill();
@@ -647,19 +647,22 @@ public class HUD : MonoBehaviour
     {
         User user = DBFacade.Instance.getUser();
 
-        if (user.photo.Substring(0, 4) != "http")
+        if (user.photo == null || !user.photo.StartsWith("http"))
         {
             DBFacade.Instance.logout();
+            yield break;
         }
 
         WWW localFile = new WWW(user.photo);
 
         yield return localFile;
 
-        Texture2D texture = localFile.texture;
+        Texture2D downloaded = localFile.texture;
+        localFile.Dispose();
         // The downloaded image is scaled to the pixel size of the current sprite, so the new
         // sprite fills the same rect.
-        texture = Resize(texture, (int)userImage.sprite.rect.width, (int)userImage.sprite.rect.height);
+        Texture2D texture = Resize(downloaded, (int)userImage.sprite.rect.width, (int)userImage.sprite.rect.height);
+        Destroy(downloaded);
 
         // Pivot (0, 0) anchors the sprite at its bottom-left corner.
         userImage.sprite = Sprite.Create(texture, new Rect(0, 0, userImage.sprite.rect.width, userImage.sprite.rect.height), new Vector2(0, 0));
@@ -708,6 +711,7 @@ public class HUD : MonoBehaviour
         nTex.ReadPixels(new Rect(0, 0, newWidth, newHeight), 0, 0);
         nTex.Apply();
         RenderTexture.active = null;
+        RenderTexture.ReleaseTemporary(rt);
 
         return nTex;
     }

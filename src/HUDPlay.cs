@@ -62,6 +62,7 @@ public class HUDPlay : MonoBehaviour {
 	Vector3[] defPosArtistName;
 	Vector3[] defPosSongName;
 	bool loadImage;
+	Sprite loadedSprite;
 
 	AudioSource audioSource;
 
@@ -387,11 +388,19 @@ public class HUDPlay : MonoBehaviour {
 	public IEnumerator loadArtistImage(string imagePath) {
 		WWW localFile = new WWW ("file://" + imagePath);
 		yield return localFile;
-		Texture2D texture = localFile.texture;
+		Texture2D downloaded = localFile.texture;
+		localFile.Dispose ();
 		// The texture is scaled to maskImage's size, so the sprite rect below covers the whole
 		// resized texture.
-		texture = Resize (texture, maskImage.width, maskImage.height);
+		Texture2D texture = Resize (downloaded, maskImage.width, maskImage.height);
+		Destroy (downloaded);
 		artistImage.sprite = Sprite.Create (texture, new Rect (0.0f, 0.0f, maskImage.width, maskImage.height), Vector2.zero);
+		// The sprite loaded before is no longer shown; a SongCell's own sprite is never destroyed here.
+		if (loadedSprite != null) {
+			Destroy (loadedSprite.texture);
+			Destroy (loadedSprite);
+		}
+		loadedSprite = artistImage.sprite;
 	}
 
 	public void hide()
@@ -414,11 +423,11 @@ public class HUDPlay : MonoBehaviour {
 		title.transform.DOMove (new Vector3(title.transform.position.x, songCellPos.y, title.transform.position.z), 0.3f);
 		songCell.transform.DOMove (new Vector3(songCell.transform.position.x, songCellPos.y, songCell.transform.position.z), 0.2f);
 		leaderboardButton.transform.DOMove (new Vector3(leaderboardButton.transform.position.x, songCellPos.y, leaderboardButton.transform.position.z), 0.2f);
-		rankingTitle.transform.DOMove (new Vector3(rankingTitle2.transform.position.x, songCellPos.y, rankingTitle2.transform.position.z), 0.2f);
+		rankingTitle.transform.DOMove (new Vector3(rankingTitle.transform.position.x, songCellPos.y, rankingTitle.transform.position.z), 0.2f);
 		buttonPlay.transform.DOScale (Vector3.zero, 0.3f).SetEase (Ease.InExpo);
-		subTitle.transform.DOMove (new Vector3(youtube.transform.position.x, buttonLinksPos.y, songCell.transform.position.z), 0.2f);
+		subTitle.transform.DOMove (new Vector3(subTitle.transform.position.x, buttonLinksPos.y, songCell.transform.position.z), 0.2f);
 		youtube.transform.DOMove (new Vector3(youtube.transform.position.x, buttonLinksPos.y, songCell.transform.position.z), 0.2f);
-		spotify.transform.DOMove (new Vector3(youtube.transform.position.x, buttonLinksPos.y, songCell.transform.position.z), 0.2f);
+		spotify.transform.DOMove (new Vector3(spotify.transform.position.x, buttonLinksPos.y, songCell.transform.position.z), 0.2f);
 
 		HUD.Instance.hide ();
 
@@ -505,6 +514,7 @@ public class HUDPlay : MonoBehaviour {
 	public void showLeaderboard()
 	{
 		showingLeaderboard = true;
+		hidingLeaderboard = false;
 		if (hudLeaderboard != null) {
 			hudLeaderboard.show (currentSong.id);
 		}
@@ -534,6 +544,7 @@ public class HUDPlay : MonoBehaviour {
 	public void hideLederboard()
 	{
 		hidingLeaderboard = true;
+		showingLeaderboard = false;
 		hudLeaderboard.hide ();
 		youtube.GetComponent<Button>().enabled = true;
 		spotify.GetComponent<Button>().enabled = true;

@@ -338,6 +338,7 @@ public class HUDProfile : MonoBehaviour
             // The rank is not read here. The result arrives later through updateGlobalPos, which
             // stops the spinner started below.
             DBFacade.Instance.getGlobalPosition();
+            rankLoading.gameObject.SetActive(true);
             rankLoading.Play();
 
             levelText.text = LocalizationText.GetText("level") + " " + level;
@@ -358,11 +359,18 @@ public class HUDProfile : MonoBehaviour
     public IEnumerator loadUser(User user)
     {
         userName.text = user.name;
-        // The photo path or URL is fetched with WWW, and the sprite is built from whatever texture
+        // The photo path or URL is fetched with WWW, and the sprite is built from the texture that
         // comes back. The sprite covers the whole texture with its pivot at the lower left.
         WWW localFile = new WWW(user.photo);
         yield return localFile;
+        // A failed load leaves isLogued false, so the next showProfile loads the user again.
+        if (!string.IsNullOrEmpty(localFile.error))
+        {
+            localFile.Dispose();
+            yield break;
+        }
         Texture2D texture = localFile.texture;
+        localFile.Dispose();
         userPhoto.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
         // Full alpha shows the photo. logout sets alpha back to 0 to hide it.
         userPhoto.color = new Color(1f, 1f, 1f, 1f);
@@ -450,9 +458,15 @@ public class HUDProfile : MonoBehaviour
         DBFacade.Instance.logout();
         profileView.gameObject.SetActive(false);
         loginview.gameObject.SetActive(true);
+        // The photo loadUser made is released; the view's own sprite is kept.
+        if (isLogued)
+        {
+            Destroy(userPhoto.sprite.texture);
+            Destroy(userPhoto.sprite);
+        }
 		isLogued = false;
         userName.text = string.Empty;
-        // Hides the old photo without removing the sprite. loadUser replaces it on the next login.
+        // Hides the photo. loadUser sets a new one on the next login.
         userPhoto.color = new Color(1f, 1f, 1f, 0f);
         fbButton.GetComponent<Button>().enabled = true;
         googleButton.GetComponent<Button>().enabled = true;
