@@ -93,7 +93,7 @@ public class DiscCity : MonoBehaviour
 		// before measuring.
 		float distance = Mathf.Abs(Vector3.Distance(centerScreen, new Vector3(discImage.transform.position.x,centerScreen.y,centerScreen.z)));
 
-		float normal = ((Screen.height/Screen.width) - distance)/2;
+		float normal = ((Screen.height/(float)Screen.width) - distance)/2;
 
 		// Cards too far from the centre clamp to zero, which hides the shadow and count and leaves
 		// the disc at its resting height.

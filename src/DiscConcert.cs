@@ -139,7 +139,7 @@ public class DiscConcert : MonoBehaviour {
 		// Strength falls as the disc moves sideways from the centre and is clamped at 0, which
 		// also hides the shadow and title data. For example, a strength of 0.2 gives an alpha of
 		// 0.6 and lifts the disc 28 units.
-		float blackBackgroundStrength = ((Screen.height / Screen.width) - distance) / 2;
+		float blackBackgroundStrength = ((Screen.height / (float)Screen.width) - distance) / 2;
 		if (blackBackgroundStrength < 0) {
 			blackBackgroundStrength = 0;
 			shadowImage.gameObject.SetActive (false);
@@ -211,6 +211,7 @@ public class DiscConcert : MonoBehaviour {
 		nTex.ReadPixels(new Rect(0, 0, newWidth, newHeight), 0, 0);
 		nTex.Apply();
 		RenderTexture.active = null;
+		RenderTexture.ReleaseTemporary(rt);
 		return nTex;
 	}
 

@@ -165,7 +165,7 @@ public class HUDCity : MonoBehaviour
 
                 Vector3 touchPos = gameCamera.ScreenToWorldPoint((Vector3)Input.GetTouch(i).position);
 
-                if (touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Moved)
+                if (touch.phase == TouchPhase.Began)
                 {
                     isSwiping = true;
                     initialPos = new Vector2(touchPos.x, touchPos.y);
@@ -232,7 +232,7 @@ public class HUDCity : MonoBehaviour
         if (currentDisc > 0)
         {
             currentDisc--;
-            container.transform.DOLocalMove(new Vector3(-currentDisc * discSize * 1.1f, container.transform.position.y, container.transform.position.z), 0.3f).SetEase(Ease.OutExpo);
+            container.transform.DOLocalMove(new Vector3(-currentDisc * discSize * 1.12f, container.transform.localPosition.y, container.transform.localPosition.z), 0.3f).SetEase(Ease.OutExpo);
         }
     }
 
@@ -241,7 +241,7 @@ public class HUDCity : MonoBehaviour
         if (currentDisc < discs.Count - 1)
         {
             currentDisc++;
-            container.transform.DOLocalMove(new Vector3(-currentDisc * discSize * 1.1f, container.transform.position.y, container.transform.position.z), 0.3f).SetEase(Ease.OutExpo);
+            container.transform.DOLocalMove(new Vector3(-currentDisc * discSize * 1.12f, container.transform.localPosition.y, container.transform.localPosition.z), 0.3f).SetEase(Ease.OutExpo);
         }
     }
 

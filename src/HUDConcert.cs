@@ -140,7 +140,7 @@ public class HUDConcert : MonoBehaviour {
             for(int i = 0; i  < Input.touchCount; i++) {
                 Touch tmpTouch = Input.GetTouch(i);
                 Vector3 touch = gameCamera.ScreenToWorldPoint(Input.GetTouch(i).position);
-                if(tmpTouch.phase == TouchPhase.Began || tmpTouch.phase == TouchPhase.Moved) {
+                if(tmpTouch.phase == TouchPhase.Began) {
                     isSwiping = true;
                     initialPos = new Vector2(touch.x, touch.y);
                 }
@@ -183,9 +183,8 @@ public class HUDConcert : MonoBehaviour {
     private void prev(){
         if(currentDisc > 0) {
             currentDisc--;
-            // The step here is 1.10 disc widths, while layout spacing is 1.12, so the offsets
-            // differ slightly as the index grows.
-            container.transform.DOLocalMove(new Vector3(-currentDisc * discSize * 1.10f, container.transform.position.y, container.transform.position.z), 0.3f).SetEase(Ease.OutExpo);
+            // The step is 1.12 disc widths, the layout spacing, so the current disc is centred.
+            container.transform.DOLocalMove(new Vector3(-currentDisc * discSize * 1.12f, container.transform.localPosition.y, container.transform.localPosition.z), 0.3f).SetEase(Ease.OutExpo);
         }
     }
 
@@ -193,7 +192,7 @@ public class HUDConcert : MonoBehaviour {
         // The last index is the trailing empty disc, so it can be reached.
         if(currentDisc < discs.Count - 1) {
             currentDisc++;
-            container.transform.DOLocalMove(new Vector3(-currentDisc * discSize * 1.10f, container.transform.position.y,container.transform.position.z), 0.3f).SetEase(Ease.OutExpo);
+            container.transform.DOLocalMove(new Vector3(-currentDisc * discSize * 1.12f, container.transform.localPosition.y,container.transform.localPosition.z), 0.3f).SetEase(Ease.OutExpo);
         }
     }
 

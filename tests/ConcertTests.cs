@@ -11,10 +11,19 @@ public class ConcertTests
     // Swipes on the disc carousels: to the next disc and back.
     const string Next = "touch 900 960 Began\ntouch 200 960 Ended\nwait 1";
     const string Back = "touch 200 960 Began\ntouch 900 960 Ended\nwait 1";
+    // A swipe to the next disc over several frames, released where the finger last moved.
+    const string Drag = "touch 900 960 Began\ntouch 550 960 Moved\ntouch 200 960 Moved\ntouch 200 960 Ended\nwait 1";
 
     static string[] SongNames(string[] shown)
     {
         return shown.Where(l => l.Contains("/songName: ")).Select(l => l.Substring(l.IndexOf(": ") + 2)).ToArray();
+    }
+
+    // The disc in view is centred on the screen, and the carousel's container keeps its layout height.
+    static void AssertCentred(SpriteRenderer discImage, RectTransform container)
+    {
+        Assert.Equal(Camera.main.transform.position.x, discImage.transform.position.x, 2);
+        Assert.Equal(0f, container.localPosition.y);
     }
 
     [Fact]
@@ -30,7 +39,9 @@ public class ConcertTests
 
         // A swipe brings Mount Ember into view (its complete count shows); it is locked, so a tap does
         // nothing. A swipe back returns to Port Azure.
-        Assert.Contains("discCity(Clone)/completeText: 0/1", s.Run(Next, "show hudCity"));
+        Assert.Contains("discCity(Clone)/completeText: 0/1", s.Run(Drag, "show hudCity"));
+        HUDCity cities = GameObject.Find("hudCity").GetComponent<HUDCity>();
+        AssertCentred(cities.container.gameObject.GetComponentsInChildren<DiscCity>()[1].discImage, cities.container);
         s.Run("click discCity(Clone)#2", "wait 2");
         Assert.Equal(GameSection.ConcertCity, HUD.Instance.getSection());
         Assert.Contains("discCity(Clone)/completeText: 0/2", s.Run(Back, "show hudCity"));
@@ -40,11 +51,13 @@ public class ConcertTests
         s.Run("click discCity(Clone)#1", "wait 2");
         Assert.Equal(GameSection.Concerts, HUD.Instance.getSection());
         Assert.Contains("concertTitle: Opening Night", s.Run("show hudConcert"));
-        string o = s.Run(Next, "show hudConcert");
+        string o = s.Run(Drag, "show hudConcert");
         Assert.Contains("concertTitle: Second Stage", o);
         Assert.Contains("lockMessage: Complete the previous concert to unlock", o);
         Assert.Contains("concertTitle: Coming soon", s.Run(Next, "show hudConcert", "click discConcert(Clone)#3", "wait 2"));
         Assert.Equal(GameSection.Concerts, HUD.Instance.getSection());
+        HUDConcert concerts = GameObject.Find("hudConcert").GetComponent<HUDConcert>();
+        AssertCentred(concerts.container.gameObject.GetComponentsInChildren<DiscConcert>()[2].discImage, concerts.container);
         Assert.Contains("concertTitle: Opening Night", s.Run(Back, Back, "show hudConcert"));
 
         // Opening Night -> its five songs, each with artist and duration.
