@@ -40,6 +40,8 @@ public class HUDLeaderboard : MonoBehaviour {
 	private Vector2 cellSize;
 	private bool requestFinished;
 	private bool requestErrorOccurred;
+	// Counts the list's fetches (each starts with release); a response to an earlier one is dropped.
+	private int fetchCount;
 	public bool useNewUnityPlayer;
 	public tk2dSpriteAnimator rankLoading;
 
@@ -259,6 +261,7 @@ public class HUDLeaderboard : MonoBehaviour {
 		}
 		// Clear sits outside the null check, so cells must already be set; Awake creates it.
 		cells.Clear ();
+		fetchCount++;
 		rankLoading.gameObject.SetActive (true);
 		rankLoading.Play ();
 	}
@@ -267,9 +270,13 @@ public class HUDLeaderboard : MonoBehaviour {
 	{
 		requestFinished = false;
 		requestErrorOccurred = false;
+		int fetch = fetchCount;
 
 		UnityWebRequest request = UnityWebRequest.Get(uri);
 		yield return request.Send();
+
+		// Another tab or song has been chosen since: its own fetch fills the list.
+		if (fetch != fetchCount) { request.Dispose(); yield break; }
 
 		// Stops every coroutine this behaviour runs, including the RankCell.loadCell coroutines
 		// started by an earlier showRanks, so a late response also halts any cell still loading.
@@ -281,6 +288,7 @@ public class HUDLeaderboard : MonoBehaviour {
 		{
 			Debug.Log("Something went wrong, and returned error: " + request.error);
 			requestErrorOccurred = true;
+			request.Dispose();
 		}
 		else
 		{
@@ -307,6 +315,7 @@ public class HUDLeaderboard : MonoBehaviour {
 				Debug.Log("Request failed (status:" + request.responseCode + ")");
 				requestErrorOccurred = true;
 			}
+			request.Dispose();
 
 			if (!requestErrorOccurred)
 			{
@@ -319,6 +328,7 @@ public class HUDLeaderboard : MonoBehaviour {
 	{
 		requestFinished = false;
 		requestErrorOccurred = false;
+		int fetch = fetchCount;
 
 		var request = new UnityWebRequest(url, "POST");
 		byte[] bodyRaw = new UTF8Encoding().GetBytes(bodyJsonString);
@@ -327,12 +337,14 @@ public class HUDLeaderboard : MonoBehaviour {
 		request.SetRequestHeader("Content-Type", "application/json");
 		yield return request.Send();
 
+		if (fetch != fetchCount) { request.Dispose(); yield break; }
 		requestFinished = true;
 
 		if (request.isHttpError)
 		{
 			Debug.Log("Something went wrong, and returned error: " + request.error);
 			requestErrorOccurred = true;
+			request.Dispose();
 		}
 		else
 		{
@@ -359,6 +371,7 @@ public class HUDLeaderboard : MonoBehaviour {
 				Debug.Log("Request failed (status:" + request.responseCode + ").");
 				requestErrorOccurred = true;
 			}
+			request.Dispose();
 
 			if (!requestErrorOccurred)
 			{

@@ -29,14 +29,19 @@ public class LeaderboardTests
 
         // Friends: only the signed-in player's friends (Sam Rivera is not one), ranked among themselves.
         s.Run("click hudLeaderboard/button2", "wait 2");
+        string[] friends = Rows(s);
         Assert.Equal(new[] {
             "rankCell(Clone)/name: Alexandra Mo...", "rankCell(Clone)/rank: 1", "rankCell(Clone)/score: 2100",
             "rankCell(Clone)/name: Maria Lopez", "rankCell(Clone)/rank: 2", "rankCell(Clone)/score: 1500",
             "rankCell(Clone)/name: Ken Ito", "rankCell(Clone)/rank: 3", "rankCell(Clone)/score: 700",
-        }, Rows(s));
+        }, friends);
 
         s.Run("click hudLeaderboard/button3", "wait 2");
         Assert.Equal(global, Rows(s));
+
+        // Friends chosen before the Global list has come: the Friends list shows.
+        s.Run("click hudLeaderboard/button1", "click hudLeaderboard/button2", "wait 2");
+        Assert.Equal(friends, Rows(s));
 
         // Back through the header: the song card again.
         s.Run("click menuButton", "wait 1");
