@@ -24,6 +24,8 @@ public class HUDUnlock : MonoBehaviour
     public Image maskImageUI;
     public Texture2D maskImage;
     bool showSong = false;
+    // The song photo that loadCell made for the last unlock, released when the next one replaces it.
+    Sprite songPhoto;
     public ParticleSystem particles;
 
     void Awake()
@@ -100,12 +102,19 @@ public class HUDUnlock : MonoBehaviour
     {
         WWW localFile = new WWW("file://" + imageName);
         yield return localFile;
-        Texture2D texture = localFile.texture;
-        texture = Resize(texture, maskImage.width, maskImage.height);
+        // A photo that can't be read is not shown: the image keeps the sprite it has.
+        if (string.IsNullOrEmpty(localFile.error))
+        {
+            Texture2D photo = localFile.texture;
+            Texture2D texture = Resize(photo, maskImage.width, maskImage.height);
+            Destroy(photo);
 
-        // The rect must match the size Resize produced from the mask; pivot Vector2.zero is the
-        // bottom-left corner.
-        songImage.sprite = Sprite.Create(texture, new Rect(0, 0, maskImage.width, maskImage.height), Vector2.zero);
+            if (songPhoto != null) { Destroy(songPhoto.texture); Destroy(songPhoto); }
+            // The rect must match the size Resize produced from the mask; pivot Vector2.zero is the
+            // bottom-left corner.
+            songImage.sprite = songPhoto = Sprite.Create(texture, new Rect(0, 0, maskImage.width, maskImage.height), Vector2.zero);
+        }
+        localFile.Dispose();
 
         // The button is enabled only here, so the screen cannot be closed before the photo has
         // loaded.

@@ -51,6 +51,8 @@ public class HUDWin : MonoBehaviour {
 	Artist artist;
 	int score;
 	bool isFavorite;
+	// The artist photo that loadCell made for the last song, released when the next one replaces it.
+	Sprite artistPhoto;
 	public ParticleSystem particles;
 	Vector3 defParticlePosition;
 	public HUDUnlock hudUnlock;
@@ -247,10 +249,15 @@ public class HUDWin : MonoBehaviour {
 	{
 		WWW localFile = new WWW("file://"+imageName);
 		yield return localFile;
-		Texture2D texture = localFile.texture;
-		texture = Resize(texture, maskImage.width, maskImage.height);
+		// A photo that can't be read is not shown: the image stays hidden.
+		if (!string.IsNullOrEmpty(localFile.error)) { localFile.Dispose(); yield break; }
+		Texture2D photo = localFile.texture;
+		localFile.Dispose();
+		Texture2D texture = Resize(photo, maskImage.width, maskImage.height);
+		Destroy(photo);
+		if (artistPhoto != null) { Destroy(artistPhoto.texture); Destroy(artistPhoto); }
 		// The pivot Vector2.zero is the bottom-left corner.
-		artistImage.sprite = Sprite.Create(texture, new Rect(0,0,maskImage.width, maskImage.height), Vector2.zero);
+		artistImage.sprite = artistPhoto = Sprite.Create(texture, new Rect(0,0,maskImage.width, maskImage.height), Vector2.zero);
 		artistImage.color = new Color(1,1,1,1);
 	}
 
@@ -270,6 +277,7 @@ public class HUDWin : MonoBehaviour {
 		nTex.ReadPixels( new Rect(0,0,newWidth,newHeight), 0,0);
 		nTex.Apply();
 		RenderTexture.active = null;
+		RenderTexture.ReleaseTemporary(rt);
 		return nTex;
 	}
 

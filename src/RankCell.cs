@@ -24,9 +24,11 @@ public class RankCell : MonoBehaviour
         Debug.Log(DBFacade.Instance.serverURL + "app/public/" + newRank.photo);
         WWW localFile = new WWW(DBFacade.Instance.serverURL + "app/public/" + newRank.photo);
         yield return localFile;
-        Texture2D texture = localFile.texture;
+        Texture2D photo = localFile.texture;
+        localFile.Dispose();
         // Resizing to the mask size lets the sprite rect below cover the whole texture.
-        texture = Resize(texture, maskImage.width, maskImage.height);
+        Texture2D texture = Resize(photo, maskImage.width, maskImage.height);
+        Destroy(photo);
         if(playerImage != null)
         {
             playerImage.sprite = Sprite.Create(texture, new Rect(0, 0, maskImage.width, maskImage.height), Vector2.zero);

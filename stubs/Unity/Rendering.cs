@@ -78,6 +78,7 @@ namespace UnityEngine
     {
         const float PixelsPerUnit = 100f;
         public Rect rect { get; private set; }
+        public Texture2D texture { get; private set; }
         /// <summary>The pivot in pixels from the rect's lower left corner.</summary>
         public Vector2 pivot { get; private set; }
         /// <summary>Local bounds in world units, around the pivot.</summary>
@@ -94,7 +95,7 @@ namespace UnityEngine
         /// <summary>pivot is normalized (0..1 of the rect).</summary>
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), name = texture != null ? texture.name : "" };
+            return new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), name = texture != null ? texture.name : "" };
         }
 
         internal const int BlankSize = 256;
