@@ -381,8 +381,8 @@ public class HUDMenu : MonoBehaviour {
     void Update()
     {
         // showMenuAnimation sets this flag once the first background tween ends. It stays set
-        // until closeMenu, showLanguages or showDifficults clears it, so alphas keep climbing past
-        // 1 while the menu is open.
+        // until closeMenu, showLanguages or showDifficults clears it (closing a submenu sets it
+        // again), so alphas keep climbing past 1 while the menu is open.
         if (showMenuTitle)
         {
             setVisible(languageTitle, 0.09f);
@@ -477,7 +477,8 @@ public class HUDMenu : MonoBehaviour {
 
     /// <summary>
     /// Slides main off to the left and the language panel into view over 0.3s. Both fade flags are
-    /// cleared, so titles keep their current alpha during the slide.
+    /// cleared, so titles keep their current alpha during the slide; closeLanguages resumes the
+    /// fade-in.
     /// </summary>
     public void showLanguages()
     {
@@ -499,6 +500,7 @@ public class HUDMenu : MonoBehaviour {
     {
         main.transform.DOMove(new Vector3(centerScreen.x, centerScreen.y, main.transform.position.z), 0.3f);
         language.transform.DOMove(new Vector3(rightScreen.x, rightScreen.y, main.transform.position.z), 0.3f);
+        showMenuTitle = true;
         audioSource.Play();
     }
     /// <summary>
@@ -649,6 +651,7 @@ public class HUDMenu : MonoBehaviour {
     {
         main.transform.DOMove(new Vector3(centerScreen.x, centerScreen.y, main.transform.position.z), 0.3f);
         level.transform.DOMove(new Vector3(rightScreen.x, rightScreen.y, main.transform.position.z), 0.3f);
+        showMenuTitle = true;
         audioSource.Play();
     }
 

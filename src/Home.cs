@@ -52,7 +52,7 @@ public class Home : MonoBehaviour {
 		// edges covered while it moves.
 		Vector3[] path = new Vector3[]{new Vector3(0,0,10),new Vector3(-0.2f,0.2f,10),new Vector3(0.2f,0.2f,10),new Vector3(0.2f,-0.2f,10),new Vector3(-0.2f,-0.2f,10)};
 		backgroundSprite.transform.DOPath(path, 50, PathType.CatmullRom, PathMode.TopDown2D, 10, Color.white).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
-		backgroundSprite.transform.DOScale(Vector3.one*1.1f, 8.5f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
+		backgroundSprite.transform.DOScale(backgroundSprite.transform.localScale*1.1f, 8.5f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
 
 		// The left inset centres the logo on 51% of the width: at 1000 px wide it is 510 - 225 =
 		// 285 px, with a width of 450 px.
@@ -241,13 +241,15 @@ public class Home : MonoBehaviour {
 	void play(){
 		HUD.Instance.hideAds ();
 		// The scene loads after one second so the button flip and the background fade in Update
-		// can play first.
+		// can play first; the buttons stop answering so that no second load is queued.
+		hideButtons (false);
 		Invoke ("loadQuickMatch", 1);
 		hideAnimation ();
 	}
 
 	void concert(){
 		HUD.Instance.hideAds ();
+		hideButtons (false);
 		Invoke ("loadConcert", 1);
 		hideAnimation ();
 	}

@@ -222,6 +222,9 @@ public class QuickMatch : MonoBehaviour
         } else
         {
             emptyExclusives.gameObject.SetActive(true);
+            artistCell.transform.gameObject.SetActive(false);
+            songCell.gameObject.SetActive(false);
+            separatorCell.transform.gameObject.SetActive(false);
         }
     }
 
@@ -303,6 +306,9 @@ public class QuickMatch : MonoBehaviour
         {
             emptyLikes.gameObject.SetActive(true);
             containerSong.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, scrollBarSongs.sizeDelta.y / 2.0f);
+            artistCell.transform.gameObject.SetActive(false);
+            songCell.gameObject.SetActive(false);
+            separatorCell.transform.gameObject.SetActive(false);
             return;
         }
         // Instantiate copies the template's active state, so the templates are hidden only between

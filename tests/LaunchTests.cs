@@ -55,6 +55,8 @@ public class LaunchTests
         Assert.False(HUD.Instance.isTutorial());
         Home home = GameObject.Find("Home").GetComponent<Home>();
         Assert.False(home.loadingCanvas.activeSelf);
+        // The background pulses from its fitted size upwards, so it still covers the screen's height.
+        Assert.True(home.backgroundSprite.bounds.size.y >= 2 * home.homeCamera.orthographicSize);
         Assert.True(home.buttonPlay.GetComponent<tk2dButton>().enabled);
         Assert.True(HUD.Instance.audioSource.isPlaying);
         Assert.Contains("buttonPlay/buttonTitlePlay0: Partida rápida", o);

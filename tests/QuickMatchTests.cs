@@ -44,7 +44,7 @@ public class QuickMatchTests
         // Favorites: the empty notice, until a song is liked on its card.
         s.Run("click QuickMatch/menuPanel/button2", "wait 0.1");
         Assert.Contains(s.Show("emptyLikes"), l => l.StartsWith("ELmessage: "));
-        Assert.DoesNotContain(s.Show("containerSong"), l => l.Contains("Cell(Clone)"));
+        Assert.Empty(s.Show("containerSong"));
         s.Run("click QuickMatch/menuPanel/button1", "wait 0.1", "click containerSong/songCell(Clone)#3", "wait 1.5",
             "click hudPlay/buttonLike", "click menuButton", "wait 1", "click QuickMatch/menuPanel/button2", "wait 0.1");
         Assert.Null(GameObject.Find("emptyLikes"));
@@ -58,7 +58,7 @@ public class QuickMatchTests
         // Exclusives: the only exclusive song is still locked, so the notice shows.
         s.Run("click QuickMatch/menuPanel/button3", "wait 0.1");
         Assert.Contains(s.Show("emptyExclusives"), l => l.StartsWith("EEmessage1: "));
-        Assert.DoesNotContain(s.Show("containerSong"), l => l.Contains("Cell(Clone)"));
+        Assert.Empty(s.Show("containerSong"));
         s.AssertNoErrors();
     }
 
