@@ -108,14 +108,13 @@ public class HUD : MonoBehaviour
 
         loadingScreen.gameObject.SetActive(false);
 
-        float sh = HUDCamera.GetComponent<Camera>().orthographicSize * 2;
-        float sw = (sh / Screen.height) * Screen.width;
+        float viewHeight = HUDCamera.orthographicSize * 2;
         float spriteHeight = buttonAds.GetComponent<SpriteRenderer>().sprite.bounds.size.y;
 
         // The uniform scale makes the banner one 5.9th of the view height, whatever the sprite
         // size. For example, orthographic size 5 gives a view 10 units high, and a sprite 2 units
         // high gets a scale of 10 / 2 / 5.9 ≈ 0.85, about 1.7 units on screen.
-        buttonAds.transform.localScale = new Vector3(sh / spriteHeight / 5.9f, sh / spriteHeight / 5.9f, 1);
+        buttonAds.transform.localScale = new Vector3(viewHeight / spriteHeight / 5.9f, viewHeight / spriteHeight / 5.9f, 1);
 
         buttonAds.gameObject.transform.position = HUDCamera.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(Screen.width * 0.34f, Screen.height * 0.125f, 10));
         // The resting position at 12.5% screen height is read before the banner is moved below the
@@ -427,23 +426,23 @@ public class HUD : MonoBehaviour
 
     private void prepare()
     {
-        float sh = menuBackground.sprite.bounds.size.y;
-        float sw = menuBackground.sprite.bounds.size.x;
+        float spriteHeight = menuBackground.sprite.bounds.size.y;
+        float spriteWidth = menuBackground.sprite.bounds.size.x;
 
-        float sw2 = HUDCamera.GetComponent<Camera>().orthographicSize * 2;
-        float sh2 = (sw2 / Screen.height) * Screen.width;
+        float viewHeight = HUDCamera.orthographicSize * 2;
+        float viewWidth = (viewHeight / Screen.height) * Screen.width;
 
-        // sw2 holds the view height and sh2 the view width in world units. The larger of the two
-        // ratios scales both axes, so the sprite covers the whole view and may overflow one side.
-        // For example, a 5.625 x 10 view and a 4 x 8 sprite give ratios 1.41 and 1.25, so the
-        // scale is 1.41 and the drawn size is 5.625 x 11.25.
-        if ((sh2 / sw) > (sw2 / sh))
+        // The view size is in world units. The larger of the two ratios scales both axes, so the
+        // sprite covers the whole view and may overflow one side. For example, a 5.625 x 10 view
+        // and a 4 x 8 sprite give ratios 1.41 and 1.25, so the scale is 1.41 and the drawn size
+        // is 5.625 x 11.25.
+        if ((viewWidth / spriteWidth) > (viewHeight / spriteHeight))
         {
-            menuBackground.transform.localScale = new Vector3(sh2 / sw * 1, sh2 / sw * 1, 1);
+            menuBackground.transform.localScale = new Vector3(viewWidth / spriteWidth, viewWidth / spriteWidth, 1);
         }
         else
         {
-            menuBackground.transform.localScale = new Vector3(sw2 / sh * 1, sw2 / sh * 1, 1);
+            menuBackground.transform.localScale = new Vector3(viewHeight / spriteHeight, viewHeight / spriteHeight, 1);
         }
     }
     

@@ -138,15 +138,15 @@ public class HUDConcert : MonoBehaviour {
             return;
         if(Input.multiTouchEnabled) {
             for(int i = 0; i  < Input.touchCount; i++) {
-                Touch tmpTouch = Input.GetTouch(i);
-                Vector3 touch = gameCamera.ScreenToWorldPoint(Input.GetTouch(i).position);
-                if(tmpTouch.phase == TouchPhase.Began) {
+                Touch touch = Input.GetTouch(i);
+                Vector3 touchPos = gameCamera.ScreenToWorldPoint(Input.GetTouch(i).position);
+                if(touch.phase == TouchPhase.Began) {
                     isSwiping = true;
-                    initialPos = new Vector2(touch.x, touch.y);
+                    initialPos = new Vector2(touchPos.x, touchPos.y);
                 }
 
-                if(tmpTouch.phase == TouchPhase.Ended || tmpTouch.phase == TouchPhase.Canceled) {
-                    finalPos = new Vector2(touch.x ,touch.y);
+                if(touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) {
+                    finalPos = new Vector2(touchPos.x ,touchPos.y);
                     float dist = Vector3.Distance(initialPos,finalPos);
                     // A tap with no movement, or a release with no recorded start, clears state
                     // and returns. The remaining touches are not checked this frame.
@@ -156,7 +156,7 @@ public class HUDConcert : MonoBehaviour {
                         return;
                     }
  
-                    finalPos = new Vector2( touch.x, touch.y);
+                    finalPos = new Vector2( touchPos.x, touchPos.y);
                     if(initialPos != Vector2.zero ) {
                         Vector2 deltaPos = (finalPos - initialPos).normalized;
                         float angle = Mathf.Atan2(deltaPos.y, deltaPos.x) * Mathf.Rad2Deg;

@@ -53,7 +53,7 @@ public class HUDPlay : MonoBehaviour {
 	Vector3 defPosYoutube;
 	Vector3 defPosSpotify;
 	Vector3 defPosLeaderboard;
-	Vector3 defPosRankingTitle2;
+	Vector3 defPosRankingTitle;
 
 	Vector3[] defPos = new []{
 		Vector3.zero, Vector3.zero
@@ -76,7 +76,7 @@ public class HUDPlay : MonoBehaviour {
 	public Text rankingTitle2;
 	public HUDLeaderboard hudLeaderboard;
 
-	Vector3 defPosRankingTitle;
+	Vector3 defPosRankingTitle2;
 
 	void Awake () {
 		screenRect.SetInsetAndSizeFromParentEdge (RectTransform.Edge.Left, 0, Screen.width);
@@ -143,7 +143,7 @@ public class HUDPlay : MonoBehaviour {
 		rankingTitle2.fontSize = (int)(Screen.width / 11.5f);
 		rankingTitle2.rectTransform.SetInsetAndSizeFromParentEdge (RectTransform.Edge.Left, Screen.width * 0.185f, Screen.width * 0.15f);
 		rankingTitle2.rectTransform.SetInsetAndSizeFromParentEdge (RectTransform.Edge.Top, Screen.height * 0.047f, Screen.height * 0.03f);
-		defPosRankingTitle = rankingTitle2.transform.localPosition;
+		defPosRankingTitle2 = rankingTitle2.transform.localPosition;
 		rankingTitle2.color = new Color (1, 1, 1, 0);
 		rankingTitle2.gameObject.SetActive (false);
 
@@ -237,8 +237,7 @@ public class HUDPlay : MonoBehaviour {
 		defPosYoutube = youtube.transform.position;
 		defPosSpotify = spotify.transform.position;
 		defPosLeaderboard = leaderboardButton.transform.position;
-		// This holds rankingTitle's position, and load restores rankingTitle from it.
-		defPosRankingTitle2 = rankingTitle.transform.position;
+		defPosRankingTitle = rankingTitle.transform.position;
 
 		audioSource = GetComponent<AudioSource> ();
 
@@ -284,7 +283,7 @@ public class HUDPlay : MonoBehaviour {
 		youtube.transform.position = defPosYoutube;
 		spotify.transform.position = defPosSpotify;
 		leaderboardButton.transform.position = defPosLeaderboard;
-		rankingTitle.transform.position = defPosRankingTitle2;
+		rankingTitle.transform.position = defPosRankingTitle;
 
 		//load data
 		Artist artist = DBFacade.Instance.getArtist(currentSong.artist_id);
@@ -531,7 +530,7 @@ public class HUDPlay : MonoBehaviour {
 		// rankingTitle2 starts transparent and 100 units above its place, then slides down while
 		// Update fades it in.
 		rankingTitle2.transform.localPosition = new Vector3 (rankingTitle2.transform.localPosition.x, rankingTitle2.transform.localPosition.y + 100, rankingTitle2.transform.localPosition.z);
-		rankingTitle2.transform.DOLocalMoveY (defPosRankingTitle.y, 1).SetEase (Ease.OutExpo);
+		rankingTitle2.transform.DOLocalMoveY (defPosRankingTitle2.y, 1).SetEase (Ease.OutExpo);
 
 		
 		maskImageUI.transform.DOLocalMove (defPosArtistImage[1], 0.8f).SetEase (Ease.OutExpo);
@@ -552,7 +551,7 @@ public class HUDPlay : MonoBehaviour {
 		button1.GetComponent<Button>().enabled = true;
 		button2.GetComponent<Button>().enabled = true;		
 		button3.GetComponent<Button>().enabled = true;
-		rankingTitle2.transform.DOLocalMoveY (defPosRankingTitle.y + 100, 1).SetEase (Ease.OutExpo);
+		rankingTitle2.transform.DOLocalMoveY (defPosRankingTitle2.y + 100, 1).SetEase (Ease.OutExpo);
 
 		maskImageUI.transform.DOLocalMove (defPosArtistImage[0], 0.8f).SetEase (Ease.OutExpo);
 		artistName.transform.DOLocalMove (defPosArtistName[0], 0.8f).SetEase (Ease.OutExpo);

@@ -49,17 +49,16 @@ public class HUDTutorial : MonoBehaviour
     {
 
         float verticalWorldScreen = HUDCamera.orthographicSize * 2;
-        float verticalImageSize = backgroundTutorial.sprite.bounds.size.x;
-        float horizontalImageSize = backgroundTutorial.sprite.bounds.size.y;
+        float horizontalImageSize = backgroundTutorial.sprite.bounds.size.x;
+        float verticalImageSize = backgroundTutorial.sprite.bounds.size.y;
         float horizontalWorldScreen = verticalWorldScreen / Screen.height * Screen.width;
 
         this.transform.position = HUDCamera.ScreenToWorldPoint(new Vector3(Screen.width / 2, Screen.height / 2, 1));
 
-        // Stretches the background to fill the camera's view exactly. The x and y sizes go into
-        // variables with swapped names, but the x scale is screen width over sprite width and the
-        // y scale is screen height over sprite height. Example: orthographicSize 5 on a 1080x1920
-        // screen gives a view 10 tall and 5.625 wide.
-        backgroundTutorial.transform.localScale = new Vector3(horizontalWorldScreen / verticalImageSize, verticalWorldScreen / horizontalImageSize, -9);
+        // Stretches the background to fill the camera's view exactly: the x scale is screen width
+        // over sprite width and the y scale is screen height over sprite height. Example:
+        // orthographicSize 5 on a 1080x1920 screen gives a view 10 tall and 5.625 wide.
+        backgroundTutorial.transform.localScale = new Vector3(horizontalWorldScreen / horizontalImageSize, verticalWorldScreen / verticalImageSize, -9);
         backgroundTutorial.transform.localPosition = new Vector3(0, 0, 1);
 
         // Page slots are placed at depth 20 in front of the camera, which puts the pages behind
@@ -68,11 +67,11 @@ public class HUDTutorial : MonoBehaviour
         leftScreen = HUDCamera.ScreenToWorldPoint(new Vector3(-Screen.width / 2, Screen.height / 2, 20));
         rightScreen = HUDCamera.ScreenToWorldPoint(new Vector3(Screen.width * 1.5f, Screen.height / 2, 20));
 
-        verticalImageSize = imaget11.sprite.bounds.size.x;
+        horizontalImageSize = imaget11.sprite.bounds.size.x;
         // Page images are scaled uniformly so each spans roughly half the screen width, keeping
         // their aspect ratio. Only imaget11's sprite width is measured; the other five images copy
         // its scale, so they should share its size.
-        imaget11.transform.localScale = new Vector3(horizontalWorldScreen / verticalImageSize / 1.95f, horizontalWorldScreen / verticalImageSize / 1.95f, 1);
+        imaget11.transform.localScale = new Vector3(horizontalWorldScreen / horizontalImageSize / 1.95f, horizontalWorldScreen / horizontalImageSize / 1.95f, 1);
         imaget12.transform.localScale = imaget11.transform.localScale;
         imaget21.transform.localScale = imaget11.transform.localScale;
         imaget22.transform.localScale = imaget11.transform.localScale;
