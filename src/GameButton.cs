@@ -108,13 +108,13 @@ public class GameButton : MonoBehaviour
 		{
                 
 				if (other.tag == "NoteIn") {
-						GNote  otherMember = other.gameObject.GetComponent<GNote> ();
+						GNote  exitingNote = other.gameObject.GetComponent<GNote> ();
 						if (currentNotes.Count > 0) {
 								foreach (GNote note in currentNotes) {
 										// Matches by id rather than by reference, and returns
 										// right away because Remove changes the list during
 										// foreach.
-										if (note.id == otherMember.id) {
+										if (note.id == exitingNote.id) {
 												currentNotes.Remove (note);
 												return;
 										}

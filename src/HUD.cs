@@ -305,7 +305,7 @@ public class HUD : MonoBehaviour
                 isMenuOpen = true;
 
                 hudMenu.closeTutorial();
-                gettutorial().closeTutorial2();
+                gettutorial().hideTutorial();
 
                 showHeader(GameSection.Menu, false, true);
                 break;

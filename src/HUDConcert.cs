@@ -71,37 +71,37 @@ public class HUDConcert : MonoBehaviour {
             }
             discs.Clear();
             currentCity_id = newCity.id;
-            Concert[] tmpList = DBFacade.Instance.getConcerts(newCity.id);
+            Concert[] concerts = DBFacade.Instance.getConcerts(newCity.id);
             float frustumHeight = gameCamera.orthographicSize * 2.0f;
             float worldSize = (frustumHeight / Screen.height) * discSize;
             float offSet = worldSize;
             initialDistance = 0;
-            int actual = 0;
+            int count = 0;
             // The template is switched on so the clones start active, and switched off again
             // afterwards.
             discConcert.gameObject.SetActive(true);
-            foreach(Concert concert in tmpList) {
-                DiscConcert tmpConcert = Instantiate(discConcert.gameObject,container).GetComponent<DiscConcert>();
-                tmpConcert.prepare(new Vector2(discSize,scrollBar.sizeDelta.y) ,offSet,gameCamera.ScreenToWorldPoint(new Vector3(Screen.width/2,0,0)));
+            foreach(Concert concert in concerts) {
+                DiscConcert disc = Instantiate(discConcert.gameObject,container).GetComponent<DiscConcert>();
+                disc.prepare(new Vector2(discSize,scrollBar.sizeDelta.y) ,offSet,gameCamera.ScreenToWorldPoint(new Vector3(Screen.width/2,0,0)));
                 // Each disc is placed 1.12 disc widths after the previous one, which leaves a gap
                 // of 0.12 of a disc.
-                tmpConcert.GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left,initialDistance + (discSize * 1.12f) * actual,discSize);
-                StartCoroutine(tmpConcert.loadConcert(concert)); 
-                discs.Add(tmpConcert);
-                actual++;
+                disc.GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left,initialDistance + (discSize * 1.12f) * count,discSize);
+                StartCoroutine(disc.loadConcert(concert)); 
+                discs.Add(disc);
+                count++;
             }
 
             // One extra disc with no concert always ends the list, so discs.Count is the concert
             // count plus one, even when the city has no concerts.
-            DiscConcert tmpConcert2 = Instantiate(discConcert.gameObject,container).GetComponent<DiscConcert>();
-            tmpConcert2.prepare(new Vector2(discSize,scrollBar.sizeDelta.y) ,offSet,gameCamera.ScreenToWorldPoint(new Vector3(Screen.width/2,0,0)));
-            tmpConcert2.GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left,initialDistance + (discSize * 1.12f) * actual,discSize);
-            StartCoroutine(tmpConcert2.loadConcert(null)); 
-            discs.Add(tmpConcert2);
-            actual++;
+            DiscConcert soonDisc = Instantiate(discConcert.gameObject,container).GetComponent<DiscConcert>();
+            soonDisc.prepare(new Vector2(discSize,scrollBar.sizeDelta.y) ,offSet,gameCamera.ScreenToWorldPoint(new Vector3(Screen.width/2,0,0)));
+            soonDisc.GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left,initialDistance + (discSize * 1.12f) * count,discSize);
+            StartCoroutine(soonDisc.loadConcert(null)); 
+            discs.Add(soonDisc);
+            count++;
             // Container width is n discs plus n-1 gaps. For example, with 3 discs of 400 px: 1200
             // + 48*2 = 1296 px.
-            container.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left,0,(discSize * actual) + (discSize * 0.12f) * (actual-1));
+            container.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left,0,(discSize * count) + (discSize * 0.12f) * (count-1));
         }
         discConcert.gameObject.SetActive(false);
         if(show) {

@@ -30,12 +30,12 @@ public class HUDConcertContent : MonoBehaviour {
 
         // Exactly five cells are built once and reused for every concert.
         for(int i = 0; i < 5; i++) {
-            SongCell tmpCell = Instantiate(songCell.gameObject,containerSong).GetComponent<SongCell>();
-            RectTransform rTrans = tmpCell.GetComponent<RectTransform>();
+            SongCell cell = Instantiate(songCell.gameObject,containerSong).GetComponent<SongCell>();
+            RectTransform rTrans = cell.GetComponent<RectTransform>();
             rTrans.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal,containerSong.sizeDelta.x);
             rTrans.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top,cellSize.y * i, cellSize.y);
             rTrans.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left,0,cellSize.x);
-            cells.Add(tmpCell);
+            cells.Add(cell);
         }
 
         containerSong.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top,0,scrollBarSongs.sizeDelta.y);
@@ -50,18 +50,18 @@ public class HUDConcertContent : MonoBehaviour {
     }
 
     public void showSongs(int concert_id) {
-        Song[] tmpSongs = DBFacade.Instance.getSongs(concert_id);
+        Song[] songs = DBFacade.Instance.getSongs(concert_id);
 
         // Any concert that does not have exactly five songs is ignored, and the panel keeps its
         // previous contents and position.
-        if(tmpSongs.Length != 5)
+        if(songs.Length != 5)
             return;
         scrollBarSongs.gameObject.SetActive(true);
-        int act = 0;
+        int index = 0;
         foreach(SongCell cell in cells) {
-            if(act < 5)
-                StartCoroutine(cell.loadCell(tmpSongs[act],cellSize));
-            act++;
+            if(index < 5)
+                StartCoroutine(cell.loadCell(songs[index],cellSize));
+            index++;
         }
         containerSong.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top,0,scrollBarSongs.sizeDelta.y);
         // The 0.7 s delay runs longer than the disc panel's 0.3 s delay plus its 0.4 s move.

@@ -349,7 +349,7 @@ public class HUDPause : MonoBehaviour {
 	}
 
 	public void difficultOK(){
-		difficultyc.DOMove (new Vector3 (topScreen.x, topScreen.y, main.transform.position.z), 0.3f).SetUpdate (true).OnComplete(hideHUDPause2);
+		difficultyc.DOMove (new Vector3 (topScreen.x, topScreen.y, main.transform.position.z), 0.3f).SetUpdate (true).OnComplete(restartNewDifficulty);
 		// The stored value is written right away, before the slide-out finishes and the restart
 		// runs.
 		PlayerPrefs.SetInt ("difficult", newDiffcult);
@@ -409,7 +409,7 @@ public class HUDPause : MonoBehaviour {
 		}
 	}
 
-	void hideHUDPause2(){
+	void restartNewDifficulty(){
 		restartGame ();
 	}
 

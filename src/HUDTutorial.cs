@@ -207,11 +207,11 @@ public class HUDTutorial : MonoBehaviour
                     {
 
                         finalPos = new Vector2(pos.x, pos.y);
-                        float distance2 = Vector3.Distance(initialPos, finalPos);
+                        float distance = Vector3.Distance(initialPos, finalPos);
 
                         // A tap shorter than 0.05 world units, or an end with no recorded start,
                         // is not a swipe; returning here also skips any later touches this frame.
-                        if (distance2 < 0.05f || initialPos == Vector2.zero)
+                        if (distance < 0.05f || initialPos == Vector2.zero)
                         {
                             initialPos = Vector2.zero;
                             return;
@@ -368,7 +368,7 @@ public class HUDTutorial : MonoBehaviour
     /// <summary>
     /// Hides the overlay without notifying the HUD or loading home.
     /// </summary>
-    public void closeTutorial2()
+    public void hideTutorial()
     {
         tutorialContent.gameObject.SetActive(false);
         tutorialTitle.gameObject.SetActive(false);

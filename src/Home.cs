@@ -129,7 +129,7 @@ public class Home : MonoBehaviour {
 	void showLaunchScreenTutorial(){
 		loadingLogo.SetActive (false);
 		loadingInfo.SetActive (true);
-		Invoke ("checkUpdates2", 4);
+		Invoke ("checkUpdatesTutorial", 4);
 	}
 
 	void showLaunchScreen(){
@@ -143,7 +143,7 @@ public class Home : MonoBehaviour {
 		loadingInfo.SetActive (false);
 	}
 
-	void checkUpdates2(){
+	void checkUpdatesTutorial(){
 		showTutorial ();
 		HUD.Instance.checkUpdate ();
 	}
@@ -199,11 +199,11 @@ public class Home : MonoBehaviour {
 			// in five frames and keeps climbing until the title fade stops this block.
 			buttonConciert.color = new Color (buttonConciert.color.r, buttonConciert.color.g, buttonConciert.color.b, buttonConciert.color.a + 0.2f);
 			buttonShadowConciert.color = new Color (buttonShadowConciert.color.r, buttonShadowConciert.color.g, buttonShadowConciert.color.b, buttonShadowConciert.color.a + 0.2f);
-			foreach (tk2dTextMesh i in buttonTitleConciert) {
-				i.color = new Color (i.color.r, i.color.g, i.color.b, i.color.a + 0.05f);
+			foreach (tk2dTextMesh title in buttonTitleConciert) {
+				title.color = new Color (title.color.r, title.color.g, title.color.b, title.color.a + 0.05f);
 				// The fade stops only once a title alpha passes 1.1, which takes about 22 frames
 				// at 0.05 each; an empty title array would leave this flag set for good.
-				if (i.color.a >= 1.1f) {
+				if (title.color.a >= 1.1f) {
 					showButtonConciert = false;
 				}
 			}
@@ -211,9 +211,9 @@ public class Home : MonoBehaviour {
 		if (showButtonPlay) {
 			buttonPlay.color = new Color (buttonPlay.color.r, buttonPlay.color.g, buttonPlay.color.b, buttonPlay.color.a + 0.2f);
 			buttonShadowPlay.color = new Color (buttonShadowPlay.color.r, buttonShadowPlay.color.g, buttonShadowPlay.color.b, buttonShadowPlay.color.a + 0.2f);
-			foreach (tk2dTextMesh i in buttonTitlePlay) {
-				i.color = new Color (i.color.r, i.color.g, i.color.b, i.color.a + 0.05f);
-				if (i.color.a >= 1.1f) {
+			foreach (tk2dTextMesh title in buttonTitlePlay) {
+				title.color = new Color (title.color.r, title.color.g, title.color.b, title.color.a + 0.05f);
+				if (title.color.a >= 1.1f) {
 					showButtonPlay = false;
 				}
 			}

@@ -159,10 +159,10 @@ public class QuickMatch : MonoBehaviour
         // rows must exist before showSongs, because release reads and clears it.
         rows = new List<GameObject>();
 
-        int property = DBFacade.Instance.getUnlockSongs();
+        int unlockedSongs = DBFacade.Instance.getUnlockSongs();
         // The first-time hint is set up only while the unlock count is below 3; otherwise it is
         // hidden at once.
-        if (property < 3)
+        if (unlockedSongs < 3)
         {
             beginMessage.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, 0, Screen.width);
             beginMessage.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, 0, Screen.height);
@@ -399,11 +399,11 @@ public class QuickMatch : MonoBehaviour
 
         if (rows.Count > 0)
         {
-            foreach (GameObject _object in rows)
+            foreach (GameObject row in rows)
             {
                 // Destroy takes effect at the end of the frame, so the old rows stay in the
                 // hierarchy while the new ones are added. The rows list itself is emptied at once.
-                Destroy(_object);
+                Destroy(row);
             }
             rows.Clear();
         }
