@@ -62,21 +62,21 @@ public class Gallery : MonoBehaviour
 		
 				// Full visible world height is twice the orthographic size, and the visible world
 				// width follows from the screen aspect ratio.
-				float orthosize = gameCamera.orthographicSize * 2f;
-				float recomWidth = orthosize / Screen.height * Screen.width;
+				float worldScreenHeight = gameCamera.orthographicSize * 2f;
+				float worldScreenWidth = worldScreenHeight / Screen.height * Screen.width;
 		
 				// Cover-fit scaling: the larger of the width and height ratios is applied to both
 				// axes, so the sprite fills the view and the other axis overflows. Example: view
 				// 20 wide by 10 high, sprite 10 by 10 gives ratios 2 and 1, so the scale is 2.
-				if (recomWidth / defaultWidth > orthosize / defaultHeight) {
-						backgroundSprite.transform.localScale = new Vector3 (recomWidth / defaultWidth * 1f, recomWidth / defaultWidth * 1f, 1.0f);
+				if (worldScreenWidth / defaultWidth > worldScreenHeight / defaultHeight) {
+						backgroundSprite.transform.localScale = new Vector3 (worldScreenWidth / defaultWidth, worldScreenWidth / defaultWidth, 1.0f);
 				} else {
-						backgroundSprite.transform.localScale = new Vector3 (orthosize / defaultHeight * 1f, orthosize / defaultHeight * 1f, 1.0f);
+						backgroundSprite.transform.localScale = new Vector3 (worldScreenHeight / defaultHeight, worldScreenHeight / defaultHeight, 1.0f);
 				}
 		
 				// The disc image is scaled so its height is 14% of the visible world height,
 				// whatever the sprite's pixel size.
-				discImage.transform.localScale = new Vector3 (orthosize / discImage.sprite.bounds.size.y * 0.14f, orthosize / discImage.sprite.bounds.size.y * 0.14f, 1.0f);
+				discImage.transform.localScale = new Vector3 (worldScreenHeight / discImage.sprite.bounds.size.y * 0.14f, worldScreenHeight / discImage.sprite.bounds.size.y * 0.14f, 1.0f);
 				discImage.transform.position = gameCamera.ScreenToWorldPoint (new Vector3 (Screen.width * 0.28f, Screen.height * 0.79f, 9.0f));
 				discTitle.transform.position = gameCamera.ScreenToWorldPoint (new Vector3 (Screen.width * 0.45f, Screen.height * 0.8f, 9.0f));
 				discTitle.wordWrapWidth = 250;

@@ -59,7 +59,6 @@ public class GameButton : MonoBehaviour
 						GNote tempNote = currentNotes.First ();
 						tempNote.restore ();
 						currentNotes.Remove (tempNote);
-						tempNote = null;
 		
 				}
 		}
@@ -221,8 +220,6 @@ public class GameButton : MonoBehaviour
 				
 								lastNote.restore ();           
 				
-								lastNote = null;
-				
 								particleEffect.Pause ();
 								particleEffect.Clear ();
 						} else if (lastNote.noteType == NoteType.basicNote || lastNote.noteType == NoteType.superNote) {
@@ -233,7 +230,6 @@ public class GameButton : MonoBehaviour
 								lastNote.restore ();
 								effect.Play ();
 								button.Play ("buttonpressed");
-								lastNote = null;
 
 								// Restarts the press ring: any running scale tween and pending
 								// fade are cancelled first, and the fade begins 0.15s into the

@@ -79,17 +79,17 @@ public class HUD : MonoBehaviour
 
         prepare();
 
-        pauseButton.transform.position = HUDCamera.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(Screen.width * 0.885f, Screen.height * 0.945f, 1));
+        pauseButton.transform.position = HUDCamera.ScreenToWorldPoint(new Vector3(Screen.width * 0.885f, Screen.height * 0.945f, 1));
         
-        defPosMenuButton[0] = HUDCamera.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(Screen.width * 0.08f, Screen.height * 0.94f, 1));
+        defPosMenuButton[0] = HUDCamera.ScreenToWorldPoint(new Vector3(Screen.width * 0.08f, Screen.height * 0.94f, 1));
         // A height of 1.1 screens puts this point above the visible area.
-        defPosMenuButton[1] = HUDCamera.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(Screen.width * 0.12f, Screen.height * 1.1f, 2));
+        defPosMenuButton[1] = HUDCamera.ScreenToWorldPoint(new Vector3(Screen.width * 0.12f, Screen.height * 1.1f, 2));
         
         menuButton.transform.position = defPosMenuButton[1];
         menuBackground.gameObject.SetActive(false);
 
-        defPosProfileButton[0] = HUDCamera.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(Screen.width * 0.89f, Screen.height * 0.95f, 1));
-        defPosProfileButton[1] = HUDCamera.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(Screen.width * 0.89f, Screen.height * 1.1f, 1));
+        defPosProfileButton[0] = HUDCamera.ScreenToWorldPoint(new Vector3(Screen.width * 0.89f, Screen.height * 0.95f, 1));
+        defPosProfileButton[1] = HUDCamera.ScreenToWorldPoint(new Vector3(Screen.width * 0.89f, Screen.height * 1.1f, 1));
         
         profileButton.transform.position = defPosProfileButton[1];
 
@@ -116,13 +116,13 @@ public class HUD : MonoBehaviour
         // high gets a scale of 10 / 2 / 5.9 ≈ 0.85, about 1.7 units on screen.
         buttonAds.transform.localScale = new Vector3(viewHeight / spriteHeight / 5.9f, viewHeight / spriteHeight / 5.9f, 1);
 
-        buttonAds.gameObject.transform.position = HUDCamera.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(Screen.width * 0.34f, Screen.height * 0.125f, 10));
+        buttonAds.gameObject.transform.position = HUDCamera.ScreenToWorldPoint(new Vector3(Screen.width * 0.34f, Screen.height * 0.125f, 10));
         // The resting position at 12.5% screen height is read before the banner is moved below the
         // screen. This way prepare receives the slide-in target; swapping the steps would pass the
         // hidden position instead.
         adsDefPosition = buttonAds.transform.position;
 
-        buttonAds.gameObject.transform.position = HUDCamera.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(Screen.width * 0.34f, -Screen.height * 0.2f, 10));
+        buttonAds.gameObject.transform.position = HUDCamera.ScreenToWorldPoint(new Vector3(Screen.width * 0.34f, -Screen.height * 0.2f, 10));
         buttonAds.prepare(adsDefPosition);
 
         buttonAds.gameObject.SetActive(false);

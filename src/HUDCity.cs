@@ -66,20 +66,17 @@ public class HUDCity : MonoBehaviour
 
         scrollRect.enabled = false;
 
-        float sh2 = gameCamera.orthographicSize * 2;
+        float frustumHeight = gameCamera.orthographicSize * 2;
         // This converts the disc size to world units. With orthographic size 5 and a 1920 px
         // screen, 711 px is about 3.7 units.
-        float sw2 = (sh2 / Screen.height) * discSize;
-
-        float sf = sw2;
+        float worldSize = (frustumHeight / Screen.height) * discSize;
 
         initialDistance = 0;
 
 
-        discCity.prepare(new Vector2(discSize, scrollBar.sizeDelta.y), sf, gameCamera.ScreenToWorldPoint(new Vector3(Screen.width / 2, 0, 0)));
+        discCity.prepare(new Vector2(discSize, scrollBar.sizeDelta.y), worldSize, gameCamera.ScreenToWorldPoint(new Vector3(Screen.width / 2, 0, 0)));
 
         int count = 0;
-        City lastCity = new City();
         
         foreach (City city in cities)
         {
@@ -96,8 +93,6 @@ public class HUDCity : MonoBehaviour
             StartCoroutine(newCity.loadCity(city));
 
             discs.Add(newCity);
-
-            lastCity = city;
         }
 
         // The container width matches the disc row: 3 discs of 711 px give 3 x 711 + 2 x 85 ≈ 2304
@@ -163,7 +158,7 @@ public class HUDCity : MonoBehaviour
             {
                 Touch touch = Input.GetTouch(i);
 
-                Vector3 touchPos = gameCamera.ScreenToWorldPoint((Vector3)Input.GetTouch(i).position);
+                Vector3 touchPos = gameCamera.ScreenToWorldPoint(Input.GetTouch(i).position);
 
                 if (touch.phase == TouchPhase.Began)
                 {

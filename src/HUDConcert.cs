@@ -45,7 +45,6 @@ public class HUDConcert : MonoBehaviour {
 
         container.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top,0,scrollBar.sizeDelta.y);
         container.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left,0,Screen.width * 2);
-        discSize = Screen.height / 2.7f;
 
         defPos[1] = gameCamera.ScreenToWorldPoint(new Vector3(Screen.width/2,Screen.height * 0.37f,10));
         // defPos[0] is off screen to the right, at 1.4 screen widths. defPos[1] is the visible
@@ -74,7 +73,6 @@ public class HUDConcert : MonoBehaviour {
             Concert[] concerts = DBFacade.Instance.getConcerts(newCity.id);
             float frustumHeight = gameCamera.orthographicSize * 2.0f;
             float worldSize = (frustumHeight / Screen.height) * discSize;
-            float offSet = worldSize;
             initialDistance = 0;
             int count = 0;
             // The template is switched on so the clones start active, and switched off again
@@ -82,7 +80,7 @@ public class HUDConcert : MonoBehaviour {
             discConcert.gameObject.SetActive(true);
             foreach(Concert concert in concerts) {
                 DiscConcert disc = Instantiate(discConcert.gameObject,container).GetComponent<DiscConcert>();
-                disc.prepare(new Vector2(discSize,scrollBar.sizeDelta.y) ,offSet,gameCamera.ScreenToWorldPoint(new Vector3(Screen.width/2,0,0)));
+                disc.prepare(new Vector2(discSize,scrollBar.sizeDelta.y) ,worldSize,gameCamera.ScreenToWorldPoint(new Vector3(Screen.width/2,0,0)));
                 // Each disc is placed 1.12 disc widths after the previous one, which leaves a gap
                 // of 0.12 of a disc.
                 disc.GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left,initialDistance + (discSize * 1.12f) * count,discSize);
@@ -94,7 +92,7 @@ public class HUDConcert : MonoBehaviour {
             // One extra disc with no concert always ends the list, so discs.Count is the concert
             // count plus one, even when the city has no concerts.
             DiscConcert soonDisc = Instantiate(discConcert.gameObject,container).GetComponent<DiscConcert>();
-            soonDisc.prepare(new Vector2(discSize,scrollBar.sizeDelta.y) ,offSet,gameCamera.ScreenToWorldPoint(new Vector3(Screen.width/2,0,0)));
+            soonDisc.prepare(new Vector2(discSize,scrollBar.sizeDelta.y) ,worldSize,gameCamera.ScreenToWorldPoint(new Vector3(Screen.width/2,0,0)));
             soonDisc.GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left,initialDistance + (discSize * 1.12f) * count,discSize);
             StartCoroutine(soonDisc.loadConcert(null)); 
             discs.Add(soonDisc);

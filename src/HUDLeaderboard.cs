@@ -332,8 +332,8 @@ public class HUDLeaderboard : MonoBehaviour {
 
 		var request = new UnityWebRequest(url, "POST");
 		byte[] bodyRaw = new UTF8Encoding().GetBytes(bodyJsonString);
-		request.uploadHandler = (UploadHandler)new UploadHandlerRaw(bodyRaw);
-		request.downloadHandler = (DownloadHandler)new DownloadHandlerBuffer();
+		request.uploadHandler = new UploadHandlerRaw(bodyRaw);
+		request.downloadHandler = new DownloadHandlerBuffer();
 		request.SetRequestHeader("Content-Type", "application/json");
 		yield return request.Send();
 

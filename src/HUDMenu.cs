@@ -469,7 +469,6 @@ public class HUDMenu : MonoBehaviour {
     {
         hideMenuTitle = false; 
         showMenuTitle = false;
-        hideMenuTitle = false;
 
         main.gameObject.SetActive(false);
         this.gameObject.SetActive(false);

@@ -147,8 +147,6 @@ public class HUDPlay : MonoBehaviour {
 		rankingTitle2.color = new Color (1, 1, 1, 0);
 		rankingTitle2.gameObject.SetActive (false);
 
-		float backgroundSize = buttonPlay.sprite.bounds.size.y;
-		float cameraHight = HUDCamera.orthographicSize * 2;
 		// The play button is a square sized from the screen height and centered horizontally. On a
 		// 1920-high screen each side is 499.2.
 		buttonPlay.rectTransform.SetInsetAndSizeFromParentEdge (RectTransform.Edge.Bottom, Screen.height * 0.23f, Screen.height * 0.26f);

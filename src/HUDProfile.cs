@@ -70,12 +70,12 @@ public class HUDProfile : MonoBehaviour
     void Start()
     {
         //Fonts
-        mainTitle.fontSize = (int)Screen.width / 12;
-        messageLogin.fontSize = (int)Screen.width / 24;
-        messageLogin2.fontSize = (int)Screen.width / 24;
-        textButtonFacebook.fontSize = (int)Screen.width / 25;
-        textButtoGoogle.fontSize = (int)Screen.width / 25;
-        closeTextButton.fontSize = (int)Screen.width / 12;
+        mainTitle.fontSize = Screen.width / 12;
+        messageLogin.fontSize = Screen.width / 24;
+        messageLogin2.fontSize = Screen.width / 24;
+        textButtonFacebook.fontSize = Screen.width / 25;
+        textButtoGoogle.fontSize = Screen.width / 25;
+        closeTextButton.fontSize = Screen.width / 12;
         // The spinner scale follows screen width so it keeps the same share of the screen on any
         // device.
         rankLoading.Sprite.scale = Vector3.one * Screen.width / 65;
@@ -152,17 +152,17 @@ public class HUDProfile : MonoBehaviour
         tabBar.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, (Screen.width / 2) - (Screen.width * 0.911f) / 2, (Screen.width * 0.91f));
         tabBar.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, Screen.height * 0.157f, Screen.height * 0.061f);
 
-        buttonText1.fontSize = (int)(Screen.width / 20);
+        buttonText1.fontSize = Screen.width / 20;
         // Each tab takes a third of the bar width. The first two are measured from the left and
         // the third from the right, so together they fill the bar.
         button1.rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, 0, tabBar.sizeDelta.x / 3);
         button1.rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, 0, tabBar.sizeDelta.y);
 
-        buttonText2.fontSize = (int)(Screen.width / 20);
+        buttonText2.fontSize = Screen.width / 20;
         button2.rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, tabBar.sizeDelta.x / 3, tabBar.sizeDelta.x / 3);
         button2.rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, 0, tabBar.sizeDelta.y);
 
-        buttonText3.fontSize = (int)(Screen.width / 20);
+        buttonText3.fontSize = Screen.width / 20;
         button3.rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Right, 0, tabBar.sizeDelta.x / 3);
         button3.rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, 0, tabBar.sizeDelta.y);
 
@@ -227,21 +227,21 @@ public class HUDProfile : MonoBehaviour
         logoutButton.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Bottom, Screen.height * 0.04f, Screen.height * 0.066f);
 
         //Fonts
-        userName.fontSize = (int)(Screen.width / 20);
-        points.fontSize = (int)(Screen.width / 24);
-        levelText.fontSize = (int)(Screen.width / 24);
+        userName.fontSize = Screen.width / 20;
+        points.fontSize = Screen.width / 24;
+        levelText.fontSize = Screen.width / 24;
 
-        stadisticTitle.fontSize = (int)(Screen.width / 18);
-        rankTitle.fontSize = (int)(Screen.width / 23);
-        unlockedSongsTitle.fontSize = (int)(Screen.width / 23);
-        songsPlayedTitle.fontSize = (int)(Screen.width / 23);
-        friendsTitle.fontSize = (int)(Screen.width / 23);
+        stadisticTitle.fontSize = Screen.width / 18;
+        rankTitle.fontSize = Screen.width / 23;
+        unlockedSongsTitle.fontSize = Screen.width / 23;
+        songsPlayedTitle.fontSize = Screen.width / 23;
+        friendsTitle.fontSize = Screen.width / 23;
 
-        logoutText.fontSize = (int)(Screen.width / 18);
-        rank.fontSize = (int)(Screen.width / 15);
-        totalUnlokedSongs.fontSize = (int)(Screen.width / 15);
-        totalPlayedSongs.fontSize = (int)(Screen.width / 15);
-        totalFriends.fontSize = (int)(Screen.width / 15);
+        logoutText.fontSize = Screen.width / 18;
+        rank.fontSize = Screen.width / 15;
+        totalUnlokedSongs.fontSize = Screen.width / 15;
+        totalPlayedSongs.fontSize = Screen.width / 15;
+        totalFriends.fontSize = Screen.width / 15;
 
         //Strings
         stadisticTitle.text = LocalizationText.GetText("stadistics");
@@ -442,7 +442,6 @@ public class HUDProfile : MonoBehaviour
         {
             loginview.gameObject.SetActive(false);
             this.profileView.gameObject.SetActive(true);
-            User user = DBFacade.Instance.getUser();
             showProfile();
         }
         else

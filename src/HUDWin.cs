@@ -80,8 +80,6 @@ public class HUDWin : MonoBehaviour {
 		restartButton.rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, (Screen.width/2)-((Screen.width*0.81f)/2f), (Screen.width*0.81f));
 		restartButton.rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Bottom, Screen.height*0.23f, Screen.height*0.062f);
 
-		restartTextButton.fontSize = (int)(Screen.width/20f);
-
 		shareTitle.fontSize = (int)(Screen.width/22f);
 		shareFTitle.fontSize = (int)(Screen.width/22f);
 		shareButton.rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, (Screen.width/2)-((Screen.width*0.41f)/2f), (Screen.width*0.41f));

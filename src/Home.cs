@@ -41,7 +41,7 @@ public class Home : MonoBehaviour {
 	void Start () {
 
 		float height = backgroundSprite.sprite.bounds.size.y;
-		float worldScreenHeight = (float)(homeCamera.orthographicSize * 2.0);
+		float worldScreenHeight = homeCamera.orthographicSize * 2f;
 
 		// Scale makes the sprite 10% taller than the visible world height, e.g. a camera size of 5
 		// gives 10 world units, and a sprite 5 units tall gets scale 2.2, leaving margin for the
@@ -84,7 +84,7 @@ public class Home : MonoBehaviour {
 		textIntro3.rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, Screen.height*0.825f, Screen.width*0.15f);
 	
 		height = lineBackground.sprite.bounds.size.y;
-		lineBackground.transform.localScale = new Vector3 ((worldScreenHeight/height)*1, (worldScreenHeight/height)*1, 9.5f);
+		lineBackground.transform.localScale = new Vector3 (worldScreenHeight/height, worldScreenHeight/height, 9.5f);
 		lineBackground.transform.position = homeCamera.ScreenToWorldPoint (new Vector3 (Screen.width * 0.57f, Screen.height / 2, 9.5f));
 
 		loadingInfo.SetActive (false);

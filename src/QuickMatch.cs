@@ -70,13 +70,13 @@ public class QuickMatch : MonoBehaviour
         // ratios 0.5625 and 0.5, so scale 0.5625 makes it 5.625x11.25.
         if (((worldScreenWidth / width) > (worldScreenHeight / height)))
         {
-            backgroundSprite.transform.localScale = new Vector3((worldScreenWidth / width) * 1.00f, (worldScreenWidth / width) * 1.00f, 1);
+            backgroundSprite.transform.localScale = new Vector3(worldScreenWidth / width, worldScreenWidth / width, 1);
         } else
         {
-            backgroundSprite.transform.localScale = new Vector3((worldScreenHeight / height) * 1.00f, (worldScreenHeight / height) * 1.00f, 1);
+            backgroundSprite.transform.localScale = new Vector3(worldScreenHeight / height, worldScreenHeight / height, 1);
         }
 
-        title.transform.localPosition = gameCamera.ScreenToWorldPoint(new Vector3((float)Screen.width / 5.7f, (float)Screen.height / 3 * 2.85f, 15));
+        title.transform.localPosition = gameCamera.ScreenToWorldPoint(new Vector3(Screen.width / 5.7f, (float)Screen.height / 3 * 2.85f, 15));
 
 
         scrollBarSongs.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, Screen.width + 5);
@@ -111,16 +111,16 @@ public class QuickMatch : MonoBehaviour
         containerSong.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, scrollBarSongs.sizeDelta.x);
         emptyLikes.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, 0, scrollBarSongs.sizeDelta.x);
         emptyLikes.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, 0, scrollBarSongs.sizeDelta.y);
-        ELicon1.fontSize = (int)((float)Screen.width / 7.8f);
-        ELicon1.rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, (float)(Screen.width) / 3.9f, Screen.width / 10);
+        ELicon1.fontSize = (int)(Screen.width / 7.8f);
+        ELicon1.rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, Screen.width / 3.9f, Screen.width / 10);
         ELicon1.rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, scrollBarSongs.sizeDelta.y / 13.8f, Screen.width / 10);
-        ELicon2.fontSize = (int)((float)Screen.width / 16.5f);
-        ELicon2.rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, (float)(Screen.width) / 2.19f, Screen.width / 12);
+        ELicon2.fontSize = (int)(Screen.width / 16.5f);
+        ELicon2.rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, Screen.width / 2.19f, Screen.width / 12);
         ELicon2.rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, scrollBarSongs.sizeDelta.y / 9.5f, Screen.width / 10);
-        ELicon3.fontSize = (int)((float)Screen.width / 7.8f);
-        ELicon3.rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Right, (float)(Screen.width) / 3.1f, Screen.width / 10);
+        ELicon3.fontSize = (int)(Screen.width / 7.8f);
+        ELicon3.rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Right, Screen.width / 3.1f, Screen.width / 10);
         ELicon3.rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, scrollBarSongs.sizeDelta.y / 13.8f, Screen.width / 10);
-        ELmessage.fontSize = (int)((float)Screen.width / 23f);
+        ELmessage.fontSize = (int)(Screen.width / 23f);
         ELmessage.rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, Screen.width / 10.1f, Screen.width * 0.8f);
         ELmessage.rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, scrollBarSongs.sizeDelta.y / 4.0f, Screen.width / 10);
         ELmessage.text = LocalizationText.GetText("empylikes");

@@ -20,8 +20,7 @@ namespace Midi.Chunks
 		public IEnumerable<MidiEvent> events
 		{
 			get{
-				var t = _events.GetType() == typeof(System.Collections.ObjectModel.ReadOnlyCollection<MidiEvent>);
-				if(t) return _events;
+				if(_events.GetType() == typeof(System.Collections.ObjectModel.ReadOnlyCollection<MidiEvent>)) return _events;
 				return _events = _events.ToList().AsReadOnly();
 			}
 			private set{}
