@@ -7,7 +7,7 @@ using DG.Tweening;
 
 public class HUDUnlock : MonoBehaviour
 {
-    //Componentes espec眉ficos no editor
+    //Componentes específicos no editor
     public Camera HUDCamera;
 
     // UI
@@ -71,7 +71,7 @@ public class HUDUnlock : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    // Mostra情o da m炭sica aleat坦ria desbloqueada:
+    // Mostração da música aleatória desbloqueada:
     public void showUnlockedSong(Concert concert, Song unlockedSong)
     {
         continueTextButton.text = LocalizationText.GetText("continue");
